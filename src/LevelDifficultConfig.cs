@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class LevelDifficultConfig:ConfigDataBase
+{
+    public int toLevel;
+    public int key;
+    public string describe;
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GALMETOR;
+
+public class LoginWindow : UIWindowBase
+{
+
+    public Button button_QQ;
+
+    public Button button_Wechat;
+
+    public Button button_Facebook;
+
+    public Button button_Twitter;
+
+    public Button button_XiaoMi;
+
+    public Button button_GameCenter;
+
+    public Button button_YK;
+
+    public UIButtonSwitchSprite uiButtonSwitchSprite;
+
+    public bool showMoreInIOS = true;
+
+    [HideInInspector]
+    public bool isAutoLogin = true;
+
+    public LoginWindow()
+    {
+    }
+
+    public override void Initialize()
+    {
+    }
+
+    protected override void OnShowWindow()
+    {
+        GlobalEvent.AddEvent(EventEnum.LoginSucess, new EventHandle(this.LoginSucess), false);
+        if (UserData.IsLoginSucess)
+        {
+            this.LoginSucess(new object[0]);
+        }
+    }
+
+    protected override void OnShowWindowEnd()
+    {
+        GameLogicManager.instance.MainMenuMusic();
+    }
+
+    private void OffLineLogin()
+    {
+        LoginController.SetOffLineState();
+        this.LoginSucess(new object[0]);
+    }
+
+    protected override void OnHideWindow()
+    {
+        GlobalEvent.RemoveEvent(EventEnum.LoginSucess, new EventHandle(this.LoginSucess));
+    }
+
+    private void LoginSucess(params object[] pars)
+    {
+    }
+}
