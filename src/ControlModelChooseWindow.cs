@@ -14,7 +14,7 @@ public class ControlModelChooseWindow : UIWindowBase
     {
         DataLogManager.GetInstence().Event("控制简易");
         AudioManager.Instance.PlaySFX("button");
-        UserData.operationModle = OperationModle.easy;
+        UserData.operationModle = OperationModle.Common;
         PlayerPrefs.SetInt("OperationModle", (int)UserData.operationModle);
         UIManager.Instance.HideWindow(this);
     }

@@ -1,4 +1,4 @@
-using jsonc.Serialization;
+using GALMETOR;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -413,7 +413,7 @@ public class DeathAndResurgenceWindow : UIWindowBase
                GameLogicManager.instance.GamePlay();
                GameLogicManager.instance.currentGameModel = GameModel.endlessModel;
                GameLogicManager.instance.backMainMenu();
-               if (GameRuntimeData.levelMapType == LevelMapType.ClassicType)
+               if (GameRuntimeData.levelMapType == LevelMapType.TraditionalForest)
                {
                    UIManager.Instance.OpenWindow<GameLevelChooseWindow>();
                }

@@ -420,7 +420,7 @@ public class GameLogicManager : MonoBehaviour
                     MonoSingleton<StaminaChangeController>.Instance.SetStaminaNum(UserData.Stamina + 1);
 
                     SetTimeout.add( 1f,()=>{
-                        if(GameRuntimeData.levelMapType == LevelMapType.NormalType){
+                        if(GameRuntimeData.levelMapType == LevelMapType.TraditionalForest){
                             Debug.Log("打開關卡勝利");
                             UIManager.Instance.OpenWindow<LevelPassWindow>();
                         }else if(GameRuntimeData.levelMapType == LevelMapType.HallowmasType){

@@ -13,7 +13,7 @@ public class RankingListWindow : UIWindowBase {
     List<CharacterDataItem> rankList;
     public void Initialize(bool isGlobalRank) {
         // Without a connection only a hint is shown. The request below is still sent.
-        if(NetworkManager.Instance.networkState != SocketNetworkState.Connected)
+        if(NetworkManager.Instance.networkState != NetworkState.AldearyConnected)
         {
             GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "plaeaseConnectToServer");
         }

@@ -241,7 +241,7 @@ public class RoleChangeItem : MonoBehaviour {
                 {
                     GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "noDiamond");
                 }
-                else if (NetworkManager.Instance.networkState != SocketNetworkState.Connected || UserData.IsLoginSucess == false)
+                else if (GALMETOR.NetworkManager.Instance.networkState != NetworkState.AldearyConnected || UserData.IsLoginSucess == false)
                 {
                     GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "plaeaseConnectToServer");
                 }
@@ -260,7 +260,7 @@ public class RoleChangeItem : MonoBehaviour {
                 {
                     GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "noAD");
                 }
-                else if (NetworkManager.Instance.networkState != SocketNetworkState.Connected || UserData.IsLoginSucess == false)
+                else if (GALMETOR.NetworkManager.Instance.networkState != NetworkState.AldearyConnected || UserData.IsLoginSucess == false)
                 {
                     GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "plaeaseConnectToServer");
                 }

@@ -53,7 +53,7 @@ public class RoleChange_UnlockDialog : MonoBehaviour {
 		AudioManager.Instance.PlaySFX("button",-1,1,false);
 		// Unlocking needs both a live connection and a successful login, because the purchase is
 		// confirmed by the server.
-		if(NetworkManager.Instance.networkState != NetWorkState.ON || !UserData.IsLoginSucess) {
+		if(NetworkManager.Instance.networkState != NetworkState.AldearyConnected || !UserData.IsLoginSucess) {
 			GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, new object[1]{"plaeaseConnectToServer"});
 			return;
 		}

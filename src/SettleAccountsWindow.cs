@@ -135,7 +135,7 @@ public class SettleAccountsWindow : UIWindowBase
     {
         // Score submission and the rank request go out only when online; offline the player gets a
         // hint and the spinner stays.
-        if (NetworkManager.Instance.networkState == NetWorkState.ON)
+        if (NetworkManager.Instance.networkState == NetworkState.AldearyConnected)
         {
             var net = NetworkManager.Instance.GetMessageController<GameSettlementNet>();
             net.SendGameSettlementToServer();

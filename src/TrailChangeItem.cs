@@ -215,7 +215,7 @@ public class TrailChangeItem : MonoBehaviour
 						"noDiamond"
 					});
 				}
-				else if (GALMETOR.NetworkManager.Instance.networkState != NetworkState.REACHABLE || !UserData.IsLoginSucess)
+				else if (GALMETOR.NetworkManager.Instance.networkState != NetworkState.AldearyConnected || !UserData.IsLoginSucess)
 				{
 					GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, new object[]
 					{
@@ -236,7 +236,7 @@ public class TrailChangeItem : MonoBehaviour
 						"noAD"
 					});
 				}
-				else if (GALMETOR.NetworkManager.Instance.networkState != NetworkState.REACHABLE || !UserData.IsLoginSucess)
+				else if (GALMETOR.NetworkManager.Instance.networkState != NetworkState.AldearyConnected || !UserData.IsLoginSucess)
 				{
 					GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, new object[]
 					{

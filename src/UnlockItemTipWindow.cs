@@ -38,7 +38,7 @@ public class UnlockItemTipWindow : UIWindowBase
 		this.head_obj.SetActive(true);
 		this.trail_obj.SetActive(false);
 		string text = string.Empty;
-		if (unlockCondition.playerPartType == PlayerPartType.BaseHeadIcon)
+		if (unlockCondition.playerPartType == PlayerPartType.HeadIcon)
 		{
 			List<PlayerHeadIconConfig> config = ConfigDataManager.GetConfig<PlayerHeadIconConfig>();
 			// GetItemFromFieldValue results are used without a null check, so an id missing from
