@@ -1,0 +1,216 @@
+// Stand-in for Unity's UnityEngine.Object: fake null, Destroy, Instantiate (engine stand-in).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        int instanceId = ++nextId;
+        string objectName = "";
+        internal bool destroyed;
+
+        public string name { get => GetName(); set => SetName(value); }
+        internal virtual string GetName() => objectName;
+        internal virtual void SetName(string value) => objectName = value;
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() => instanceId;
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        static bool IsNull(Object o) => o is null || o.destroyed;
+        public static implicit operator bool(Object o) => !IsNull(o);
+        public static bool operator ==(Object a, Object b)
+        {
+            if (ReferenceEquals(a, b)) return true;
+            bool an = IsNull(a), bn = IsNull(b);
+            return an && bn;
+        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object o) => o is Object u ? this == u : (o == null && IsNull(this));
+        public override int GetHashCode() => instanceId;
+
+        // ---- destruction ----
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
+            if (obj is GameObject || obj is Component) Engine.ScheduleDestroy(obj, t);
+            else obj.destroyed = true;
+        }
+        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (IsNull(obj)) return;
+            if (obj is GameObject go) Engine.DestroyGameObject(go);
+            else if (obj is Transform) Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
+            else if (obj is Component c) Engine.DestroyComponent(c);
+            else obj.destroyed = true;
+        }
+        public static void DontDestroyOnLoad(Object target) { }
+
+        // ---- finding ----
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static Object FindObjectOfType(Type type)
+        {
+            var all = FindObjectsOfType(type);
+            return all.Length > 0 ? all[0] : null;
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var result = new List<Object>();
+            foreach (var go in Engine.SceneObjects)
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) result.Add(go);
+                foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) result.Add(c);
+            }
+            return result.ToArray();
+        }
+
+        // ---- instantiation ----
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
+        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
+            (T)Clone(original, parent, instantiateInWorldSpace, default, default, false);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Clone(original, null, false, position, rotation, true);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            (T)Clone(original, parent, false, position, rotation, true);
+        public static Object Instantiate(Object original) => Clone(original, null, false, default, default);
+        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, default, default);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
+            Clone(original, null, false, position, rotation, true);
+
+        static Object Clone(Object original, Transform parent, bool worldStays, Vector3 pos, Quaternion rot, bool place = false)
+        {
+            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
+            if (srcRoot == null)
+            {
+                var copy = (Object)original.MemberwiseClone();
+                copy.instanceId = ++nextId;
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var map = new Dictionary<Object, Object>();
+            var pairs = new List<(GameObject src, GameObject dst)>();
+            GameObject root = CloneTree(srcRoot, null, map, pairs);
+            root.name = srcRoot.name + "(Clone)";
+            foreach (var (src, dst) in pairs)
+                for (int i = 0; i < src.components.Count; i++)
+                    CopyFields(src.components[i], dst.components[i], map);
+            var t = root.transform;
+            if (parent != null) t.SetParentRaw(parent, worldStays);
+            if (place) { t.position = pos; t.rotation = rot; }
+            bool asset = parent != null && parent.gameObject.isAsset;
+            foreach (var (_, dst) in pairs) { dst.isAsset = asset; if (!asset) Engine.Register(dst); }
+            if (!asset && root.activeInHierarchy) Engine.Activate(root);
+            return map[original];
+        }
+
+        static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<(GameObject, GameObject)> pairs)
+        {
+            var dst = GameObject.CreateShell(src.name, src.transform.GetType());
+            dst.activeSelf = src.activeSelf; dst.tag = src.tag; dst.layer = src.layer;
+            map[src] = dst; map[src.transform] = dst.transform;
+            pairs.Add((src, dst));
+            for (int i = 1; i < src.components.Count; i++)
+            {
+                var sc = src.components[i];
+                var dc = (Component)Activator.CreateInstance(sc.GetType(), true);
+                dc.go = dst;
+                dst.components.Add(dc);
+                map[sc] = dc;
+            }
+            if (parent != null) dst.transform.AttachRaw(parent);
+            foreach (var child in src.transform.ChildList) CloneTree(child.gameObject, dst.transform, map, pairs);
+            return dst;
+        }
+
+        static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
+        static readonly Assembly engineAssembly = typeof(Object).Assembly;
+
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth = 0)
+        {
+            if (src is Behaviour sb) ((Behaviour)dst).enabledFlag = sb.enabledFlag;
+            foreach (var f in FieldsToCopy(src.GetType()))
+            {
+                var value = MapValue(f.GetValue(src), map, f.DeclaringType.Assembly != engineAssembly, depth);
+                if (value is UnityEventBase ev) ev.owner = dst;
+                f.SetValue(dst, value);
+            }
+        }
+
+        static FieldInfo[] FieldsToCopy(Type type)
+        {
+            lock (fieldCache)
+            {
+                if (fieldCache.TryGetValue(type, out var cached)) return cached;
+                var list = new List<FieldInfo>();
+                for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component)
+                     && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                {
+                    bool engine = t.Assembly == engineAssembly;
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                        if (!engine && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !IsSerializable(f.FieldType))) continue;
+                        list.Add(f);
+                    }
+                }
+                return fieldCache[type] = list.ToArray();
+            }
+        }
+
+        static bool IsSerializable(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && IsSerializable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(t.GetGenericArguments()[0]);
+            if (t.IsValueType) return t.Assembly == engineAssembly || t.IsDefined(typeof(SerializableAttribute));
+            return !t.IsAbstract && !t.IsInterface && !t.IsGenericTypeDefinition && t.IsDefined(typeof(SerializableAttribute), false)
+                   && !typeof(IDictionary).IsAssignableFrom(t);
+        }
+
+        static object MapValue(object v, Dictionary<Object, Object> map, bool user, int depth)
+        {
+            if (v == null) return null;
+            if (v is Object o) return map.TryGetValue(o, out var c) ? c : o;
+            var t = v.GetType();
+            if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
+            if (v is UnityEventBase) return Activator.CreateInstance(t, true);
+            if (v is Array a)
+            {
+                var n = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) n.SetValue(MapValue(a.GetValue(i), map, user, depth), i);
+                return n;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var l = (IList)Activator.CreateInstance(t);
+                foreach (var e in (IList)v) l.Add(MapValue(e, map, user, depth));
+                return l;
+            }
+            if (t.IsGenericType && (t.GetGenericTypeDefinition() == typeof(Dictionary<,>) || t.GetGenericTypeDefinition() == typeof(HashSet<>)))
+                return Activator.CreateInstance(t, v);
+            if (user && depth < 7 && IsSerializable(t))
+            {
+                var n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                var ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (ctor != null) n = ctor.Invoke(null);
+                CopyFields(v, n, map, depth + 1);
+                return n;
+            }
+            return v;
+        }
+    }
+
+    [Flags]
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+}
