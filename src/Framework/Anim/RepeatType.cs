@@ -1,0 +1,7 @@
+/// <summary>How often an AnimSystem animation runs.</summary>
+public enum RepeatType
+{
+    Once,
+    Loop,
+    PingPang,
+}

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Base of the config table rows (one row of Resources/Configs/&lt;Class&gt;.json).
+/// </summary>
+[Serializable]
+public class ConfigDataBase
+{
+}

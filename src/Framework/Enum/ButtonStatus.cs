@@ -1,0 +1,8 @@
+/// <summary>States of a HUD touch button.</summary>
+public enum ButtonStatus
+{
+    None,
+    Press,
+    Flicker,
+    CanClick,
+}

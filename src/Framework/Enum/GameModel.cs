@@ -1,0 +1,9 @@
+/// <summary>The game modes: endless run, mission levels, their replays, and PVP.</summary>
+public enum GameModel
+{
+    endlessModel,
+    missionModel,
+    playRecord_endless,
+    playRecord_mission,
+    PVPModel,
+}

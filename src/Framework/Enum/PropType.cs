@@ -1,0 +1,8 @@
+/// <summary>Power-ups of the run.</summary>
+public enum PropType
+{
+    Invincible,
+    Magnet,
+    MoreCoin,
+    Quickness,
+}

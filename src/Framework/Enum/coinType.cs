@@ -1,0 +1,6 @@
+/// <summary>Collectables of the map.</summary>
+public enum coinType
+{
+    coin,
+    diamond,
+}

@@ -1,0 +1,7 @@
+/// <summary>Direction of the swing force on the rope.</summary>
+public enum lineForceDir
+{
+    left,
+    right,
+    stop,
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// Plain singleton: one lazily created instance per type.
+/// </summary>
+public class Singleton<T> where T : class, new()
+{
+    private static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+                instance = new T();
+            return instance;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>Counts the gem pieces collected in a mission map and reports them (ItemCollectInfo: collected, total).</summary>
+public class ItemCollector : MonoBehaviour
+{
+    public static ItemCollector Instance;
+    public int total;
+    [System.NonSerialized]
+    public int collected;
+
+    private void Awake() { Instance = this; }
+
+    private void OnDestroy() { if (Instance == this) Instance = null; }
+
+    public void Collect()
+    {
+        collected++;
+        CheckAndSendNum();
+    }
+
+    public void CheckAndSendNum()
+    {
+        GlobalEvent.DispatchEvent(EventEnum.ItemCollectInfo, collected, total);
+    }
+}

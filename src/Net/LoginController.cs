@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using GALMETOR;
+using UnityEngine;
+
+/// <summary>
+/// Signs the player in to the game server with the device's account id, fills UserData, and once the lobby shows,
+/// opens SignInWindow (today's sign-in diamonds) and DiamondRewardsWindow (pending top-spot awards) as the player
+/// info of the login reports them.
+/// </summary>
+public static class LoginController
+{
+    private static string lastUid;
+    private static bool lobbyReady;
+    private static bool openingsDue;
+
+    public static void LinLogin(string playerUid)
+    {
+        lastUid = playerUid;
+        if (NetworkManager.Instance.networkState != NetworkState.AldearyConnected)
+        {
+            Debug.Log("LoginController: not connected, " + playerUid + " stays signed out");
+            return;
+        }
+        NetworkManager.Instance.GetMessageController<LoginMessageNet>().Login(playerUid, (ok) =>
+        {
+            if (!ok)
+            {
+                Debug.LogWarning("LoginController: the server refused the login of " + playerUid);
+                return;
+            }
+            UserData.IsLoginSucess = true;
+            Debug.Log("LoginController: signed in as " + UserData.ID + " (" + UserData.nickName + ")");
+            GlobalEvent.DispatchEvent(EventEnum.LoginSucess);
+            GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo);
+            openingsDue = true;
+            OpenAfterLogin();
+        });
+    }
+
+    /// <summary>Signs in again with the last account (reconnecting first when the connection is gone).</summary>
+    public static void Relogin()
+    {
+        if (string.IsNullOrEmpty(lastUid))
+        {
+            AdManager.GetInstence().DoLinLogin();
+            return;
+        }
+        if (NetworkManager.Instance.networkState != NetworkState.AldearyConnected)
+            NetworkManager.Instance.Connect();
+        LinLogin(lastUid);
+    }
+
+    /// <summary>Signs out: the game and the SDK forget the login.</summary>
+    public static void Logout()
+    {
+        UserData.IsLoginSucess = false;
+        lastUid = null;
+        openingsDue = false;
+        AdManager.GetInstence().LinIslogin = false;
+        AdManager.GetInstence().LinLoginTime = -20;
+    }
+
+    /// <summary>Plays without the server: nothing is sent until a login succeeds.</summary>
+    public static void SetOffLineState()
+    {
+        UserData.IsLoginSucess = false;
+        openingsDue = false;
+        Debug.Log("LoginController: offline");
+    }
+
+    /// <summary>A new start: the lobby is not shown yet.</summary>
+    public static void StartOfGame()
+    {
+        lobbyReady = false;
+        openingsDue = false;
+        SignInWindow.isOpen = false;
+    }
+
+    /// <summary>The start reached the lobby: due openings show now.</summary>
+    public static void LobbyShown()
+    {
+        lobbyReady = true;
+        OpenAfterLogin();
+    }
+
+    private static void OpenAfterLogin()
+    {
+        if (!lobbyReady || !openingsDue)
+            return;
+        openingsDue = false;
+        LoginMessageNet net = NetworkManager.Instance.GetMessageController<LoginMessageNet>();
+        Dictionary<string, object> info = net.lastInfo;
+        int signIn = NetWorkSendReceiveBase.Int(info, "SignInDiamond");
+        if (signIn > 0 && !SignInWindow.isOpen)
+        {
+            SignInWindow.isOpen = true;
+            UIManager.Instance.OpenWindow<SignInWindow>((win) => ((SignInWindow)win).Initialize(signIn));
+        }
+        int levelAward = NetWorkSendReceiveBase.Int(info, "LevelTopAward");
+        int endlessAward = NetWorkSendReceiveBase.Int(info, "EndlessTopAward");
+        if (levelAward + endlessAward > 0)
+        {
+            // The server credits the awards now; the window's close animation (UpdatePlayerInfo) shows them.
+            net.ClaimTopAward((credited) => UserData.DiamondNumber += credited);
+            UIManager.Instance.OpenWindow<DiamondRewardsWindow>((win) => ((DiamondRewardsWindow)win).Initialize(levelAward, endlessAward));
+        }
+    }
+}

@@ -1,0 +1,5 @@
+/// <summary>The result of a PVP match.</summary>
+public class PVPSettleAccountsWindow : UIWindowBase
+{
+
+}

@@ -1,0 +1,5 @@
+/// <summary>Chooses the player's head icon.</summary>
+public class PlayerHeadIconWindow : UIWindowBase
+{
+
+}

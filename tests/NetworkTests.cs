@@ -1,0 +1,125 @@
+// Issue 3: the stand-in server, the device's sign-in and the network layer, through LogoShow and the host.
+using System.Diagnostics;
+using System.Text.Json.Nodes;
+using GALMETOR;
+using UnityEngine;
+using Xunit;
+
+public class NetworkTests : GameTest
+{
+    protected override bool UseServer => true;
+
+    /// <summary>Steps frames (a little real time each, for the network threads) until cond holds.</summary>
+    static bool Until(Func<bool> cond, double seconds = 10)
+    {
+        var watch = Stopwatch.StartNew();
+        while (!cond())
+        {
+            if (watch.Elapsed.TotalSeconds > seconds) return false;
+            Engine.Step();
+            Thread.Sleep(1);
+        }
+        return true;
+    }
+
+    string SignedIn(string account)
+    {
+        Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", account);
+        Assert.True(Until(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
+        return account;
+    }
+
+    static void SignedInToday(string account) =>
+        StubServer.EditAccount(account, a => a.signInDate = StubServer.Today);
+
+    [Fact]
+    public void StartChecksResourcesThenTheLobbyShowsTheServersNicknameAndDiamonds()
+    {
+        SignedInToday("alice");
+        StubServer.EditAccount("alice", a => a.DiamondNumber = 77);
+        SignedIn("alice");
+        Assert.True(Until(() => Screen().Contains("  diamondText: 77")), Screen());
+        Assert.Equal("Runner_alice", UserData.nickName);
+        Assert.Contains("  nameText: Runner_ali", Screen()); // the lobby cuts names to 10 characters
+        Assert.Equal("2", File.ReadAllText(Path.Combine(DataPath, "versionInfo.txt")).Trim());
+        Assert.True(File.Exists(Path.Combine(DataPath, "res/notice.txt")));
+    }
+
+    [Fact]
+    public void FirstSignInOfTheDayOpensSignInWindowOnce()
+    {
+        SignedIn("bob");
+        Assert.True(Until(() => Screen().Contains("  T_diamondNum: " + StubServer.SignInDiamonds)), Screen());
+        Assert.Equal("", Tap("SignInWindow.Button_close"));
+        int expected = StubServer.StartDiamonds + StubServer.SignInDiamonds;
+        Assert.True(Until(() => !Screen().Contains("SignInWindow") && Screen().Contains("  diamondText: " + expected)), Screen());
+        Assert.Equal(expected, StubServer.GetAccount("bob").DiamondNumber);
+
+        Restart();
+        SignedIn("bob");
+        Assert.True(Until(() => Screen().Contains("  diamondText: " + expected)), Screen());
+        Wait(2);
+        Assert.DoesNotContain("SignInWindow", Screen());
+    }
+
+    [Fact]
+    public void TopSpotsGiveDiamondRewardsWindowWithBothAmounts()
+    {
+        // carol takes level 1's top spot from dave, and the endless top spot
+        foreach (var id in new[] { "dave", "carol" }) StubServer.Handle(new JsonObject { ["MC"] = 1, ["UID"] = id });
+        StubServer.Handle(new JsonObject { ["MC"] = 13, ["ID"] = "dave", ["levelID"] = 1, ["useTime"] = 40, ["getStarNum"] = 2 });
+        var took = StubServer.Handle(new JsonObject { ["MC"] = 13, ["ID"] = "carol", ["levelID"] = 1, ["useTime"] = 30, ["getStarNum"] = 3 });
+        Assert.Equal(StubServer.LevelTopAward, (int)took["awardDiamond"]);
+        StubServer.Handle(new JsonObject { ["MC"] = 14, ["ID"] = "carol", ["score"] = 900 });
+        SignedInToday("carol");
+        SignedIn("carol");
+        int sum = StubServer.LevelTopAward + StubServer.EndlessTopAward;
+        Assert.True(Until(() => Screen().Contains("  all_DiamondNumberText: X" + sum)), Screen());
+        Assert.Equal("", Tap("DiamondRewardsWindow.Button_close"));
+        Assert.True(Until(() => !Screen().Contains("DiamondRewardsWindow") && Screen().Contains("  diamondText: " + (StubServer.StartDiamonds + sum))), Screen());
+    }
+
+    [Fact]
+    public void ServerStoppedShowsTheHintOnceAndNetworkTapsOpenNothing()
+    {
+        StubServer.Stop();
+        Restart();
+        string hint = UILangLocalManager.GetText("FaildToConnectServer");
+        int shows = 0;
+        bool shown = false;
+        for (int i = 0; i < 600; i++)
+        {
+            Engine.Step();
+            bool now = Screen().Contains(hint);
+            if (now && !shown) shows++;
+            shown = now;
+        }
+        Assert.Equal(1, shows);
+        Assert.Equal(NetworkState.FaildToConnect, NetworkManager.Instance.networkState);
+        Assert.Equal("", Tap("ShowPlayModelWindow.Button_Stamina"));
+        Wait(1);
+        Assert.DoesNotContain("StaminaStoreWindow", Screen());
+    }
+
+    [Fact]
+    public void ServerRefusesShortPurchasesForgedReceiptsAndUnknownAccounts()
+    {
+        SignedInToday("erin");
+        SignedIn("erin");
+        bool? stamina = null, skin = null, pack = null, ad = null;
+        NetworkManager.Instance.GetMessageController<StaminaChangeNet>().BuyStamina(5, 500, r => stamina = r);
+        NetworkManager.Instance.GetMessageController<RoleChangeNet>().UnlockRoleAction(3, 101, 2, r => skin = r);
+        NetworkManager.Instance.GetMessageController<DiamondStoreNet>().BuyDiamond("diamond_pack_4", "{\"productId\":\"diamond_pack_1\"}", r => pack = r);
+        Assert.True(Until(() => stamina != null && skin != null && pack != null));
+        Assert.False(stamina.Value);
+        Assert.False(skin.Value);
+        Assert.False(pack.Value);
+        Assert.Equal(StubServer.StartDiamonds, StubServer.GetAccount("erin").DiamondNumber);
+
+        UserData.ID = "ghost";
+        NetworkManager.Instance.GetMessageController<ADWatchNet>().AdFinished((ok, n) => ad = ok);
+        Assert.True(Until(() => ad != null));
+        Assert.False(ad.Value);
+        Assert.Null(StubServer.GetAccount("ghost"));
+    }
+}
