@@ -253,7 +253,7 @@ public class GameLogicManager : MonoBehaviour
     public void startPlayRecord_mission()
     {
         SDKManager.Instance.LogEvent("开始观看回放", string.Empty);
-        MapManager.instance.Init(0);
+        MapManager.instance.Init(GameRuntimeData.levelMapModelInfo.mapID);
         MapManager.instance.gameStart();
         this.Player.reset(MapManager.instance.getMissionStartPos());
         monster.reset(false);
@@ -600,7 +600,7 @@ public class GameLogicManager : MonoBehaviour
 
     public void calcDistance()
     {
-        if (this.Player.transform.localPosition.x > this.currentPlayerPos)
+        if (this.Player.transform.position.x > this.currentPlayerPos)
         {
             this.currentPlayerPos = this.Player.transform.position.x;
             // Distance is the furthest x reached, divided by 10 and truncated. Example: 1234.7

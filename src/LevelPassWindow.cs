@@ -332,6 +332,7 @@ public class LevelPassWindow : UIWindowBase
 
         yield return new WaitForSeconds(0.4f);
         buttons.SetActive(true);
+        if (levalData.levelID == showEvaluateDialogWindowLevelConf.value) UIManager.Instance.OpenWindow<EvaluateDialogWindow>();
 
         if (GameRuntimeData.unlockItem != null)
         {

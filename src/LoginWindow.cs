@@ -41,7 +41,10 @@ public class LoginWindow : UIWindowBase
         {
             this.LoginSucess(new object[0]);
         }
+        else if (isAutoLogin) Button_Login();
     }
+
+    public void Button_Login() { AdManager.GetInstence().DoLinLogin(); }
 
     protected override void OnShowWindowEnd()
     {
@@ -61,5 +64,6 @@ public class LoginWindow : UIWindowBase
 
     private void LoginSucess(params object[] pars)
     {
+        UIManager.Instance.HideWindow(this, () => UIManager.Instance.OpenWindow<ShowPlayModelWindow>());
     }
 }

@@ -39,7 +39,7 @@ public class RankingListWindow : UIWindowBase {
 
     }
 
-    protected override void OnShowWindowEnd()
+    protected override void OnShowWindow()
     {
         GlobalEvent.AddEvent(EventEnum.UpdateRankListGlobal, UpdateRankListGlobal);
         GlobalEvent.AddEvent(EventEnum.UpdateRankListMyFriends, UpdateRankListFriends);

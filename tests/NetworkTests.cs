@@ -50,6 +50,8 @@ public class NetworkTests : GameTest
     {
         SignedIn("bob");
         Assert.True(Until(() => Screen().Contains("  T_diamondNum: " + StubServer.SignInDiamonds)), Screen());
+        Wait(1);
+        Assert.Contains("  diamondText: " + StubServer.StartDiamonds, Screen());
         Assert.Equal("", Tap("SignInWindow.Button_close"));
         int expected = StubServer.StartDiamonds + StubServer.SignInDiamonds;
         Assert.True(Until(() => !Screen().Contains("SignInWindow") && Screen().Contains("  diamondText: " + expected)), Screen());

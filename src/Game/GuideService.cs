@@ -54,8 +54,9 @@ public class GuideService
         isGuide = false;
         PlayerPrefs.SetInt(DoneKey, 1);
         GlobalEvent.DispatchEvent(EventEnum.GuideTouchUICommand, UILangLocalManager.GetText("guideEnd"), 0, (int)ButtonStatus.None, true);
-        SetTimeout.add(1.5f, () => CameraFade.Instance.FadeInToOut(0.3f, 0.3f, 0.3f, () =>
+        SetTimeout.add(2f, () => CameraFade.Instance.FadeInToOut(0.3f, 0.3f, 0.3f, () =>
         {
+            GlobalEvent.DispatchEvent(EventEnum.GuideTouchUICommand, string.Empty, 0, (int)ButtonStatus.None, true);
             UIManager.Instance.HideAllWindow();
             GameLogicManager.instance.GamePlay();
             GameLogicManager.instance.currentGameModel = GameModel.endlessModel;

@@ -29,7 +29,7 @@ public class MapManager : MonoBehaviour
         public List<MapData> segments = new List<MapData>();
     }
 
-    public const float pickRadius = 80f, magnetRadius = 400f;
+    public const float pickRadius = 120f, magnetRadius = 400f;
     public static MapManager instance;
     /// <summary>Height of the rope hooks of the current map.</summary>
     public float ceiling = 1000f;
@@ -44,6 +44,8 @@ public class MapManager : MonoBehaviour
     GameObject endPoint, collector;
 
     private void Awake() { instance = this; }
+
+    private void Start() { if (current == null) Init(); }
 
     static MapData Load(string file)
     {
@@ -90,6 +92,7 @@ public class MapManager : MonoBehaviour
 
     public void gameStart()
     {
+        if (current == null) Init();
         Player p = GameLogicManager.instance.player;
         maxX = startX = p != null ? p.transform.position.x : 0;
         lastScore = -1;

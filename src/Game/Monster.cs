@@ -94,5 +94,8 @@ public class Monster : MonoBehaviour
         if (p.m_propService.IsActive(PropType.Invincible)) pos.x = Mathf.Min(pos.x, px - machineSize);
         pos.y = p.transform.position.y;
         transform.position = pos;
+        TouchControllUIWindow win = UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>();
+        if (win != null && win.mapTips != null && win.mapTips.monstorDistance != null)
+            win.mapTips.monstorDistance.text = (int)((px - pos.x - machineSize) / 10) + "m";
     }
 }

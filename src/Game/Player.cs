@@ -123,7 +123,7 @@ public class Player : MonoBehaviour
             m_propService.Tick(Time.deltaTime);
     }
 
-    /// <summary>Runs before the engine integrates the body: reel, hold the rope's length, swing, hurry.</summary>
+    /// <summary>Runs before the engine integrates the body: reel, hold the rope's length, swing; off the rope, hurry.</summary>
     private void FixedUpdate()
     {
         if (isDie || isStartState) return;
@@ -146,9 +146,12 @@ public class Player : MonoBehaviour
             else if (swingDir == lineForceDir.left) v -= tangent * swingForce * dt;
             transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(d.x, -d.y) * Mathf.Rad2Deg);
         }
-        else if (swingDir != lineForceDir.stop)
-            v.x += (swingDir == lineForceDir.right ? 1 : -1) * swingForce * dt;
-        if (m_propService.IsActive(PropType.Quickness) && v.x < quickSpeed) v.x = quickSpeed;
+        else
+        {
+            if (swingDir != lineForceDir.stop) v.x += (swingDir == lineForceDir.right ? 1 : -1) * swingForce * dt;
+            // quickness: flying off the rope, at least quickSpeed forward
+            if (m_propService.IsActive(PropType.Quickness) && v.x < quickSpeed) v.x = quickSpeed;
+        }
         rigidBody2D.velocity = v;
     }
 

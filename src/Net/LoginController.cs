@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Signs the player in to the game server with the device's account id, fills UserData, and once the lobby shows,
 /// opens SignInWindow (today's sign-in diamonds) and DiamondRewardsWindow (pending top-spot awards) as the player
-/// info of the login reports them.
+/// info reports them (after the lobby's own player info, so that closing them is what brings the diamonds).
 /// </summary>
 public static class LoginController
 {
@@ -76,10 +76,15 @@ public static class LoginController
         SignInWindow.isOpen = false;
     }
 
-    /// <summary>The start reached the lobby: due openings show now.</summary>
+    /// <summary>The start reached the lobby: due openings show with the lobby's player info (or the login's, if later).</summary>
     public static void LobbyShown()
     {
         lobbyReady = true;
+    }
+
+    /// <summary>A player info answer of the server (LoginMessageNet).</summary>
+    public static void OnPlayerInfo()
+    {
         OpenAfterLogin();
     }
 

@@ -27,6 +27,8 @@ public class LoginMessageNet : NetWorkSendReceiveBase
                 ApplyPlayerInfo(answer);
             if (callBack != null)
                 callBack();
+            if (Ok(answer))
+                LoginController.OnPlayerInfo();
         });
     }
 

@@ -17,12 +17,15 @@ public class NetWorkSendReceiveBase
         Send(data);
     }
 
+    /// <summary>True while a local stand-in answers this controller instead of the server (PVPTestModel in test mode).</summary>
+    protected virtual bool AnsweredLocally { get { return false; } }
+
     /// <summary>Sends data under message code mc; onAnswer gets the answer on the main thread.</summary>
     protected bool Send(int mc, Dictionary<string, object> data, Action<Dictionary<string, object>> onAnswer)
     {
         data["MC"] = mc;
         NetworkManager.Instance.Register(mc, this);
-        if (!Send(data))
+        if (!AnsweredLocally && !Send(data))
             return false;
         Queue<Action<Dictionary<string, object>>> q;
         if (!pending.TryGetValue(mc, out q))

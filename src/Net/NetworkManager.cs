@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
@@ -37,10 +35,14 @@ namespace GALMETOR
             TextAsset text = Resources.Load<TextAsset>(Config.configsJsonFileResourcePath + "/" + Config.protocolConfigJsonFileName);
             Dictionary<string, object> conf = text == null ? null : MiniJSON.Json.Deserialize(text.text) as Dictionary<string, object>;
             if (conf == null)
-                return;
+                conf = new Dictionary<string, object>();
             if (conf.ContainsKey("host")) host = conf["host"].ToString();
             if (conf.ContainsKey("port")) port = Convert.ToInt32(conf["port"]);
             if (conf.ContainsKey("cdn")) cdnUrl = conf["cdn"].ToString().TrimEnd('/');
+            // GAME_SERVER_PORT / GAME_CDN_PORT (the stand-in server's settings) override the ports.
+            int p;
+            if (int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out p)) port = p;
+            if (int.TryParse(Environment.GetEnvironmentVariable("GAME_CDN_PORT"), out p)) cdnUrl = "http://" + host + ":" + p;
         }
 
         /// <summary>Connects to the game server; on failure networkState is FaildToConnect.</summary>
@@ -161,7 +163,7 @@ namespace GALMETOR
             {
                 lock (w)
                 {
-                    w.WriteLine(ToJson(data));
+                    w.WriteLine(MiniJSON.Json.Serialize(data));
                     w.Flush();
                 }
                 return true;
@@ -187,61 +189,6 @@ namespace GALMETOR
             if (!controllers.TryGetValue(typeof(T), out c))
                 controllers[typeof(T)] = c = new T();
             return (T)c;
-        }
-
-        /// <summary>Writes strings, numbers, bools, null, dictionaries and lists as JSON.</summary>
-        public static string ToJson(object value)
-        {
-            StringBuilder sb = new StringBuilder();
-            Write(sb, value);
-            return sb.ToString();
-        }
-
-        private static void Write(StringBuilder sb, object v)
-        {
-            if (v == null) sb.Append("null");
-            else if (v is string || v is Enum) WriteString(sb, v.ToString());
-            else if (v is bool) sb.Append((bool)v ? "true" : "false");
-            else if (v is IDictionary)
-            {
-                sb.Append('{');
-                bool first = true;
-                foreach (DictionaryEntry kv in (IDictionary)v)
-                {
-                    if (!first) sb.Append(',');
-                    first = false;
-                    WriteString(sb, kv.Key.ToString());
-                    sb.Append(':');
-                    Write(sb, kv.Value);
-                }
-                sb.Append('}');
-            }
-            else if (v is IEnumerable)
-            {
-                sb.Append('[');
-                bool first = true;
-                foreach (object o in (IEnumerable)v)
-                {
-                    if (!first) sb.Append(',');
-                    first = false;
-                    Write(sb, o);
-                }
-                sb.Append(']');
-            }
-            else if (v is IConvertible) sb.Append(Convert.ToString(v, CultureInfo.InvariantCulture));
-            else WriteString(sb, v.ToString());
-        }
-
-        private static void WriteString(StringBuilder sb, string s)
-        {
-            sb.Append('"');
-            foreach (char ch in s)
-            {
-                if (ch == '"' || ch == '\\') sb.Append('\\').Append(ch);
-                else if (ch < ' ') sb.Append("\\u").Append(((int)ch).ToString("x4"));
-                else sb.Append(ch);
-            }
-            sb.Append('"');
         }
     }
 }

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class PVPMatchNet : NetWorkSendReceiveBase
 {
+    protected override bool AnsweredLocally { get { return UserData.TestModel; } }
+
     public void StartMatching(int diamondNum, int playerID, CallBack<Dictionary<string, object>> callBack)
     {
         Send(17, Msg("diamondNum", diamondNum, "playerID", playerID), (answer) =>

@@ -151,7 +151,7 @@ public class GameLevelChooseWindow : UIWindowBase
         button_play.SetActive(l != null && !l.isLock && chosen != null && chosen.levelData.levelID == levelID);
     }
 
-    /// <summary>Starts the chosen level as LevelPassWindow.Button_NextLevel does.</summary>
+    /// <summary>Starts the chosen level as LevelPassWindow.Button_NextLevel does (the map first: the HUD looks for the player).</summary>
     public void Button_play()
     {
         if (chosen == null || chosen.levelData.isLock || CameraFade.Instance.isFading) return;
@@ -170,12 +170,12 @@ public class GameLevelChooseWindow : UIWindowBase
                 GameRuntimeData.levelMapType = MapType;
                 GameRuntimeData.levelMapModelInfo = LevelMapController.Instance.GetMapLevelData(MapType, id);
                 GameLogicManager.instance.currentGameModel = GameModel.missionModel;
-                if (!GuideService.getInstance().JudgeIsStartGuide())
+                GameLogicManager.instance.GameStart();
+                if (!GuideService.isGuide)
                 {
                     UIManager.Instance.OpenWindow<TouchControllUIWindow>();
                     GameLogicManager.instance.StartLevelTimer();
                 }
-                GameLogicManager.instance.GameStart();
             });
         });
     }

@@ -58,12 +58,12 @@ namespace com.unity3d.player
             Debug.Log("device: pay " + goodsId + " " + goodsName + " " + money + (Paid ? " (paid)" : " (not paid)"));
             if (!Paid)
             {
-                Engine.Post(() => { if (IABPayManager.cancelPayCallBack_Delegate != null) IABPayManager.cancelPayCallBack_Delegate("cancelled"); });
+                Engine.Post(() => IABPayManager.PayCancelled(goodsId));
                 return;
             }
             string receipt = "{\"productId\":\"" + goodsId + "\",\"orderId\":\"order-" + (++orderCount) + "\"}";
             Answer("OnPayComplate");
-            Engine.Post(() => { if (IABPayManager.payInfoBack_Delegate != null) IABPayManager.payInfoBack_Delegate(goodsId, receipt); });
+            Engine.Post(() => IABPayManager.PayComplete(goodsId, receipt));
         }
 
         private static void Answer(string method, string arg = null)

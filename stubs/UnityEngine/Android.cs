@@ -4,42 +4,22 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
         internal readonly Type type;
-        internal readonly object target;
+        readonly object target;
         readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            this.className = className;
-            type = FindType(className);
-            if (type == null) { Debug.LogWarning("AndroidJava: no class " + className); return; }
-            try { target = Activator.CreateInstance(type, Unwrap(args ?? new object[0])); }
-            catch (Exception e) { Debug.LogWarning("AndroidJava: cannot create " + className + ": " + (e.InnerException ?? e).Message); }
-        }
         internal AndroidJavaObject(Type type, object target, string className) { this.type = type; this.target = target; this.className = className; }
 
-        internal static Type FindType(string name)
-        {
-            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                var t = a.GetType(name, false);
-                if (t != null) return t;
-            }
-            return null;
-        }
-
-        static object[] Unwrap(object[] args) => Array.ConvertAll(args, a => a is AndroidJavaObject j ? j.target : a);
-
-        object Invoke(string method, object[] args, bool isStatic)
+        /// <summary>The public method of that name whose parameters take the arguments (converted); missing: a warning, default.</summary>
+        object Invoke(string method, object[] args)
         {
             if (type == null) { Debug.LogWarning("AndroidJava: no class " + className + " for " + method); return null; }
-            args = Unwrap(args ?? new object[0]);
-            foreach (var m in type.GetMethods(Any))
+            args = Array.ConvertAll(args ?? new object[0], a => a is AndroidJavaObject j ? j.target : a);
+            foreach (var m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
             {
-                if (m.Name != method || !m.IsStatic && (isStatic || target == null)) continue;
+                if (m.Name != method || !m.IsStatic && target == null) continue;
                 var ps = m.GetParameters();
                 if (ps.Length != args.Length) continue;
                 var conv = new object[args.Length];
@@ -64,47 +44,22 @@ namespace UnityEngine
         static T Wrap<T>(object value)
         {
             if (value is T same) return same;
-            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
-                return value == null ? default : (T)(object)new AndroidJavaObject(value.GetType(), value, value.GetType().FullName);
             if (value == null) return default;
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(value.GetType(), value, value.GetType().FullName);
             try { return (T)Convert.ChangeType(value, typeof(T)); }
             catch { Debug.LogWarning("AndroidJava: cannot convert " + value.GetType().Name + " to " + typeof(T).Name); return default; }
         }
 
-        object Member(string name, bool isStatic)
+        public void Call(string methodName, params object[] args) => Invoke(methodName, args);
+        public T Call<T>(string methodName, params object[] args) => Wrap<T>(Invoke(methodName, args));
+        /// <summary>A public static field or property, wrapped.</summary>
+        public T GetStatic<T>(string fieldName)
         {
-            var flags = BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance);
-            var f = type?.GetField(name, flags);
-            if (f != null) return f.GetValue(isStatic ? null : target);
-            var p = type?.GetProperty(name, flags);
-            if (p != null) return p.GetValue(isStatic ? null : target);
-            Debug.LogWarning("AndroidJava: no field " + name + " on " + className);
-            return null;
+            var f = type?.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
+            var p = f == null ? type?.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static) : null;
+            if (f == null && p == null) { Debug.LogWarning("AndroidJava: no field " + fieldName + " on " + className); return default; }
+            return Wrap<T>(f != null ? f.GetValue(null) : p.GetValue(null));
         }
-        void SetMember(string name, object value, bool isStatic)
-        {
-            var flags = BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance);
-            value = value is AndroidJavaObject j ? j.target : value;
-            var f = type?.GetField(name, flags);
-            if (f != null) { f.SetValue(isStatic ? null : target, value); return; }
-            var p = type?.GetProperty(name, flags);
-            if (p != null) p.SetValue(isStatic ? null : target, value);
-            else Debug.LogWarning("AndroidJava: no field " + name + " on " + className);
-        }
-
-        public void Call(string methodName, params object[] args) => Invoke(methodName, args, false);
-        public T Call<T>(string methodName, params object[] args) => Wrap<T>(Invoke(methodName, args, false));
-        public void CallStatic(string methodName, params object[] args) => Invoke(methodName, args, true);
-        public T CallStatic<T>(string methodName, params object[] args) => Wrap<T>(Invoke(methodName, args, true));
-        public T Get<T>(string fieldName) => Wrap<T>(Member(fieldName, false));
-        public void Set<T>(string fieldName, T val) => SetMember(fieldName, val, false);
-        public T GetStatic<T>(string fieldName) => Wrap<T>(Member(fieldName, true));
-        public void SetStatic<T>(string fieldName, T val) => SetMember(fieldName, val, true);
-        public IntPtr GetRawObject() => IntPtr.Zero;
-        public IntPtr GetRawClass() => IntPtr.Zero;
-        /// <summary>Stand-in: the .NET object behind this wrapper.</summary>
-        public object Target => target;
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -113,19 +68,15 @@ namespace UnityEngine
         {
             if (type == null) Debug.LogWarning("AndroidJava: no class " + className);
         }
-    }
 
-    /// <summary>A .NET object handed to the device stand-in as a Java interface implementation.</summary>
-    public class AndroidJavaProxy
-    {
-        public readonly string javaInterface;
-        public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
-        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
+        static Type FindType(string name)
         {
-            var m = GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-            if (m == null) { Debug.LogWarning("AndroidJavaProxy: no method " + methodName); return null; }
-            var r = Engine.Call(this, m, args);
-            return r == null ? null : r as AndroidJavaObject ?? new AndroidJavaObject(r.GetType(), r, r.GetType().FullName);
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var t = a.GetType(name, false);
+                if (t != null) return t;
+            }
+            return null;
         }
     }
 }

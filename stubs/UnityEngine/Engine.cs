@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public const float FrameStep = 0.02f;
         public static int FrameCount => Time.frameCount;
-        /// <summary>Called by Reset (E2's Resources registers its cache clearing here).</summary>
-        internal static Action ResetHooks;
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -36,13 +34,12 @@ namespace UnityEngine
                 ForEachRunning(m => m.FixedUpdate);
                 foreach (var go in objects.ToArray())
                     if (go.activeInHierarchy) foreach (var c in go.components.ToArray()) if (c is Rigidbody2D rb) rb.Integrate(Time.deltaTime);
-                RunCoroutines(Phase.Fixed);
             }
             ForEachRunning(m => m.Update);
             RunInvokes();
-            RunCoroutines(Phase.Update);
+            RunCoroutines(false);
             ForEachRunning(m => m.LateUpdate);
-            RunCoroutines(Phase.EndOfFrame);
+            RunCoroutines(true);
             RunDestroys();
             objects.RemoveAll(g => g.destroyed || g.isAsset);
         }
@@ -54,7 +51,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
             Time.ResetClock();
             Input.ResetState();
-            ResetHooks?.Invoke();
+            Resources.ClearCache();
         }
 
         static void Guard(Action a)
@@ -155,7 +152,7 @@ namespace UnityEngine
             foreach (var c in go.components.ToArray())
             {
                 DeactivateComponent(c);
-                if (c is MonoBehaviour mb) StopCoroutines(mb, _ => true);
+                if (c is MonoBehaviour mb) StopCoroutines(mb);
             }
             foreach (var child in go.transform.children.ToArray()) if (child.go.activeSelf) Deactivate(child.go);
         }
@@ -173,7 +170,7 @@ namespace UnityEngine
                         if (!c.running || c.started || c.destroyed) continue;
                         c.started = again = true;
                         var m = MagicOf(c.GetType()).Start;
-                        if (m != null && Call(c, m) is IEnumerator e && c is MonoBehaviour mb && !mb.destroyed) StartCoroutine(mb, e, "Start");
+                        if (m != null && Call(c, m) is IEnumerator e && c is MonoBehaviour mb && !mb.destroyed) StartCoroutine(mb, e);
                     }
                 }
             }
@@ -226,7 +223,7 @@ namespace UnityEngine
 
         static void Forget(Component c)
         {
-            if (c is MonoBehaviour mb) { StopCoroutines(mb, _ => true); CancelInvokes(mb, null); }
+            if (c is MonoBehaviour mb) { StopCoroutines(mb); CancelInvokes(mb); }
             if (c.awoken && !c.destroyed)
             {
                 var m = MagicOf(c.GetType()).OnDestroy;
@@ -244,9 +241,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        enum Phase { Fixed, Update, EndOfFrame }
-
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (owner.destroyed || owner.go == null || !owner.go.activeInHierarchy)
@@ -254,7 +249,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, method = method };
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Advance(c);
             return c;
@@ -303,38 +298,33 @@ namespace UnityEngine
             if (c.nested != null) Stop(c.nested);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var c in coroutines.ToArray()) if (c.owner == (object)owner && !c.done && which(c)) Stop(c);
+            foreach (var c in coroutines.ToArray()) if (c.owner == (object)owner && !c.done) Stop(c);
         }
 
-        static void RunCoroutines(Phase phase)
+        static void RunCoroutines(bool endOfFrame)
         {
             foreach (var c in coroutines.ToArray())
             {
                 if (c.done) continue;
                 if (c.owner.destroyed || c.owner.go == null || !c.owner.go.activeInHierarchy) { Stop(c); continue; }
-                bool ready;
-                switch (c.current)
+                bool ready = c.current switch
                 {
-                    case Coroutine _: ready = false; break;
-                    case WaitForEndOfFrame _: ready = phase == Phase.EndOfFrame; break;
-                    case WaitForFixedUpdate _: ready = phase == Phase.Fixed; break;
-                    case WaitForSeconds _: ready = phase == Phase.Update && c.frame < Time.frameCount && Time.timeD >= c.until - 1e-6; break;
-                    default: ready = phase == Phase.Update && c.frame < Time.frameCount; break;
-                }
+                    Coroutine _ => false,
+                    WaitForEndOfFrame _ => endOfFrame,
+                    WaitForSeconds _ => !endOfFrame && c.frame < Time.frameCount && Time.timeD >= c.until - 1e-6,
+                    _ => !endOfFrame && c.frame < Time.frameCount,
+                };
                 if (ready) { c.current = null; Advance(c); }
             }
             coroutines.RemoveAll(c => c.done);
         }
 
         // ---- Invoke ----
-        sealed class InvokeEntry
-        {
-            public MonoBehaviour owner; public MethodInfo method; public double time; public float repeat; public bool cancelled;
-        }
+        sealed class InvokeEntry { public MonoBehaviour owner; public MethodInfo method; public double time; public bool cancelled; }
 
-        internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
         {
             var m = FindMethod(owner.GetType(), name, null);
             if (m == null || m.GetParameters().Length != 0)
@@ -342,16 +332,13 @@ namespace UnityEngine
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
                 return;
             }
-            invokes.Add(new InvokeEntry { owner = owner, method = m, time = Time.timeD + delay, repeat = repeat });
+            invokes.Add(new InvokeEntry { owner = owner, method = m, time = Time.timeD + delay });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string name)
+        static void CancelInvokes(MonoBehaviour owner)
         {
-            foreach (var e in invokes) if (e.owner == (object)owner && (name == null || e.method.Name == name)) e.cancelled = true;
+            foreach (var e in invokes) if (e.owner == (object)owner) e.cancelled = true;
         }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            invokes.Exists(e => !e.cancelled && e.owner == (object)owner && (name == null || e.method.Name == name));
 
         static void RunInvokes()
         {
@@ -359,7 +346,7 @@ namespace UnityEngine
             {
                 if (e.cancelled || e.owner.destroyed) { e.cancelled = true; continue; }
                 if (Time.timeD < e.time - 1e-6) continue;
-                if (e.repeat > 0) e.time += e.repeat; else e.cancelled = true;
+                e.cancelled = true;
                 Call(e.owner, e.method);
             }
             invokes.RemoveAll(e => e.cancelled);
@@ -373,7 +360,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal Coroutine waiter, nested;
         internal object current;
         internal double until;
@@ -388,45 +374,4 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double until;
-        float wait;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public float waitTime { get => wait; set { wait = value; until = Time.realtimeD + value; } }
-        public override bool keepWaiting => Time.realtimeD < until - 1e-6;
-    }
-
-    /// <summary>Loads finish at once in the stand-in.</summary>
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-        public float progress => 1f;
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-#pragma warning disable 67
-        public event Action<AsyncOperation> completed;
-#pragma warning restore 67
-    }
 }

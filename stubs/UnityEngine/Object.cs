@@ -17,77 +17,43 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => objectName;
         internal virtual void SetName(string value) => objectName = value;
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => instanceId;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         static bool IsNull(Object o) => o is null || o.destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
-        public static bool operator ==(Object a, Object b)
-        {
-            if (ReferenceEquals(a, b)) return true;
-            bool an = IsNull(a), bn = IsNull(b);
-            return an && bn;
-        }
+        public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || IsNull(a) && IsNull(b);
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object u ? this == u : (o == null && IsNull(this));
         public override int GetHashCode() => instanceId;
 
-        // ---- destruction ----
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj)) return;
-            if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
-            if (obj is GameObject || obj is Component) Engine.ScheduleDestroy(obj, t);
+            if (obj is Transform) Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
+            else if (obj is GameObject || obj is Component) Engine.ScheduleDestroy(obj, t);
             else obj.destroyed = true;
         }
-        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (IsNull(obj)) return;
-            if (obj is GameObject go) Engine.DestroyGameObject(go);
-            else if (obj is Transform) Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
-            else if (obj is Component c) Engine.DestroyComponent(c);
-            else obj.destroyed = true;
-        }
-        public static void DontDestroyOnLoad(Object target) { }
 
-        // ---- finding ----
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type)
+        /// <summary>The first active scene object or component of the type.</summary>
+        public static T FindObjectOfType<T>() where T : Object
         {
-            var all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var result = new List<Object>();
             foreach (var go in Engine.SceneObjects)
             {
                 if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) result.Add(go);
-                foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) result.Add(c);
+                if (go is T g) return g;
+                foreach (var c in go.components) if (c is T t && !c.destroyed) return t;
             }
-            return result.ToArray();
+            return null;
         }
 
-        // ---- instantiation ----
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
+        // ---- instantiation: a deep copy of the GameObject hierarchy, references inside it pointing at the copies ----
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
-            (T)Clone(original, parent, instantiateInWorldSpace, default, default, false);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Clone(original, null, false, position, rotation, true);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Clone(original, parent, false, position, rotation, true);
-        public static Object Instantiate(Object original) => Clone(original, null, false, default, default);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Clone(original, null, false, position, rotation, true);
+            (T)Clone(original, parent, instantiateInWorldSpace);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3 pos, Quaternion rot, bool place = false)
+        static Object Clone(Object original, Transform parent, bool worldStays)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
@@ -105,9 +71,7 @@ namespace UnityEngine
             foreach (var (src, dst) in pairs)
                 for (int i = 0; i < src.components.Count; i++)
                     CopyFields(src.components[i], dst.components[i], map);
-            var t = root.transform;
-            if (parent != null) t.SetParentRaw(parent, worldStays);
-            if (place) { t.position = pos; t.rotation = rot; }
+            if (parent != null) root.transform.SetParentRaw(parent, worldStays);
             bool asset = parent != null && parent.gameObject.isAsset;
             foreach (var (_, dst) in pairs) { dst.isAsset = asset; if (!asset) Engine.Register(dst); }
             if (!asset && root.activeInHierarchy) Engine.Activate(root);
@@ -117,7 +81,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<(GameObject, GameObject)> pairs)
         {
             var dst = GameObject.CreateShell(src.name, src.transform.GetType());
-            dst.activeSelf = src.activeSelf; dst.tag = src.tag; dst.layer = src.layer;
+            dst.activeSelf = src.activeSelf; dst.tag = src.tag;
             map[src] = dst; map[src.transform] = dst.transform;
             pairs.Add((src, dst));
             for (int i = 1; i < src.components.Count; i++)
@@ -129,7 +93,7 @@ namespace UnityEngine
                 map[sc] = dc;
             }
             if (parent != null) dst.transform.AttachRaw(parent);
-            foreach (var child in src.transform.ChildList) CloneTree(child.gameObject, dst.transform, map, pairs);
+            foreach (var child in src.transform.children) CloneTree(child.gameObject, dst.transform, map, pairs);
             return dst;
         }
 
@@ -141,12 +105,11 @@ namespace UnityEngine
             if (src is Behaviour sb) ((Behaviour)dst).enabledFlag = sb.enabledFlag;
             foreach (var f in FieldsToCopy(src.GetType()))
             {
-                var value = MapValue(f.GetValue(src), map, f.DeclaringType.Assembly != engineAssembly, depth);
-                if (value is UnityEventBase ev) ev.owner = dst;
-                f.SetValue(dst, value);
+                f.SetValue(dst, MapValue(f.GetValue(src), map, f.DeclaringType.Assembly != engineAssembly, depth));
             }
         }
 
+        /// <summary>Engine types: all their fields; game types: serialized ones (public or [SerializeField]).</summary>
         static FieldInfo[] FieldsToCopy(Type type)
         {
             lock (fieldCache)
@@ -183,7 +146,7 @@ namespace UnityEngine
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var c) ? c : o;
             var t = v.GetType();
-            if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
+            if (t.IsValueType || v is string) return v;
             if (v is UnityEventBase) return Activator.CreateInstance(t, true);
             if (v is Array a)
             {
@@ -201,16 +164,12 @@ namespace UnityEngine
                 return Activator.CreateInstance(t, v);
             if (user && depth < 7 && IsSerializable(t))
             {
-                var n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
                 var ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-                if (ctor != null) n = ctor.Invoke(null);
+                var n = ctor != null ? ctor.Invoke(null) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
                 CopyFields(v, n, map, depth + 1);
                 return n;
             }
             return v;
         }
     }
-
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 }

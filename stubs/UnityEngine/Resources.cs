@@ -2,39 +2,25 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Text.Json;
 
 namespace UnityEngine
 {
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object loaded;
-        public Object asset => loaded;
-    }
-
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        static readonly string[] textExtensions = { ".json", ".txt", ".bytes", ".xml", ".csv" };
-        static readonly string[] imageExtensions = { ".png", ".jpg" };
-
-        static Resources() { Engine.ResetHooks += ClearCache; }
-
-        internal static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string[] textExtensions = { ".json", ".txt", ".bytes" };
 
         /// <summary>Forgets every loaded asset (Engine.Reset calls it).</summary>
         internal static void ClearCache() { lock (cache) cache.Clear(); ViewLoader.ClearTypes(); }
 
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        /// <summary>The asset at path (no extension), cached per path and type; see the view rules in ViewLoader.</summary>
+        /// <summary>The asset at path (no extension), cached per path and type.</summary>
         public static Object Load(string path, Type type)
         {
             if (path == null) return null;
-            type ??= typeof(Object);
-            path = Normalize(path);
+            path = path.Trim().Replace('\\', '/').TrimStart('/');
+            if (Array.IndexOf(textExtensions, Path.GetExtension(path).ToLowerInvariant()) >= 0) path = Path.ChangeExtension(path, null);
             string key = type.FullName + "|" + path;
             lock (cache)
                 if (cache.TryGetValue(key, out var hit) && hit != null) return hit;
@@ -43,54 +29,26 @@ namespace UnityEngine
             return asset;
         }
 
-        static string Normalize(string path)
-        {
-            path = path.Trim().Replace('\\', '/').TrimStart('/');
-            string ext = Path.GetExtension(path).ToLowerInvariant();
-            if (textExtensions.Contains(ext) || imageExtensions.Contains(ext)) path = path.Substring(0, path.Length - ext.Length);
-            return path;
-        }
-
-        static string FindFile(string path, string[] extensions)
-        {
-            foreach (var ext in extensions)
-            {
-                string f = Path.Combine(Root, path + ext);
-                if (File.Exists(f)) return f;
-            }
-            return null;
-        }
-
+        /// <summary>A view (JSON with "components" or "children") for a GameObject or component type, a TextAsset, else a placeholder.</summary>
         static Object LoadUncached(string path, Type type)
         {
-            string name = path.Substring(path.LastIndexOf('/') + 1);
-            string textFile = FindFile(path, textExtensions);
-            bool wantsGameObject = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
-            if (textFile != null && (wantsGameObject || type == typeof(Object)))
+            string name = path.Substring(path.LastIndexOf('/') + 1), file = null;
+            foreach (var ext in textExtensions)
+                if (file == null && File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", path + ext)))
+                    file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+            if (file != null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type == typeof(Object)))
             {
-                string json = File.ReadAllText(textFile);
-                if (textFile.EndsWith(".json") && ViewLoader.IsView(json))
+                string json = File.ReadAllText(file);
+                if (file.EndsWith(".json") && ViewLoader.IsView(json))
                 {
                     if (type == typeof(GameObject)) return ViewLoader.Build(path, json);
                     var go = (GameObject)Load(path, typeof(GameObject));
                     return type == typeof(Object) ? go : go.GetComponent(type);
                 }
             }
-            if (textFile != null && (type == typeof(TextAsset) || type == typeof(Object)))
-                return new TextAsset(File.ReadAllBytes(textFile)) { name = name };
-            if (type == typeof(TextAsset)) return null;
-
-            string imageFile = FindFile(path, imageExtensions);
-            if (imageFile != null && (type == typeof(Sprite) || type.IsAssignableFrom(typeof(Texture2D))))
-            {
-                var tex = new Texture2D(2, 2) { name = name };
-                tex.LoadImage(File.ReadAllBytes(imageFile));
-                if (type != typeof(Sprite)) return tex;
-                var sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-                sprite.name = name;
-                return sprite;
-            }
-            return Placeholder(type, name);
+            if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
+                return new TextAsset(File.ReadAllBytes(file)) { name = name };
+            return type == typeof(TextAsset) ? null : Placeholder(type, name);
         }
 
         /// <summary>A blank asset of the type: a GameObject asset (carrying T for a component type), or a new T.</summary>
@@ -101,7 +59,7 @@ namespace UnityEngine
             {
                 if (type.IsAbstract || type == typeof(Transform)) return null;
                 var go = GameObject.CreateAsset(name);
-                return type == typeof(RectTransform) ? go.AddComponent<RectTransform>() : go.AddComponent(type);
+                return go.AddComponent(type);
             }
             if (type.IsAssignableFrom(typeof(Texture2D))) return new Texture2D(64, 64) { name = name };
             if (type.IsAbstract) return null;
@@ -109,26 +67,5 @@ namespace UnityEngine
             o.name = name;
             return o;
         }
-
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        /// <summary>Loads at once: the request is done when returned.</summary>
-        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { loaded = Load(path, type) };
-
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        /// <summary>Every file directly in the folder (or the single asset at path) that loads as the type.</summary>
-        public static Object[] LoadAll(string path, Type type)
-        {
-            path = Normalize(path ?? "");
-            string dir = Path.Combine(Root, path);
-            var names = Directory.Exists(dir)
-                ? Directory.GetFiles(dir).Select(f => (path.Length > 0 ? path + "/" : "") + Path.GetFileNameWithoutExtension(f)).Distinct()
-                : FindFile(path, textExtensions.Concat(imageExtensions).ToArray()) != null ? new[] { path } : new string[0];
-            return names.Select(n => Load(n, type)).Where(o => o is object && type.IsInstanceOfType(o)).ToArray();
-        }
-
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }
