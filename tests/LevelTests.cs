@@ -214,7 +214,7 @@ public class LevelTests : GameTest
     [Fact]
     public void TheBetterResultIsKeptAndTheNextLevelUnlocksOnce()
     {
-        PlayerLevelData d = new PlayerLevelData();
+        PlayerLevelData d = PlayerLevelData.LoadPlayerLevelDataFromLocal();
         Assert.Equal(10, LevelMapController.Instance.GetLevelCount(Forest));
         Assert.Equal(3, LevelMapController.Instance.GetLevelCount(Hallow));
         Assert.False(d.GetLevelDataFromLists(d.playerlevelMes[Forest], 0).isLock);
@@ -231,5 +231,9 @@ public class LevelTests : GameTest
         Assert.Equal(1500, d.GetLevelDataFromLists(d.playerlevelMes[Forest], 0).useTime);
         Assert.Equal(40f, LevelMapController.Instance.GetMapLevelData(Forest, 1).levelTimeLimit);
         Assert.Null(LevelMapController.Instance.GetMapLevelData(Hallow, 99));
+        PlayerLevelData slow = PlayerLevelData.LoadPlayerLevelDataFromLocal(); // one star is short of the two a level needs
+        slow.ReplacePlayerLevelData(Forest, new LevelData { levelID = 0, isPass = true, getStarNum = 1, useTime = 2900 });
+        Assert.Null(slow.UnlockNextLevelUseStarNumber(Forest));
+        Assert.True(slow.playerlevelMes[Forest][1].isLock);
     }
 }

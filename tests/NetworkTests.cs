@@ -77,6 +77,8 @@ public class NetworkTests : GameTest
         SignedIn("carol");
         int sum = StubServer.LevelTopAward + StubServer.EndlessTopAward;
         Assert.True(Until(() => Screen().Contains("  all_DiamondNumberText: X" + sum)), Screen());
+        Wait(1);
+        Assert.Contains("  diamondText: " + StubServer.StartDiamonds, Screen());
         Assert.Equal("", Tap("DiamondRewardsWindow.Button_close"));
         Assert.True(Until(() => !Screen().Contains("DiamondRewardsWindow") && Screen().Contains("  diamondText: " + (StubServer.StartDiamonds + sum))), Screen());
     }

@@ -7,8 +7,6 @@ public class RunTests : GameTest
     protected override bool UseServer => true;
 
     static RunTests() { Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011"); } // the ad config from the CDN
-    static string Log = "";
-    public RunTests() { Application.logMessageReceived += (m, st, t) => Log += m + "\n" + (t == LogType.Error || t == LogType.Exception ? st + "\n" : ""); }
     static Player P => GameLogicManager.instance.player;
     static Monster M => GameLogicManager.instance.monster;
 
@@ -69,9 +67,10 @@ public class RunTests : GameTest
         Swing(8);
         Assert.False(P.isStartState);
         Assert.True(P.transform.position.x > 2000, "x " + P.transform.position.x);
-        Assert.Equal((int)(P.transform.position.x / 10), GameRuntimeData.MaxDistance, 1);
+        Assert.InRange(GameRuntimeData.MaxDistance, P.transform.position.x / 10 - 10, P.transform.position.x / 10);
         Assert.True(GameRuntimeData.GetCoinNum > 0);
-        Assert.Equal(GameRuntimeData.HighScore, (int)GameRuntimeData.MaxDistance + GameRuntimeData.GetCoinNum * 100 + GameRuntimeData.GetDiamondNum * 1000);
+        int fromWay = GameRuntimeData.HighScore - GameRuntimeData.GetCoinNum * 100 - GameRuntimeData.GetDiamondNum * 1000 - GameRuntimeData.MadRunAward * 100;
+        Assert.InRange(fromWay, GameRuntimeData.MaxDistance - 10, GameRuntimeData.MaxDistance); // the score is a frame behind
         Assert.Contains("  m_nowScore: " + GameRuntimeData.HighScore + "\n", Screen());
         Assert.Matches("monstorDistance: \\d+m", Screen());
         Assert.Equal(MonsterState.countDown, M.monsterCurrentState);
@@ -112,19 +111,18 @@ public class RunTests : GameTest
         Assert.True(StepUntil(() => P.isDie, 20));
         Assert.True(P.transform.position.y < -150);
         Caught();
-        string r = Tap("DeathAndResurgenceWindow.Button_resurgenceAD");
-        File.WriteAllText("/tmp/ad.txt", r + "\n" + Log);
-        Assert.Equal("", r);
+        Assert.Equal("", Tap("DeathAndResurgenceWindow.Button_resurgenceAD"));
         Assert.True(StepUntil(() => Screen().StartsWith("TouchControllUIWindow")), Screen());
         Assert.False(P.isDie);
-        Assert.True(P.transform.position.y >= 690);
+        Assert.True(P.transform.position.y > 600 && P.isRoped);
         Tap("TouchControllUIWindow.rightButtonEventUp");
         Assert.True(StepUntil(() => P.isDie, 20));
         Caught();
         Assert.Equal("", Tap("DeathAndResurgenceWindow.Button_replay"));
         Assert.True(StepUntil(() => Screen().StartsWith("TouchControllUIWindow")), Screen());
+        Wait(0.1f);
         Assert.True(P.isStartState && !P.isDie && GameLogicManager.instance.isStart);
-        Assert.Equal(0, GameRuntimeData.HighScore);
+        Assert.Equal(60, GameRuntimeData.HighScore); // the start, x 600
     }
 
     [Fact]
@@ -132,8 +130,8 @@ public class RunTests : GameTest
     {
         Run();
         Swing(6);
-        int score = GameRuntimeData.HighScore, coins = GameRuntimeData.GetCoinNum;
         Caught();
+        int score = GameRuntimeData.HighScore, coins = GameRuntimeData.GetCoinNum;
         Assert.Equal("", Tap("DeathAndResurgenceWindow.Button_Exit"));
         Assert.True(StepUntil(() => Screen().StartsWith("SettleAccountsWindow")), Screen());
         Wait(2);

@@ -12,6 +12,7 @@ public static class LoginController
     private static string lastUid;
     private static bool lobbyReady;
     private static bool openingsDue;
+    private static DiamondRewardsWindow rewardsWindow;
 
     public static void LinLogin(string playerUid)
     {
@@ -73,6 +74,7 @@ public static class LoginController
     {
         lobbyReady = false;
         openingsDue = false;
+        rewardsWindow = null;
         SignInWindow.isOpen = false;
     }
 
@@ -105,9 +107,21 @@ public static class LoginController
         int endlessAward = NetWorkSendReceiveBase.Int(info, "EndlessTopAward");
         if (levelAward + endlessAward > 0)
         {
-            // The server credits the awards now; the window's close animation (UpdatePlayerInfo) shows them.
-            net.ClaimTopAward((credited) => UserData.DiamondNumber += credited);
-            UIManager.Instance.OpenWindow<DiamondRewardsWindow>((win) => ((DiamondRewardsWindow)win).Initialize(levelAward, endlessAward));
+            UIManager.Instance.OpenWindow<DiamondRewardsWindow>((win) =>
+            {
+                ((DiamondRewardsWindow)win).Initialize(levelAward, endlessAward);
+                rewardsWindow = (DiamondRewardsWindow)win;
+            });
         }
+    }
+
+    /// <summary>Every frame (NetworkPump): once DiamondRewardsWindow has closed, the server credits the awards.</summary>
+    public static void Tick()
+    {
+        if (rewardsWindow == null || !rewardsWindow.isHide)
+            return;
+        rewardsWindow = null;
+        LoginMessageNet net = NetworkManager.Instance.GetMessageController<LoginMessageNet>();
+        net.ClaimTopAward((credited) => { if (credited > 0) net.GetPlayerInfo(); });
     }
 }

@@ -22,5 +22,6 @@ public class NetworkPump : MonoBehaviour
     {
         GALMETOR.NetworkManager.Instance.Pump();
         HTTPService.Instance.Pump();
+        LoginController.Tick();
     }
 }

@@ -94,13 +94,22 @@ public class PlayerLevelData
         return true;
     }
 
-    /// <summary>Opens the first locked level that follows a passed one and gives it; null when there is none.</summary>
+    /// <summary>Stars the map must hold to open a level by passing the one before: StarsPerLevel (GameValueConfig
+    /// unlockLevelNeedStar, default 2) per level before it; short of them the level is bought with diamonds.</summary>
+    public static int StarsToUnlock(int levelID)
+    {
+        GameValueConfig c = GALMETOR.Utils.GetItemFromFieldValue(ConfigDataManager.GetConfig<GameValueConfig>(), "key", "unlockLevelNeedStar");
+        return levelID * (c == null ? 2 : c.value);
+    }
+
+    /// <summary>Opens the first locked level that follows a passed one when the map's stars reach StarsToUnlock and
+    /// gives it; null when there is none.</summary>
     public LevelData UnlockNextLevelUseStarNumber(LevelMapType levelMapType)
     {
         List<LevelData> list = Levels(levelMapType);
         for (int i = 1; i < list.Count; i++)
         {
-            if (list[i].isLock && list[i - 1].isPass)
+            if (list[i].isLock && list[i - 1].isPass && GetPlayerHaveStarNumber(levelMapType) >= StarsToUnlock(list[i].levelID))
             {
                 list[i].isLock = false;
                 return list[i];

@@ -1,0 +1,112 @@
+// Issue 10: PVP matches through the host: stake, match, PK panel, PVP run, settlement, cancel, ad entries, test mode.
+using UnityEngine;
+using Xunit;
+
+public class PvpTests : GameTest
+{
+    protected override bool UseServer => true;
+    static PvpTests() { Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011"); }
+
+    PVPMatchWindow Win => UIManager.Instance.GetUIWindowInCache<PVPMatchWindow>();
+    int Diamonds => StubServer.GetAccount("player1").DiamondNumber;
+
+    int OpenPvp()
+    {
+        ReplayTests.Srv("bob", 1); ReplayTests.Srv("bob", 14, ("score", 400));
+        ReplayTests.Lobby(this);
+        Assert.True(StepUntil(() => AdManager.GetInstence().mes != null), "ad config");
+        Tap("ShowPlayModelWindow.Button_PVP");
+        Assert.True(StepUntil(() => Screen().StartsWith("PVPMatchWindow\n")), Screen());
+        Assert.Contains("Diamond_text: " + UserData.DiamondNumber, Screen());
+        return Diamonds;
+    }
+
+    void MatchAndRun(int stake, string opponent = "Runner_bob")
+    {
+        Tap("PVPMatchWindow.Button_match " + stake);
+        Assert.True(Win.Matching_obj.activeSelf);
+        Assert.True(StepUntil(() => Win.pk_ready.gameObject.activeSelf), Screen());
+        Assert.Contains("opponentName: " + opponent, Screen());
+        Assert.Contains("playerName: Runner_player1", Screen());
+        Assert.True(StepUntil(() => GameLogicManager.instance.currentGameModel == GameModel.PVPModel && Screen().StartsWith("TouchControllUIWindow")), Screen());
+    }
+
+    [Fact]
+    public void AStakeMatchesAnOpponentAndStartsThePvpRunWhichTheServerSettles()
+    {
+        int start = OpenPvp();
+        MatchAndRun(5);
+        Assert.Equal(start - 5, Diamonds);
+        Assert.True(GameLogicManager.instance.isStart);
+        StubServer.EditAccount("player1", a => a.pvpOpponentScore = 0); // any score wins
+        Assert.True(StepUntil(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You won"), 60), Screen());
+        Assert.Contains("award_text: +10", Screen());
+        Assert.Contains("diamond_text: " + (start + 5), Screen());
+        Assert.Equal(start + 5, Diamonds);
+        Tap("PVPSettleAccountsWindow.Button_back");
+        Assert.True(StepUntil(() => Screen().StartsWith("ShowPlayModelWindow")), Screen());
+        Assert.Equal(GameModel.endlessModel, GameLogicManager.instance.currentGameModel);
+    }
+
+    [Fact]
+    public void AnExitFromPauseEndsTheMatchLostWhenTheOpponentScoredMore()
+    {
+        int start = OpenPvp();
+        MatchAndRun(10);
+        Tap("TouchControllUIWindow.Button_pause false");
+        Tap("TouchControll_PauseUI.Button_exit");
+        Assert.True(StepUntil(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You lost")), Screen());
+        Assert.Contains("opponentScore_text: 400", Screen());
+        Assert.Equal(start - 10, Diamonds);
+    }
+
+    [Fact]
+    public void AStakeAboveTheDiamondsIsRefusedAndACancelledMatchGivesTheStakeBack()
+    {
+        int start = OpenPvp();
+        Tap("PVPMatchWindow.Button_match " + (start + 1));
+        Assert.True(StepUntil(() => Screen().Contains("Not enough diamonds")), Screen());
+        Tap("PVPMatchWindow.Button_match 5");
+        Tap("PVPMatchWindow.Button_Exit");
+        Assert.StartsWith("PVPMatchWindow", Screen().Replace("SmallHintWindow\n  content_Text: Not enough diamonds\n", ""));
+        Tap("PVPMatchWindow.Button_Matching_back");
+        Wait(4);
+        Assert.True(StepUntil(() => Diamonds == start && UserData.DiamondNumber == start));
+        Assert.False(Win.pk_ready.gameObject.activeSelf);
+        Assert.NotEqual(GameModel.PVPModel, GameLogicManager.instance.currentGameModel);
+    }
+
+    [Fact]
+    public void AdEntriesCountDownPerVideoEnterAtZeroAndPlayAdDoublesTheAward()
+    {
+        OpenPvp();
+        int ads = PlayerPrefs.GetInt("pvpad2", AdManager.GetInstence().mes["main_jj2_gkgg"]);
+        Assert.True(ads > 0);
+        for (int i = ads; i > 0; i--)
+        {
+            Assert.Contains("ad_text2: " + i, Screen());
+            Tap("PVPMatchWindow.ad_enter2");
+            Assert.True(StepUntil(() => PlayerPrefs.GetInt("pvpad2", -1) == i - 1), Screen());
+            Win.FreshPVPAD();
+        }
+        Tap("PVPMatchWindow.Button_PlayAD");
+        Assert.True(StepUntil(() => GameRuntimeData.PlayADInPVP));
+        Tap("PVPMatchWindow.ad_enter2"); // free entry: a match without stake
+        Assert.True(StepUntil(() => Win.pk_ready.gameObject.activeSelf), Screen());
+        Assert.True(StubServer.GetAccount("player1").pvpDouble);
+        Assert.False(GameRuntimeData.PlayADInPVP);
+    }
+
+    [Fact]
+    public void InTestModeTheMatchIsPlayedLocallyWithoutTheServer()
+    {
+        int start = OpenPvp();
+        UserData.TestModel = true;
+        MatchAndRun(5, "Runner_bot");
+        Assert.Equal(0, StubServer.GetAccount("player1").pvpState);
+        Tap("TouchControllUIWindow.Button_pause false");
+        Tap("TouchControll_PauseUI.Button_exit");
+        Assert.True(StepUntil(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You ")), Screen());
+        Assert.Equal(start, Diamonds);
+    }
+}

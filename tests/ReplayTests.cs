@@ -1,0 +1,185 @@
+// Issue 9: rankings, replays and sharing through the host, and the record rules the replay rests on.
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+public class ReplayTests : GameTest
+{
+    protected override bool UseServer => true;
+    static ReplayTests() { Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011"); }
+
+    internal static JsonObject Srv(string id, int mc, params (string k, JsonNode v)[] f)
+    {
+        var m = new JsonObject { ["MC"] = mc, ["ID"] = id, ["UID"] = id };
+        foreach (var (k, v) in f) m[k] = v;
+        return StubServer.Handle(m);
+    }
+
+    /// <summary>Signs in as player1 with levels 0-3 open (endless unlocked) and leaves the lobby showing.</summary>
+    internal static void Lobby(GameTest t)
+    {
+        StubServer.EditAccount("player1", a => a.signInDate = StubServer.Today);
+        Assert.True(StepUntil(() => UserData.IsLoginSucess && Host.Execute("screen").Contains("ShowPlayModelWindow")));
+        Engine.Run(1);
+        Host.Execute("tap ControlModelChooseWindow.Button_NormalMode");
+        UserData.playerLevelData.UnlockLevel(LevelMapType.TraditionalForest, 3);
+        GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerLevelData);
+    }
+
+    void EndlessMenu()
+    {
+        Lobby(this);
+        Tap("ShowPlayModelWindow.Button_endlessGameModel");
+        Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow")), Screen());
+    }
+
+    /// <summary>An endless run with a few hooks, caught by the monster, ended on the result window; its score.</summary>
+    int EndlessRunToSettlement()
+    {
+        EndlessMenu();
+        Tap("MainMenuWindow.Button_endlessGame");
+        Assert.True(StepUntil(() => Screen().StartsWith("TouchControllUIWindow")), Screen());
+        foreach (var (tap, wait) in new[] { ("Down", 0.5f), ("Up", 1f), ("Down", 0.4f), ("Up", 1.5f), ("Down", 0.3f) })
+        {
+            Wait(wait);
+            Tap("TouchControllUIWindow.rightButtonEvent" + tap);
+        }
+        Assert.True(StepUntil(() => Screen().StartsWith("DeathAndResurgenceWindow"), 60), Screen());
+        Tap("DeathAndResurgenceWindow.Button_Exit");
+        Assert.True(StepUntil(() => Screen().StartsWith("SettleAccountsWindow")), Screen());
+        Wait(1);
+        return GameRuntimeData.HighScore;
+    }
+
+    static T Window<T>() where T : UIWindowBase => UIManager.Instance.GetUIWindowInCache<T>();
+
+    [Fact]
+    public void RankingTogglesShowTheServersListsWithTheOwnRowAndBackReturns()
+    {
+        Srv("bob", 1); Srv("bob", 14, ("score", 700)); Srv("carl", 1); Srv("player1", 1); Srv("player1", 14, ("score", 500));
+        EndlessMenu();
+        Assert.Equal("", Tap("MainMenuWindow.OnToggleChange Toggle_globalRanking"));
+        Assert.True(StepUntil(() => Screen().Contains("labelname: Runner_player1")), Screen());
+        string s = Screen();
+        Assert.True(s.IndexOf("Runner_bob") < s.IndexOf("Runner_player1"), s);
+        Assert.DoesNotContain("Runner_carl", s); // no score yet
+        var rows = Engine.SceneObjects.Select(g => g.GetComponent<RankingListItem>()).Where(r => r != null && r.gameObject.activeInHierarchy).ToList();
+        Assert.All(rows, r => Assert.Equal(r.labelname.text == "Runner_player1", r.selfbg.gameObject.activeSelf));
+        Tap("MainMenuWindow.OnToggleChange Toggle_friends");
+        Assert.True(StepUntil(() => Screen().Contains("labelname: Runner_carl")), Screen());
+        Tap("MainMenuWindow.Button_back");
+        Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow") && !Screen().Contains("RankingListWindow")), Screen());
+    }
+
+    [Fact]
+    public void ANewEndlessBestIsUploadedAndItsReplayRepeatsTheInputsAtTheirTimes()
+    {
+        int score = EndlessRunToSettlement();
+        Assert.True(StepUntil(() => StubServer.GetAccount("player1").replays.ContainsKey("endless")));
+        var uploaded = PlaybackController.Decode(StubServer.GetAccount("player1").replays["endless"], out _);
+        Assert.Equal(3, uploaded.Count(r => r.operaType == OperaType.Shoot));
+        Assert.Equal(OperaType.gameOver, uploaded.Last().operaType);
+        Assert.True(StepUntil(() => Screen().Contains("labelname: Runner_player1")), Screen());
+        Tap("RankingListItem#1.Button_playback"); // the only score, so the first row
+        var glm = GameLogicManager.instance;
+        Assert.True(StepUntil(() => glm.currentGameModel == GameModel.playRecord_endless && glm.isStart), Screen());
+        var hud = Window<TouchControllUIWindow>();
+        Assert.False(hud.buttons.activeSelf);
+        var service = PlayerbackService.getInstance();
+        Assert.Equal(uploaded.Count, service.records.Count);
+        for (int frame = 0; glm.isStart; frame++)
+        {
+            Assert.True(frame < 5000);
+            Engine.Step();
+            if (glm.isStart) Assert.Null(service.loadOneOperationRecordBYAhead(glm.currentTime)); // each due record played in its frame
+        }
+        Assert.True(StepUntil(() => hud.pause.end.activeInHierarchy && !hud.pause.normal.activeSelf, 5), Screen());
+        Assert.Equal(score, GameRuntimeData.HighScore);
+        Tap("TouchControll_PauseUI.Button_exit");
+        Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow")), Screen());
+    }
+
+    [Fact]
+    public void TheLevelTopPlayersReplayPlaysTheLevelToItsEnd()
+    {
+        Srv("bob", 1); Srv("bob", 13, ("mapType", "TraditionalForest"), ("levelID", 0), ("useTime", 600), ("getStarNum", 3));
+        var run = Enumerable.Range(0, 13).Select(i => new OperationRecord { currentTime = 0.1f + i * 0.5f, operaType = i % 2 == 0 ? OperaType.Shoot : OperaType.Break,
+            speed = new Vector3(300, 0, 0), pos = new Vector3(600 + 1900f * i / 12, 700, 0) }).ToList();
+        Srv("bob", 21, ("mode", "level"), ("key", 0), ("data", PlaybackController.Encode(1, run)));
+        Lobby(this);
+        Tap("ShowPlayModelWindow.Button_levelGameModel");
+        Assert.True(StepUntil(() => Screen().StartsWith("GameLevelChooseWindow")), Screen());
+        Tap("LevelShowItem#1.Button_choose");
+        Assert.True(StepUntil(() => Screen().Contains("nickName: Runner_bob")), Screen());
+        Tap("LevelTopPlayerInfoShow.Button_playBack");
+        var glm = GameLogicManager.instance;
+        Assert.True(StepUntil(() => glm.currentGameModel == GameModel.playRecord_mission && Screen().StartsWith("TouchControllUIWindow")), Screen());
+        var hud = Window<TouchControllUIWindow>();
+        Assert.False(hud.buttons.activeSelf);
+        Assert.True(StepUntil(() => hud.pause.end.activeInHierarchy, 30), Screen());
+        Assert.True(glm.isFinishMission);
+        Tap("TouchControll_PauseUI.Button_exit");
+        Assert.True(StepUntil(() => Screen().StartsWith("GameLevelChooseWindow")), Screen());
+    }
+
+    [Fact]
+    public void ShareOpensTheMenuAndOnlyTheFirstShareEarnsTheServersDiamonds()
+    {
+        EndlessRunToSettlement();
+        var settle = Window<SettleAccountsWindow>();
+        Assert.Contains("Text_share_Diamond: +" + StubServer.ShareDiamonds, Screen());
+        int before = StubServer.GetAccount("player1").DiamondNumber;
+        Tap("SettleAccountsWindow.Button_share");
+        Assert.StartsWith("ShareMenuWindow", Screen());
+        Tap("ShareMenuWindow.Button_Facebook_share");
+        Assert.True(StepUntil(() => UserData.DiamondNumber == before + StubServer.ShareDiamonds), Screen());
+        Assert.True(StubServer.GetAccount("player1").IsShared);
+        Assert.False(settle.Text_share_Diamond.gameObject.activeSelf);
+        Assert.StartsWith("SettleAccountsWindow", Screen());
+        Tap("SettleAccountsWindow.Button_share");
+        Tap("ShareMenuWindow.Button_Twitter_share");
+        Wait(1);
+        Assert.Equal(before + StubServer.ShareDiamonds, StubServer.GetAccount("player1").DiamondNumber);
+    }
+
+    [Fact]
+    public void AMissingReplayShowsAHintAndStartsNothing()
+    {
+        Lobby(this);
+        PlaybackController.Instance.Initialize("nobody", GameModel.endlessModel, 100);
+        Assert.True(StepUntil(() => Screen().Contains("No replay of this run")), Screen());
+        Assert.Equal(GameModel.endlessModel, GameLogicManager.instance.currentGameModel);
+        Assert.DoesNotContain("ShowWaringDialogWindow", Screen());
+    }
+
+    static OperationRecord Rec(float t, OperaType op) => new OperationRecord { currentTime = t, operaType = op, pos = new Vector3(t * 3.3f, -7.25f, 0.1f) };
+
+    [Fact]
+    public void ReplayDataKeepsEveryRecordExactlyAndInTimeOrder()
+    {
+        var recs = new[] { Rec(0.6f, OperaType.Break), Rec(0.1f, OperaType.Shoot), Rec(0.6f, OperaType.shrink), Rec(1.02f, OperaType.gameOver) }.ToList();
+        var back = PlaybackController.Decode(PlaybackController.Encode(7, recs), out int character);
+        Assert.Equal(7, character);
+        Assert.Equal(new[] { OperaType.Shoot, OperaType.Break, OperaType.shrink, OperaType.gameOver }, back.Select(r => r.operaType));
+        Assert.Equal(new[] { 0.1f, 0.6f, 0.6f, 1.02f }, back.Select(r => r.currentTime));
+        Assert.Equal(recs[3].pos, back[3].pos);
+        Assert.Null(PlaybackController.Decode("7;0.1,0,1", out _));
+        Assert.Null(PlaybackController.Decode(null, out _));
+    }
+
+    [Fact]
+    public void RecordsAreHandedOutOnceEachInOrderWhenDue()
+    {
+        var s = PlayerbackService.getInstance();
+        s.records = new[] { Rec(0.1f, OperaType.Shoot), Rec(0.5f, OperaType.Break), Rec(0.5f, OperaType.shrink) }.ToList();
+        s.startPlayRecord();
+        Assert.Null(s.loadOneOperationRecord(0.05f));
+        Assert.Equal(OperaType.Shoot, s.loadOneOperationRecord(0.1f).operaType);
+        Assert.Null(s.loadOneOperationRecord(0.4f));
+        Assert.Null(s.loadOneOperationRecordBYAhead(0.4f));
+        Assert.Same(s.records[1], s.loadOneOperationRecordBYAhead(0.55f)); // looks ahead without handing out
+        Assert.Equal(OperaType.Break, s.loadOneOperationRecord(0.5f).operaType);
+        Assert.Equal(OperaType.shrink, s.loadOneOperationRecord(0.5f).operaType);
+        Assert.Null(s.loadOneOperationRecord(99f));
+    }
+}
