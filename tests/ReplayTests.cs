@@ -31,6 +31,7 @@ public class ReplayTests : GameTest
         Lobby(this);
         Tap("ShowPlayModelWindow.Button_endlessGameModel");
         Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow")), Screen());
+        Wait(0.5f);
     }
 
     /// <summary>An endless run with a few hooks, caught by the monster, ended on the result window; its score.</summary>
