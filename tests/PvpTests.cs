@@ -1,6 +1,7 @@
 // Issue 10: PVP matches through the host: stake, match, PK panel, PVP run, settlement, cancel, ad entries, test mode.
 using UnityEngine;
 using Xunit;
+using static ReplayTests;
 
 public class PvpTests : GameTest
 {
@@ -12,11 +13,11 @@ public class PvpTests : GameTest
 
     int OpenPvp()
     {
-        ReplayTests.Srv("bob", 1); ReplayTests.Srv("bob", 14, ("score", 400));
-        ReplayTests.Lobby(this);
-        Assert.True(StepUntil(() => AdManager.GetInstence().mes != null), "ad config");
+        Srv("bob", 1); Srv("bob", 14, ("score", 400));
+        Lobby();
+        Until(() => AdManager.GetInstence().mes != null);
         Tap("ShowPlayModelWindow.Button_PVP");
-        Assert.True(StepUntil(() => Screen().StartsWith("PVPMatchWindow\n")), Screen());
+        Until(() => Screen().StartsWith("PVPMatchWindow\n"));
         Assert.Contains("Diamond_text: " + UserData.DiamondNumber, Screen());
         return Diamonds;
     }
@@ -25,10 +26,10 @@ public class PvpTests : GameTest
     {
         Tap("PVPMatchWindow.Button_match " + stake);
         Assert.True(Win.Matching_obj.activeSelf);
-        Assert.True(StepUntil(() => Win.pk_ready.gameObject.activeSelf), Screen());
+        Until(() => Win.pk_ready.gameObject.activeSelf);
         Assert.Contains("opponentName: " + opponent, Screen());
         Assert.Contains("playerName: Runner_player1", Screen());
-        Assert.True(StepUntil(() => GameLogicManager.instance.currentGameModel == GameModel.PVPModel && Screen().StartsWith("TouchControllUIWindow")), Screen());
+        Until(() => GameLogicManager.instance.currentGameModel == GameModel.PVPModel && Screen().StartsWith("TouchControllUIWindow"));
     }
 
     [Fact]
@@ -39,12 +40,12 @@ public class PvpTests : GameTest
         Assert.Equal(start - 5, Diamonds);
         Assert.True(GameLogicManager.instance.isStart);
         StubServer.EditAccount("player1", a => a.pvpOpponentScore = 0); // any score wins
-        Assert.True(StepUntil(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You won"), 60), Screen());
+        Until(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You won"), 60);
         Assert.Contains("award_text: +10", Screen());
         Assert.Contains("diamond_text: " + (start + 5), Screen());
         Assert.Equal(start + 5, Diamonds);
         Tap("PVPSettleAccountsWindow.Button_back");
-        Assert.True(StepUntil(() => Screen().StartsWith("ShowPlayModelWindow")), Screen());
+        Shows("ShowPlayModelWindow");
         Assert.Equal(GameModel.endlessModel, GameLogicManager.instance.currentGameModel);
     }
 
@@ -55,7 +56,7 @@ public class PvpTests : GameTest
         MatchAndRun(10);
         Tap("TouchControllUIWindow.Button_pause false");
         Tap("TouchControll_PauseUI.Button_exit");
-        Assert.True(StepUntil(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You lost")), Screen());
+        Until(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You lost"));
         Assert.Contains("opponentScore_text: 400", Screen());
         Assert.Equal(start - 10, Diamonds);
     }
@@ -65,13 +66,13 @@ public class PvpTests : GameTest
     {
         int start = OpenPvp();
         Tap("PVPMatchWindow.Button_match " + (start + 1));
-        Assert.True(StepUntil(() => Screen().Contains("Not enough diamonds")), Screen());
+        Until(() => Screen().Contains("Not enough diamonds"));
         Tap("PVPMatchWindow.Button_match 5");
         Tap("PVPMatchWindow.Button_Exit");
         Assert.StartsWith("PVPMatchWindow", Screen().Replace("SmallHintWindow\n  content_Text: Not enough diamonds\n", ""));
         Tap("PVPMatchWindow.Button_Matching_back");
         Wait(4);
-        Assert.True(StepUntil(() => Diamonds == start && UserData.DiamondNumber == start));
+        Until(() => Diamonds == start && UserData.DiamondNumber == start);
         Assert.False(Win.pk_ready.gameObject.activeSelf);
         Assert.NotEqual(GameModel.PVPModel, GameLogicManager.instance.currentGameModel);
     }
@@ -86,13 +87,13 @@ public class PvpTests : GameTest
         {
             Assert.Contains("ad_text2: " + i, Screen());
             Tap("PVPMatchWindow.ad_enter2");
-            Assert.True(StepUntil(() => PlayerPrefs.GetInt("pvpad2", -1) == i - 1), Screen());
+            Until(() => PlayerPrefs.GetInt("pvpad2", -1) == i - 1);
             Win.FreshPVPAD();
         }
         Tap("PVPMatchWindow.Button_PlayAD");
-        Assert.True(StepUntil(() => GameRuntimeData.PlayADInPVP));
+        Until(() => GameRuntimeData.PlayADInPVP);
         Tap("PVPMatchWindow.ad_enter2"); // free entry: a match without stake
-        Assert.True(StepUntil(() => Win.pk_ready.gameObject.activeSelf), Screen());
+        Until(() => Win.pk_ready.gameObject.activeSelf);
         Assert.True(StubServer.GetAccount("player1").pvpDouble);
         Assert.False(GameRuntimeData.PlayADInPVP);
     }
@@ -106,7 +107,7 @@ public class PvpTests : GameTest
         Assert.Equal(0, StubServer.GetAccount("player1").pvpState);
         Tap("TouchControllUIWindow.Button_pause false");
         Tap("TouchControll_PauseUI.Button_exit");
-        Assert.True(StepUntil(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You ")), Screen());
+        Until(() => Screen().StartsWith("PVPSettleAccountsWindow") && Screen().Contains("You "));
         Assert.Equal(start, Diamonds);
     }
 }

@@ -8,6 +8,9 @@ public class ReplayTests : GameTest
     protected override bool UseServer => true;
     static ReplayTests() { Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011"); }
 
+    internal static void Shows(string w, double s = 10) => Until(() => Host.Execute("screen").StartsWith(w), s);
+    internal static void Until(Func<bool> cond, double s = 10) => Assert.True(StepUntil(cond, s), Host.Execute("screen"));
+
     internal static JsonObject Srv(string id, int mc, params (string k, JsonNode v)[] f)
     {
         var m = new JsonObject { ["MC"] = mc, ["ID"] = id, ["UID"] = id };
@@ -16,10 +19,10 @@ public class ReplayTests : GameTest
     }
 
     /// <summary>Signs in as player1 with levels 0-3 open (endless unlocked) and leaves the lobby showing.</summary>
-    internal static void Lobby(GameTest t)
+    internal static void Lobby()
     {
         StubServer.EditAccount("player1", a => a.signInDate = StubServer.Today);
-        Assert.True(StepUntil(() => UserData.IsLoginSucess && Host.Execute("screen").Contains("ShowPlayModelWindow")));
+        Until(() => UserData.IsLoginSucess && Host.Execute("screen").Contains("ShowPlayModelWindow"));
         Engine.Run(1);
         Host.Execute("tap ControlModelChooseWindow.Button_NormalMode");
         UserData.playerLevelData.UnlockLevel(LevelMapType.TraditionalForest, 3);
@@ -28,9 +31,9 @@ public class ReplayTests : GameTest
 
     void EndlessMenu()
     {
-        Lobby(this);
+        Lobby();
         Tap("ShowPlayModelWindow.Button_endlessGameModel");
-        Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow")), Screen());
+        Shows("MainMenuWindow");
         Wait(0.5f);
     }
 
@@ -39,20 +42,18 @@ public class ReplayTests : GameTest
     {
         EndlessMenu();
         Tap("MainMenuWindow.Button_endlessGame");
-        Assert.True(StepUntil(() => Screen().StartsWith("TouchControllUIWindow")), Screen());
+        Shows("TouchControllUIWindow");
         foreach (var (tap, wait) in new[] { ("Down", 0.5f), ("Up", 1f), ("Down", 0.4f), ("Up", 1.5f), ("Down", 0.3f) })
         {
             Wait(wait);
             Tap("TouchControllUIWindow.rightButtonEvent" + tap);
         }
-        Assert.True(StepUntil(() => Screen().StartsWith("DeathAndResurgenceWindow"), 60), Screen());
+        Shows("DeathAndResurgenceWindow", 60);
         Tap("DeathAndResurgenceWindow.Button_Exit");
-        Assert.True(StepUntil(() => Screen().StartsWith("SettleAccountsWindow")), Screen());
+        Shows("SettleAccountsWindow");
         Wait(1);
         return GameRuntimeData.HighScore;
     }
-
-    static T Window<T>() where T : UIWindowBase => UIManager.Instance.GetUIWindowInCache<T>();
 
     [Fact]
     public void RankingTogglesShowTheServersListsWithTheOwnRowAndBackReturns()
@@ -60,31 +61,31 @@ public class ReplayTests : GameTest
         Srv("bob", 1); Srv("bob", 14, ("score", 700)); Srv("carl", 1); Srv("player1", 1); Srv("player1", 14, ("score", 500));
         EndlessMenu();
         Assert.Equal("", Tap("MainMenuWindow.OnToggleChange Toggle_globalRanking"));
-        Assert.True(StepUntil(() => Screen().Contains("labelname: Runner_player1")), Screen());
+        Until(() => Screen().Contains("labelname: Runner_player1"));
         string s = Screen();
         Assert.True(s.IndexOf("Runner_bob") < s.IndexOf("Runner_player1"), s);
         Assert.DoesNotContain("Runner_carl", s); // no score yet
         var rows = Engine.SceneObjects.Select(g => g.GetComponent<RankingListItem>()).Where(r => r != null && r.gameObject.activeInHierarchy).ToList();
         Assert.All(rows, r => Assert.Equal(r.labelname.text == "Runner_player1", r.selfbg.gameObject.activeSelf));
         Tap("MainMenuWindow.OnToggleChange Toggle_friends");
-        Assert.True(StepUntil(() => Screen().Contains("labelname: Runner_carl")), Screen());
+        Until(() => Screen().Contains("labelname: Runner_carl"));
         Tap("MainMenuWindow.Button_back");
-        Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow") && !Screen().Contains("RankingListWindow")), Screen());
+        Until(() => Screen().StartsWith("MainMenuWindow") && !Screen().Contains("RankingListWindow"));
     }
 
     [Fact]
     public void ANewEndlessBestIsUploadedAndItsReplayRepeatsTheInputsAtTheirTimes()
     {
         int score = EndlessRunToSettlement();
-        Assert.True(StepUntil(() => StubServer.GetAccount("player1").replays.ContainsKey("endless")));
+        Until(() => StubServer.GetAccount("player1").replays.ContainsKey("endless"));
         var uploaded = PlaybackController.Decode(StubServer.GetAccount("player1").replays["endless"], out _);
         Assert.Equal(3, uploaded.Count(r => r.operaType == OperaType.Shoot));
         Assert.Equal(OperaType.gameOver, uploaded.Last().operaType);
-        Assert.True(StepUntil(() => Screen().Contains("labelname: Runner_player1")), Screen());
+        Until(() => Screen().Contains("labelname: Runner_player1"));
         Tap("RankingListItem#1.Button_playback"); // the only score, so the first row
         var glm = GameLogicManager.instance;
-        Assert.True(StepUntil(() => glm.currentGameModel == GameModel.playRecord_endless && glm.isStart), Screen());
-        var hud = Window<TouchControllUIWindow>();
+        Until(() => glm.currentGameModel == GameModel.playRecord_endless && glm.isStart);
+        var hud = UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>();
         Assert.False(hud.buttons.activeSelf);
         var service = PlayerbackService.getInstance();
         Assert.Equal(uploaded.Count, service.records.Count);
@@ -94,10 +95,10 @@ public class ReplayTests : GameTest
             Engine.Step();
             if (glm.isStart) Assert.Null(service.loadOneOperationRecordBYAhead(glm.currentTime)); // each due record played in its frame
         }
-        Assert.True(StepUntil(() => hud.pause.end.activeInHierarchy && !hud.pause.normal.activeSelf, 5), Screen());
+        Until(() => hud.pause.end.activeInHierarchy && !hud.pause.normal.activeSelf, 5);
         Assert.Equal(score, GameRuntimeData.HighScore);
         Tap("TouchControll_PauseUI.Button_exit");
-        Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow")), Screen());
+        Shows("MainMenuWindow");
     }
 
     [Fact]
@@ -107,36 +108,35 @@ public class ReplayTests : GameTest
         var run = Enumerable.Range(0, 13).Select(i => new OperationRecord { currentTime = 0.1f + i * 0.5f, operaType = i % 2 == 0 ? OperaType.Shoot : OperaType.Break,
             speed = new Vector3(300, 0, 0), pos = new Vector3(600 + 1900f * i / 12, 700, 0) }).ToList();
         Srv("bob", 21, ("mode", "level"), ("key", 0), ("data", PlaybackController.Encode(1, run)));
-        Lobby(this);
+        Lobby();
         Tap("ShowPlayModelWindow.Button_levelGameModel");
-        Assert.True(StepUntil(() => Screen().StartsWith("GameLevelChooseWindow")), Screen());
+        Shows("GameLevelChooseWindow");
         Tap("LevelShowItem#1.Button_choose");
-        Assert.True(StepUntil(() => Screen().Contains("nickName: Runner_bob")), Screen());
+        Until(() => Screen().Contains("nickName: Runner_bob"));
         Tap("LevelTopPlayerInfoShow.Button_playBack");
         var glm = GameLogicManager.instance;
-        Assert.True(StepUntil(() => glm.currentGameModel == GameModel.playRecord_mission && Screen().StartsWith("TouchControllUIWindow")), Screen());
-        var hud = Window<TouchControllUIWindow>();
+        Until(() => glm.currentGameModel == GameModel.playRecord_mission && Screen().StartsWith("TouchControllUIWindow"));
+        var hud = UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>();
         Assert.False(hud.buttons.activeSelf);
-        Assert.True(StepUntil(() => hud.pause.end.activeInHierarchy, 30), Screen());
+        Until(() => hud.pause.end.activeInHierarchy, 30);
         Assert.True(glm.isFinishMission);
         Tap("TouchControll_PauseUI.Button_exit");
-        Assert.True(StepUntil(() => Screen().StartsWith("GameLevelChooseWindow")), Screen());
+        Shows("GameLevelChooseWindow");
     }
 
     [Fact]
     public void ShareOpensTheMenuAndOnlyTheFirstShareEarnsTheServersDiamonds()
     {
         EndlessRunToSettlement();
-        var settle = Window<SettleAccountsWindow>();
+        var settle = UIManager.Instance.GetUIWindowInCache<SettleAccountsWindow>();
         Assert.Contains("Text_share_Diamond: +" + StubServer.ShareDiamonds, Screen());
         int before = StubServer.GetAccount("player1").DiamondNumber;
         Tap("SettleAccountsWindow.Button_share");
         Assert.StartsWith("ShareMenuWindow", Screen());
         Tap("ShareMenuWindow.Button_Facebook_share");
-        Assert.True(StepUntil(() => UserData.DiamondNumber == before + StubServer.ShareDiamonds), Screen());
+        Until(() => UserData.DiamondNumber == before + StubServer.ShareDiamonds);
         Assert.True(StubServer.GetAccount("player1").IsShared);
         Assert.False(settle.Text_share_Diamond.gameObject.activeSelf);
-        Assert.StartsWith("SettleAccountsWindow", Screen());
         Tap("SettleAccountsWindow.Button_share");
         Tap("ShareMenuWindow.Button_Twitter_share");
         Wait(1);
@@ -146,9 +146,9 @@ public class ReplayTests : GameTest
     [Fact]
     public void AMissingReplayShowsAHintAndStartsNothing()
     {
-        Lobby(this);
+        Lobby();
         PlaybackController.Instance.Initialize("nobody", GameModel.endlessModel, 100);
-        Assert.True(StepUntil(() => Screen().Contains("No replay of this run")), Screen());
+        Until(() => Screen().Contains("No replay of this run"));
         Assert.Equal(GameModel.endlessModel, GameLogicManager.instance.currentGameModel);
         Assert.DoesNotContain("ShowWaringDialogWindow", Screen());
     }

@@ -40,19 +40,29 @@ public class Player : MonoBehaviour
 
     public void reset()
     {
+        Unhang();
         transform.localPosition = Vector3.zero;
         Hold();
     }
 
     public void reset(Vector3 startPos)
     {
+        Unhang();
         transform.position = startPos;
         Hold();
+    }
+
+    /// <summary>Takes the player object off a preview's hang point, back to the scene's root.</summary>
+    void Unhang()
+    {
+        Transform root = transform.parent;
+        if (root != null && root.parent != null) root.SetParent(null, true);
     }
 
     /// <summary>Back to the start state: hanging still, no rope, no props.</summary>
     void Hold()
     {
+
         isStartState = true;
         isDie = false;
         isRoped = false;

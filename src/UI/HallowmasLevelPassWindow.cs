@@ -35,6 +35,13 @@ public class HallowmasLevelPassWindow : UIWindowBase
         });
     }
 
+    /// <summary>A part that names this level (ItemUnLockController, right after the opening) is shown.</summary>
+    protected override void OnShowWindowEnd()
+    {
+        if (GameRuntimeData.unlockItem != null)
+            UIManager.Instance.OpenWindow<UnlockItemTipWindow>(win => ((UnlockItemTipWindow)win).Initialize(GameRuntimeData.unlockItem));
+    }
+
     public void Button_back()
     {
         if (CameraFade.Instance.isFading) return;
