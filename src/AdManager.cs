@@ -243,6 +243,7 @@ public class AdManager
 
     public int GetADCd(string ad_name)
     {
+        if (mes == null) return 0;
         if (PlayerPrefs.GetString(ad_name + "day", "0") != System.DateTime.Now.ToString("d"))
         {
             PlayerPrefs.SetString(ad_name + "day", System.DateTime.Now.ToString("d"));

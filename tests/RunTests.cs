@@ -201,10 +201,21 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void RulesOfScoreStarsAndDeath()
+    public void RulesOfScoreStarsDeathAndRecording()
     {
         Run();
         GameLogicManager g = GameLogicManager.instance;
+        // the recording hands its records back in order, each once, when due
+        PlayerbackService rec = PlayerbackService.getInstance();
+        Tap("TouchControllUIWindow.rightButtonEventDown");
+        Wait(0.5f);
+        Tap("TouchControllUIWindow.rightButtonEventUp");
+        rec.startPlayRecord();
+        Assert.Equal(OperaType.Shoot, rec.loadOneOperationRecordBYAhead(g.currentTime).operaType);
+        Assert.Equal(OperaType.Shoot, rec.loadOneOperationRecord(g.currentTime).operaType);
+        Assert.Null(rec.loadOneOperationRecord(g.currentTime - 0.4f));
+        Assert.Equal(OperaType.Break, rec.loadOneOperationRecord(g.currentTime).operaType);
+        Assert.Null(rec.loadOneOperationRecord(g.currentTime));
         Assert.Equal(3, g.GetStarNumber(0.6f));
         Assert.Equal(2, g.GetStarNumber(1 - 0.667f));
         Assert.Equal(1, g.GetStarNumber(0.1f));
@@ -218,6 +229,7 @@ public class RunTests : GameTest
         P.m_propService.Tick(1.1f);
         Assert.True(M.isJudgeDie());
         // a diamond counts 1000, a coin 100, two award points before the mad run
+        g.calcScore();
         int before = GameRuntimeData.HighScore;
         g.getCoin(coinType.diamond, 5);
         M.changState(MonsterState.BeforeMadRun);

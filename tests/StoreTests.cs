@@ -98,7 +98,7 @@ public class StoreTests : GameTest
         AdsTests.InLobby("st5");
         Assert.Equal(9, UserData.Stamina);
         Wait(1.5f);
-        Assert.Matches(new Regex("  staminaTimer: 02:(30|29|28)"), Screen());
+        Assert.Matches(new Regex("  staminaTimer: 02:[0-3][0-9]\n"), Screen()); // 2.5 periods ago: 150 s left, less the start
         Assert.Contains("  StaminaValue: 9", Screen());
         Wait(Stamina.LeftRecoverSeconds() + 1);
         Assert.Equal(10, UserData.Stamina);

@@ -5,11 +5,9 @@ using UnityEngine.UI;
 public class GameLevelLock_Dialog : MonoBehaviour
 {
     public Text diffInfo_Text;
-    private LevelTopShowItem item;
 
     public void Open(LevelTopShowItem item, string diffInfo)
     {
-        this.item = item;
         diffInfo_Text.text = diffInfo;
         gameObject.SetActive(true);
     }

@@ -29,6 +29,8 @@ public class PVPSettleAccountsWindow : UIWindowBase
         net.SendMatchResult(score, ShowResult);
         if (UserData.TestModel)
             PVPTestModel.SettleMatch(score);
+        else if (NetworkManager.Instance.networkState != NetworkState.AldearyConnected)
+            result_text.text = UILangLocalManager.GetText("pvpNoResult");
     }
 
     void ShowResult(Dictionary<string, object> answer)
