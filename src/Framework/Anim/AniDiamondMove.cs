@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The diamonds of a reward fly to their parent: Initialize sets the reward, BeginDiamonAni plays it;
-/// at the end the player info is refreshed and, when isHideWindow is set, the window closes.
-/// </summary>
+/// <summary>Reward diamonds fly to their parent; then the player info refreshes and, with isHideWindow, the window closes.</summary>
 public class AniDiamondMove : MonoBehaviour
 {
     private static UIWindowBase window;
@@ -27,8 +24,7 @@ public class AniDiamondMove : MonoBehaviour
     {
         UIWindowBase win = window;
         bool hide = isHideWindow;
-        int count = Mathf.Clamp(diamondNum, 0, 5);
-        for (int i = 0; i < count && parent != null; i++)
+        for (int i = 0; i < Mathf.Clamp(diamondNum, 0, 5) && parent != null; i++)
         {
             GameObject diamond = GetInstanceObject.GetInstance(parent, "fx_diamond");
             AnimSystem.Move(diamond, offset + new Vector3(0f, -200f - 40f * i, 0f), offset, time, InteType.InQuad, true, o => Destroy((GameObject)o[0]), diamond);
@@ -39,6 +35,6 @@ public class AniDiamondMove : MonoBehaviour
             GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo);
             if (hide && win != null) UIManager.Instance.HideWindow(win);
             Destroy(this);
-        }, this, true);
+        }, this);
     }
 }

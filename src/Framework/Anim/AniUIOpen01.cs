@@ -1,15 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Open/close animation of the dialog windows: the black backdrop fades to toColor, the light panel slides
-/// from bgFrom to bgTo and grows from sizeFrom to sizeTo, then the close button shows (close: the reverse).
-/// </summary>
+/// <summary>Dialog open/close: the backdrop fades to toColor, the panel slides bgFrom→bgTo and grows sizeFrom→sizeTo, then the close button shows.</summary>
 public class AniUIOpen01
 {
-    public const float Duration = 0.3f;
-
-    private GameObject black, lightBG, mask, closeButton;
+    private GameObject black, lightBG, closeButton;
     private float toColor;
     private Vector3 bgFrom, bgTo;
     private Vector2 sizeFrom, sizeTo;
@@ -23,32 +18,24 @@ public class AniUIOpen01
         this.bgTo = bgTo;
         this.sizeFrom = sizeFrom;
         this.sizeTo = sizeTo;
-        this.mask = mask;
         this.closeButton = closeButton;
     }
 
-    public void OpenAni(AnimCallBack callBack)
+    public void OpenAni(AnimCallBack callBack) => Play(0f, 1f, () =>
     {
-        if (closeButton != null) closeButton.SetActive(false);
-        Play(0f, 1f, () =>
-        {
-            if (closeButton != null) closeButton.SetActive(true);
-            if (callBack != null) callBack();
-        });
-    }
+        if (closeButton != null) closeButton.SetActive(true);
+        callBack?.Invoke();
+    });
 
-    public void CloseAni(AnimCallBack callBack)
-    {
-        if (closeButton != null) closeButton.SetActive(false);
-        Play(1f, 0f, () => { if (callBack != null) callBack(); });
-    }
+    public void CloseAni(AnimCallBack callBack) => Play(1f, 0f, () => callBack?.Invoke());
 
     private void Play(float from, float to, System.Action done)
     {
+        if (closeButton != null) closeButton.SetActive(false);
         Image blackImage = black != null ? black.GetComponent<Image>() : null;
         RectTransform bg = lightBG != null ? lightBG.GetComponent<RectTransform>() : null;
         FrameworkRunner.Kill(this);
-        FrameworkRunner.Add(Duration, t =>
+        FrameworkRunner.Add(0.3f, t =>
         {
             float k = Mathf.Lerp(from, to, t);
             if (blackImage != null) blackImage.color = new Color(0f, 0f, 0f, toColor * k);
@@ -57,6 +44,6 @@ public class AniUIOpen01
                 bg.localPosition = Vector3.Lerp(bgFrom, bgTo, k);
                 bg.sizeDelta = Vector2.Lerp(sizeFrom, sizeTo, k);
             }
-        }, done, this, true);
+        }, done, this);
     }
 }

@@ -1,21 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Tweens of a GameObject's UI alpha, scale, position and rotation over the frames (real time, so UI moves while paused; each
-/// animation keyed by its object); the callback gets the extra parameters, or the object itself.
-/// </summary>
+/// <summary>Real-time tweens of a GameObject's UI alpha, scale, position and rotation, keyed by the object; the callback gets the extra parameters, or the object.</summary>
 public static class AnimSystem
 {
     public static void UguiAlpha(GameObject animObject, float from, float to, float time, InteType interp, bool isChild, AnimCallBack callBack = null)
     {
         Graphic[] graphics = isChild ? animObject.GetComponentsInChildren<Graphic>(true) : animObject.GetComponents<Graphic>();
-        Play(animObject, time, t =>
-        {
-            float a = Mathf.Lerp(from, to, interp.Evaluate(t));
-            foreach (Graphic g in graphics)
-                if (g != null) g.color = new Color(g.color.r, g.color.g, g.color.b, a);
-        }, callBack, null);
+        Play(animObject, time, t => SetAlpha(graphics, Mathf.Lerp(from, to, interp.Evaluate(t))), callBack, null);
     }
 
     public static void Scale(GameObject animObject, Vector3 to, float time, InteType interp)
@@ -29,7 +21,7 @@ public static class AnimSystem
         Play(animObject, time, t => SetPosition(animObject, Vector3.Lerp(from, to, interp.Evaluate(t)), isLocal), callBack, parameter);
     }
 
-    /// <summary>Moves along a curve whose control points are raised by bezierControl (y offsets) above the line.</summary>
+    /// <summary>Cubic curve whose control points are raised by bezierControl (y offsets) above the line.</summary>
     public static void BezierMove(GameObject animObject, Vector3 from, Vector3 to, float time, InteType interp, bool isLocal, PathType pathType, float[] bezierControl, AnimCallBack callBack, params object[] parameter)
     {
         float h1 = bezierControl != null && bezierControl.Length > 0 ? bezierControl[0] : 0f;
@@ -38,33 +30,28 @@ public static class AnimSystem
         Vector3 c2 = Vector3.Lerp(from, to, 2f / 3f) + new Vector3(0, h2, 0);
         Play(animObject, time, t =>
         {
-            float e = interp.Evaluate(t);
-            Vector3 p;
-            if (pathType == PathType.Line)
-                p = Vector3.Lerp(from, to, e);
-            else
-            {
-                float u = 1f - e;
-                p = from * (u * u * u) + c1 * (3f * u * u * e) + c2 * (3f * u * e * e) + to * (e * e * e);
-            }
-            SetPosition(animObject, p, isLocal);
+            float e = interp.Evaluate(t), u = 1f - e;
+            SetPosition(animObject, pathType == PathType.Line ? Vector3.Lerp(from, to, e)
+                : from * (u * u * u) + c1 * (3f * u * u * e) + c2 * (3f * u * e * e) + to * (e * e * e), isLocal);
         }, callBack, parameter);
     }
 
     public static void Rotate(GameObject animObject, Vector3 from, Vector3 to, float time, InteType interp, RepeatType repeatType, bool isLocal, AnimCallBack callBack)
     {
-        FrameworkRunner.Task task = Play(animObject, time, t =>
+        Play(animObject, time, t =>
         {
             Vector3 e = Vector3.Lerp(from, to, interp.Evaluate(t));
             if (isLocal) animObject.transform.localEulerAngles = e;
             else animObject.transform.eulerAngles = e;
-        }, callBack, null);
-        task.repeat = repeatType != RepeatType.Once;
+        }, callBack, null).repeat = repeatType != RepeatType.Once;
     }
 
-    public static void StopAnim(GameObject animObject)
+    public static void StopAnim(GameObject animObject) => FrameworkRunner.Kill(animObject);
+
+    public static void SetAlpha(Graphic[] graphics, float a)
     {
-        FrameworkRunner.Kill(animObject);
+        foreach (Graphic g in graphics)
+            if (g != null) g.color = new Color(g.color.r, g.color.g, g.color.b, a);
     }
 
     private static void SetPosition(GameObject animObject, Vector3 p, bool isLocal)
@@ -76,6 +63,6 @@ public static class AnimSystem
     private static FrameworkRunner.Task Play(GameObject animObject, float time, System.Action<float> step, AnimCallBack callBack, object[] parameter)
     {
         object[] args = parameter != null && parameter.Length > 0 ? parameter : new object[] { animObject };
-        return FrameworkRunner.Add(time, step, () => { if (callBack != null) callBack(args); }, animObject, true);
+        return FrameworkRunner.Add(time, step, () => callBack?.Invoke(args), animObject);
     }
 }

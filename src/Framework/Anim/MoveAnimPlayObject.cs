@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Moves its transform's local position from from to to over duration seconds, then calls back.
-/// </summary>
+/// <summary>Moves its transform's local position from from to to over duration seconds, then calls back.</summary>
 public class MoveAnimPlayObject : MonoBehaviour
 {
     public Vector3 from = new Vector3(0f, -100f, 0f);
@@ -12,15 +10,9 @@ public class MoveAnimPlayObject : MonoBehaviour
 
     public void Play(CallBack onComplete)
     {
-        Kill();
-        task = AnimPlayObjectController.Add(FrameworkRunner.Add(duration, t => transform.localPosition = Vector3.Lerp(from, to, t),
-            () => { if (onComplete != null) onComplete(); }, this, true));
+        task = AnimPlayObjectController.Play(this, task, duration, t => transform.localPosition = Vector3.Lerp(from, to, t), onComplete);
     }
 
     /// <summary>Stops the move without calling back.</summary>
-    public void Kill()
-    {
-        if (task != null) task.Kill();
-        task = null;
-    }
+    public void Kill() => task?.Kill();
 }
