@@ -1,6 +1,4 @@
-/// <summary>
-/// The framework's callback delegates: no argument, one or two arguments, event handlers and animation callbacks.
-/// </summary>
+/// <summary>The framework's callback delegates.</summary>
 public delegate void CallBack();
 public delegate void CallBack<T>(T arg);
 public delegate void CallBack<T1, T2>(T1 arg1, T2 arg2);

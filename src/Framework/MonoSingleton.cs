@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// MonoBehaviour singleton: the instance in the scene, or a new GameObject named after T carrying it.
-/// </summary>
+/// <summary>MonoBehaviour singleton: the instance in the scene, or a new GameObject named after T carrying it.</summary>
 public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     private static T instance;
@@ -11,19 +9,14 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<T>();
-                if (instance == null)
-                    instance = new GameObject(typeof(T).Name).AddComponent<T>();
-            }
+            if (instance == null) instance = FindObjectOfType<T>();
+            if (instance == null) instance = new GameObject(typeof(T).Name).AddComponent<T>();
             return instance;
         }
     }
 
     protected virtual void Awake()
     {
-        if (instance == null)
-            instance = this as T;
+        if (instance == null) instance = this as T;
     }
 }

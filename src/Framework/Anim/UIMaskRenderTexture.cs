@@ -5,7 +5,11 @@ public static class UIMaskRenderTexture
 {
     private static RenderTexture texture;
 
-    public static Texture Init(Camera camera) => texture ?? (texture = new RenderTexture(Screen.width, Screen.height, 24) { name = "UIMaskRenderTexture" });
+    public static Texture Init(Camera camera)
+    {
+        if (texture == null) texture = new RenderTexture(Screen.width, Screen.height, 24) { name = "UIMaskRenderTexture" };
+        return texture;
+    }
 
     public static void Remove() => texture = null;
 }

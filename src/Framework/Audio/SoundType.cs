@@ -1,6 +1,2 @@
 /// <summary>The two sound switches: background music and sound effects.</summary>
-public enum SoundType
-{
-    Music,
-    SFX,
-}
+public enum SoundType { Music, SFX }

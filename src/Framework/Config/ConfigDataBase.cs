@@ -1,9 +1,3 @@
-using System;
-
-/// <summary>
-/// Base of the config table rows (one row of Resources/Configs/&lt;Class&gt;.json).
-/// </summary>
-[Serializable]
-public class ConfigDataBase
-{
-}
+/// <summary>Base of the config table rows (one row of Resources/Configs/&lt;Class&gt;.json).</summary>
+[System.Serializable]
+public class ConfigDataBase { }

@@ -4,10 +4,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using UnityEngine;
 
-/// <summary>
-/// Config tables: Resources/Configs/&lt;Class&gt;.json, a JSON array of rows whose keys are the public fields;
-/// loaded once and cached; a missing table is an empty list.
-/// </summary>
+/// <summary>Config tables: Resources/Configs/&lt;Class&gt;.json, a JSON array of rows (public fields), cached; missing = empty.</summary>
 public static class ConfigDataManager
 {
     public static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions
@@ -22,23 +19,18 @@ public static class ConfigDataManager
 
     public static List<T> GetConfig<T>() where T : ConfigDataBase
     {
-        object list;
-        if (cache.TryGetValue(typeof(T), out list)) return (List<T>)list;
-        List<T> rows = null;
-        TextAsset text = Resources.Load<TextAsset>(Config.configsJsonFileResourcePath + "/" + typeof(T).Name);
-        if (text != null)
-        {
-            try { rows = JsonSerializer.Deserialize<List<T>>(text.text, JsonOptions); }
-            catch (Exception e) { Debug.LogError("Config " + typeof(T).Name + ": " + e.Message); }
-        }
-        rows = rows ?? new List<T>();
-        cache[typeof(T)] = rows;
+        if (cache.TryGetValue(typeof(T), out object list)) return (List<T>)list;
+        List<T> rows = Load<List<T>>(Config.configsJsonFileResourcePath + "/" + typeof(T).Name);
+        cache[typeof(T)] = rows = rows ?? new List<T>();
         return rows;
     }
 
-    /// <summary>Forgets the loaded tables, so the next GetConfig reads them again.</summary>
-    public static void Clear()
+    /// <summary>A JSON text asset of Resources read as T; default when missing or bad (logged).</summary>
+    public static T Load<T>(string path)
     {
-        cache.Clear();
+        TextAsset text = Resources.Load<TextAsset>(path);
+        if (text == null) return default(T);
+        try { return JsonSerializer.Deserialize<T>(text.text, JsonOptions); }
+        catch (Exception e) { Debug.LogError(path + ": " + e.Message); return default(T); }
     }
 }

@@ -1,13 +1,7 @@
-using System;
-
-/// <summary>
-/// A head icon the player can choose (Resources/Configs/PlayerHeadIconConfig.json).
-/// </summary>
-[Serializable]
+/// <summary>A head icon the player can choose (Resources/Configs/PlayerHeadIconConfig.json).</summary>
+[System.Serializable]
 public class PlayerHeadIconConfig : ConfigDataBase
 {
-    public int id;
-    public string iconPath;
-    public string unlockCoinType;
-    public int unlockNumber;
+    public int id, unlockNumber;
+    public string iconPath, unlockCoinType;
 }

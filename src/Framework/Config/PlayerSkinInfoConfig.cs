@@ -1,17 +1,7 @@
-using System;
-
-/// <summary>
-/// A role skin and how it unlocks: unlockCoinType star / diamond / ad / ShareLikeAward / levelGemstonePiece
-/// (levelMapType and unlockLevel name the level whose pass unlocks it), with unlockNumber.
-/// </summary>
-[Serializable]
+/// <summary>A role skin: unlockCoinType star / diamond / ad / ShareLikeAward / levelGemstonePiece (the pass of levelMapType's unlockLevel).</summary>
+[System.Serializable]
 public class PlayerSkinInfoConfig : ConfigDataBase
 {
-    public int id;
-    public string name;
-    public string iconPath;
-    public int unlockNumber;
-    public string unlockCoinType;
-    public string levelMapType;
-    public int unlockLevel;
+    public int id, unlockNumber, unlockLevel;
+    public string name, iconPath, unlockCoinType, levelMapType;
 }

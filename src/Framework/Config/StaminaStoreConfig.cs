@@ -1,13 +1,7 @@
-using System;
-
-/// <summary>
-/// A stamina store offer: goodsNumber stamina for costNum diamonds.
-/// </summary>
-[Serializable]
+/// <summary>A stamina store offer: goodsNumber stamina for costNum diamonds.</summary>
+[System.Serializable]
 public class StaminaStoreConfig : ConfigDataBase
 {
-    public int id;
+    public int id, goodsNumber, costNum;
     public string iconPath;
-    public int goodsNumber;
-    public int costNum;
 }

@@ -1,31 +1,23 @@
-/// <summary>
-/// Unlocks the skins and trails that a level pass earns (unlockCoinType "levelGemstonePiece" naming the
-/// passed level) and sets GameRuntimeData.unlockItem to the first one newly unlocked (null when none).
-/// </summary>
+/// <summary>Unlocks the skins and trails a level pass earns ("levelGemstonePiece"); GameRuntimeData.unlockItem = the first new one.</summary>
 public class ItemUnLockController : Singleton<ItemUnLockController>
 {
-    public const string LevelPassCoinType = "levelGemstonePiece";
-
     public void LevelPassCondition()
     {
         GameRuntimeData.unlockItem = null;
         LevelData result = GameRuntimeData.levalResultData;
         if (result == null || !result.isPass) return;
         string mapType = GameRuntimeData.levelMapType.ToString();
-        PlayerPartUnlockDataController parts = PlayerPartUnlockDataController.Instance;
         foreach (PlayerSkinInfoConfig c in ConfigDataManager.GetConfig<PlayerSkinInfoConfig>())
-            if (c.unlockCoinType == LevelPassCoinType && c.levelMapType == mapType && c.unlockLevel == result.levelID)
-                Give(parts, PlayerPartType.RoleSkin, c.id);
+            Give(c.unlockCoinType, c.levelMapType, c.unlockLevel, PlayerPartType.RoleSkin, c.id, mapType, result.levelID);
         foreach (PlayerTrailInfoConfig c in ConfigDataManager.GetConfig<PlayerTrailInfoConfig>())
-            if (c.unlockCoinType == LevelPassCoinType && c.levelMapType == mapType && c.unlockLevel == result.levelID)
-                Give(parts, PlayerPartType.TrailEffect, c.id);
+            Give(c.unlockCoinType, c.levelMapType, c.unlockLevel, PlayerPartType.TrailEffect, c.id, mapType, result.levelID);
     }
 
-    private static void Give(PlayerPartUnlockDataController parts, PlayerPartType type, int id)
+    private static void Give(string coinType, string levelMapType, int level, PlayerPartType type, int id, string mapType, int passed)
     {
-        if (parts.IsUnlock(type, id)) return;
+        PlayerPartUnlockDataController parts = PlayerPartUnlockDataController.Instance;
+        if (coinType != "levelGemstonePiece" || levelMapType != mapType || level != passed || parts.IsUnlock(type, id)) return;
         parts.Unlock(type, id);
-        if (GameRuntimeData.unlockItem == null)
-            GameRuntimeData.unlockItem = new UnlockCondition { playerPartType = type, id = id };
+        if (GameRuntimeData.unlockItem == null) GameRuntimeData.unlockItem = new UnlockCondition { playerPartType = type, id = id };
     }
 }

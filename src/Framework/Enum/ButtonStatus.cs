@@ -1,8 +1,2 @@
 /// <summary>States of a HUD touch button.</summary>
-public enum ButtonStatus
-{
-    None,
-    Press,
-    Flicker,
-    CanClick,
-}
+public enum ButtonStatus { None, Press, Flicker, CanClick }

@@ -1,9 +1,2 @@
 /// <summary>States of the chasing monster.</summary>
-public enum MonsterState
-{
-    countDown,
-    ready,
-    Normal,
-    BeforeMadRun,
-    MadRun,
-}
+public enum MonsterState { countDown, ready, Normal, BeforeMadRun, MadRun }

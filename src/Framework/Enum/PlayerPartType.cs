@@ -1,7 +1,2 @@
 /// <summary>The parts a player unlocks: head icon, role skin, trail effect.</summary>
-public enum PlayerPartType
-{
-    HeadIcon,
-    RoleSkin,
-    TrailEffect,
-}
+public enum PlayerPartType { HeadIcon, RoleSkin, TrailEffect }

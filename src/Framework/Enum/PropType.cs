@@ -1,8 +1,2 @@
 /// <summary>Power-ups of the run.</summary>
-public enum PropType
-{
-    Invincible,
-    Magnet,
-    MoreCoin,
-    Quickness,
-}
+public enum PropType { Invincible, Magnet, MoreCoin, Quickness }

@@ -1,6 +1,2 @@
 /// <summary>Collectables of the map.</summary>
-public enum coinType
-{
-    coin,
-    diamond,
-}
+public enum coinType { coin, diamond }

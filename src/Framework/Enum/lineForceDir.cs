@@ -1,7 +1,2 @@
 /// <summary>Direction of the swing force on the rope.</summary>
-public enum lineForceDir
-{
-    left,
-    right,
-    stop,
-}
+public enum lineForceDir { left, right, stop }
