@@ -4,28 +4,22 @@ using UnityEngine;
 using GALMETOR;
 
 /// <summary>
-/// Keeps UserData.Stamina (PlayerPrefs "Stamina"; a first run starts full, or with a stamina already set): one a game; below the maximum (GameValueConfig
-/// "maxStamina") one point comes back every "staminaRecoverTime" seconds, counted from the last recovery
-/// (PlayerPrefs "StaminaRecoverTime", wall-clock seconds) so it goes on across restarts. Dispatches
-/// UpdatePlayerStamina on a change and UpdatePlayerStaminaRecoverTimer ("mm:ss" left) each second.
+/// UserData.Stamina (PlayerPrefs "Stamina"; a first run starts full): one a game; below GameValueConfig "maxStamina" one point
+/// returns every "staminaRecoverTime" seconds from the last recovery (PlayerPrefs "StaminaRecoverTime", wall clock).
 /// </summary>
 public class StaminaChangeController : MonoSingleton<StaminaChangeController>
 {
-    public const string StaminaKey = "Stamina";
-    public const string RecoverTimeKey = "StaminaRecoverTime";
-    public const int DefaultMaxStamina = 10;
-    public const int DefaultRecoverSeconds = 300;
-
+    private const string StaminaKey = "Stamina", RecoverTimeKey = "StaminaRecoverTime";
     private double anchorUnix;
     private float anchorRealtime;
     private double lastRecover;
     private int lastShownSecond = -1;
 
-    public int MaxStamina { get { return ConfigValue("maxStamina", DefaultMaxStamina); } }
-    public int RecoverSeconds { get { return Mathf.Max(1, ConfigValue("staminaRecoverTime", DefaultRecoverSeconds)); } }
+    public int MaxStamina => ConfigValue("maxStamina", 10);
+    public int RecoverSeconds => Mathf.Max(1, ConfigValue("staminaRecoverTime", 300));
 
-    /// <summary>Wall-clock seconds, advancing with the engine's real time since this controller woke.</summary>
-    private double Now { get { return anchorUnix + (Time.realtimeSinceStartup - anchorRealtime); } }
+    /// <summary>Wall-clock seconds, advancing with the engine's real time.</summary>
+    private double Now => anchorUnix + (Time.realtimeSinceStartup - anchorRealtime);
 
     protected override void Awake()
     {
@@ -41,15 +35,9 @@ public class StaminaChangeController : MonoSingleton<StaminaChangeController>
         GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerStamina, UserData.Stamina);
     }
 
-    public bool HaveStaminaToStartGame()
-    {
-        return UserData.Stamina > 0;
-    }
+    public bool HaveStaminaToStartGame() => UserData.Stamina > 0;
 
-    public bool CheckGreaterMaxStaminaNumber()
-    {
-        return UserData.Stamina >= MaxStamina;
-    }
+    public bool CheckGreaterMaxStaminaNumber() => UserData.Stamina >= MaxStamina;
 
     public void GameStartCostStamina()
     {
@@ -65,12 +53,9 @@ public class StaminaChangeController : MonoSingleton<StaminaChangeController>
     }
 
     /// <summary>Seconds until the next point, 0 at or above the maximum.</summary>
-    public int LeftRecoverSeconds()
-    {
-        if (CheckGreaterMaxStaminaNumber()) return 0;
-        return Mathf.Max(0, Mathf.CeilToInt((float)(lastRecover + RecoverSeconds - Now)));
-    }
+    public int LeftRecoverSeconds() => CheckGreaterMaxStaminaNumber() ? 0 : Mathf.Max(0, Mathf.CeilToInt((float)(lastRecover + RecoverSeconds - Now)));
 
+    /// <summary>Recovers, and dispatches UpdatePlayerStaminaRecoverTimer ("mm:ss" left) when the second changes.</summary>
     void Update()
     {
         Recover();
@@ -97,9 +82,5 @@ public class StaminaChangeController : MonoSingleton<StaminaChangeController>
         PlayerPrefs.SetString(RecoverTimeKey, time.ToString("R", CultureInfo.InvariantCulture));
     }
 
-    private static int ConfigValue(string key, int fallback)
-    {
-        GameValueConfig row = ConfigDataManager.GetConfig<GameValueConfig>().GetItemFromFieldValue("key", key);
-        return row != null ? row.value : fallback;
-    }
+    private static int ConfigValue(string key, int fallback) => ConfigDataManager.GetConfig<GameValueConfig>().GetItemFromFieldValue("key", key)?.value ?? fallback;
 }
