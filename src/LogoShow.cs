@@ -20,6 +20,7 @@ public class LogoShow : MonoBehaviour
         cam.AddComponent<cameraServer>();
         Create<MapManager>("MapManager");
         Create<InputServer>("InputServer");
+        Create<StaminaChangeController>("StaminaChangeController");
         Create<IxroLorSDKInterface>("IxroLorSDKInterface");
     }
 

@@ -1,8 +1,2 @@
-/// <summary>Events of the network layer, dispatched on the main thread through GameLogicManager.receviceTheadEvent.</summary>
-public enum NetEvent
-{
-    /// <summary>One answer line of the game server (args[0] is the line).</summary>
-    ServerAnswer,
-    /// <summary>The connection was lost.</summary>
-    ConnectionLost
-}
+/// <summary>Network events handed to the main thread through GameLogicManager.receviceTheadEvent: an answer line (args[0]) or the connection lost.</summary>
+public enum NetEvent { ServerAnswer, ConnectionLost }

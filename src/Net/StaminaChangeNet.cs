@@ -1,8 +1,6 @@
 /// <summary>Buys stamina from the server (MC 5); refused when diamonds are short.</summary>
 public class StaminaChangeNet : NetWorkSendReceiveBase
 {
-    public void BuyStamina(int goodsNumber, int costNum, CallBack<bool> callBack)
-    {
-        Send(5, Msg("goodsNumber", goodsNumber, "costNum", costNum), (answer) => { if (callBack != null) callBack(Ok(answer)); });
-    }
+	public void BuyStamina(int goodsNumber, int costNum, CallBack<bool> callBack)
+		=> Send(5, Msg("goodsNumber", goodsNumber, "costNum", costNum), answer => callBack?.Invoke(Ok(answer)));
 }

@@ -4,17 +4,16 @@ using UnityEngine.UI;
 /// <summary>Fades the alpha of the UI graphics on its GameObject and below from fromAlpha to toAlpha, then calls back.</summary>
 public class ColorAnimPlayObject : MonoBehaviour
 {
-    public float fromAlpha = 0f;
-    public float toAlpha = 1f;
-    public float duration = 0.3f;
-    private FrameworkRunner.Task task;
+	public float fromAlpha = 0f;
+	public float toAlpha = 1f;
+	public float duration = 0.3f;
+	private FrameworkRunner.Task task;
 
-    public void Play(CallBack onComplete)
-    {
-        Graphic[] graphics = GetComponentsInChildren<Graphic>(true);
-        task = AnimPlayObjectController.Play(this, task, duration, t => AnimSystem.SetAlpha(graphics, Mathf.Lerp(fromAlpha, toAlpha, t)), onComplete);
-    }
+	public void Play(CallBack onComplete)
+	{
+		Graphic[] graphics = GetComponentsInChildren<Graphic>(true);
+		task = AnimPlayObjectController.Play(this, task, duration, t => AnimSystem.SetAlpha(graphics, Mathf.Lerp(fromAlpha, toAlpha, t)), onComplete);
+	}
 
-    /// <summary>Stops the fade without calling back.</summary>
-    public void Kill() => task?.Kill();
+	public void Kill() => task?.Kill();
 }

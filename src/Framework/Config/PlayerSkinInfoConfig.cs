@@ -2,6 +2,6 @@
 [System.Serializable]
 public class PlayerSkinInfoConfig : ConfigDataBase
 {
-    public int id, unlockNumber, unlockLevel;
-    public string name, iconPath, unlockCoinType, levelMapType;
+	public int id, unlockNumber, unlockLevel;
+	public string name, iconPath, unlockCoinType, levelMapType;
 }

@@ -1,11 +1,6 @@
-/// <summary>
-/// One row of a ranking list.
-/// </summary>
+/// <summary>One row of a ranking list.</summary>
 public class CharacterDataItem
 {
-    public string ID;
-    public string nickName;
-    public string headIcon;
-    public int score;
-    public int rank;
+	public string ID, nickName, headIcon;
+	public int score, rank;
 }

@@ -1,11 +1,6 @@
-/// <summary>
-/// The top player of a level: who, with which head icon, in how much time (hundredths of a second).
-/// </summary>
+/// <summary>The top player of a level and its time (hundredths of a second).</summary>
 public class LevelHighScorePlayer
 {
-    public string id;
-    public string nickName;
-    public string headIcon;
-    public int timeCost;
-    public int levelID;
+	public string id, nickName, headIcon;
+	public int timeCost, levelID;
 }

@@ -1,14 +1,10 @@
-using System;
 using UnityEngine;
 
-/// <summary>
-/// One level of a map: its id (0-based), its time limit in seconds, where the player starts and where the end is.
-/// </summary>
-[Serializable]
+/// <summary>One level of a map: id (0-based), time limit in seconds, start and end positions.</summary>
+[System.Serializable]
 public class LevelMapModelInfo
 {
-    public int mapID;
-    public float levelTimeLimit = 60f;
-    public Vector3 startPos;
-    public Vector3 endPos;
+	public int mapID;
+	public float levelTimeLimit = 60f;
+	public Vector3 startPos, endPos;
 }

@@ -1,8 +1,6 @@
-/// <summary>
-/// A part just unlocked (shown by UnlockItemTipWindow).
-/// </summary>
+/// <summary>A part just unlocked (shown by UnlockItemTipWindow).</summary>
 public class UnlockCondition
 {
-    public PlayerPartType playerPartType;
-    public int id;
+	public PlayerPartType playerPartType;
+	public int id;
 }

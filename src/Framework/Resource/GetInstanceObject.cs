@@ -1,27 +1,17 @@
 using UnityEngine;
 
-/// <summary>
-/// Instantiates prefabs from Resources by name, alone or as a child of a parent (effects on UI elements).
-/// </summary>
+/// <summary>Instantiates prefabs from Resources by name, alone or under a parent (keeping the prefab's local position and scale).</summary>
 public static class GetInstanceObject
 {
-    public static GameObject GetPrefab(string name)
-    {
-        return Resources.Load<GameObject>(name);
-    }
+	public static GameObject GetPrefab(string name) => Resources.Load<GameObject>(name);
 
-    public static GameObject GetInstance(string name)
-    {
-        GameObject go = Object.Instantiate(GetPrefab(name));
-        go.name = name;
-        return go;
-    }
+	public static GameObject GetInstance(string name) => Named(Object.Instantiate(GetPrefab(name)), name);
 
-    /// <summary>A new copy of the prefab under parent, keeping the prefab's local position and scale.</summary>
-    public static GameObject GetInstance(GameObject parent, string name)
-    {
-        GameObject go = Object.Instantiate(GetPrefab(name), parent.transform, false);
-        go.name = name;
-        return go;
-    }
+	public static GameObject GetInstance(GameObject parent, string name) => Named(Object.Instantiate(GetPrefab(name), parent.transform, false), name);
+
+	private static GameObject Named(GameObject go, string name)
+	{
+		go.name = name;
+		return go;
+	}
 }

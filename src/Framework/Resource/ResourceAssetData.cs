@@ -1,8 +1,6 @@
-/// <summary>
-/// The result of ResourcesManager.LoadResourcesDataAsync: the loaded asset.
-/// </summary>
+/// <summary>The result of ResourcesManager.LoadResourcesDataAsync: the loaded asset.</summary>
 public class ResourceAssetData
 {
-    public string path;
-    public UnityEngine.Object MemoryData;
+	public string path;
+	public UnityEngine.Object MemoryData;
 }

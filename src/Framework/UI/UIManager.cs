@@ -3,205 +3,165 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Opens, caches, orders and hides the windows (views Resources/UI/&lt;WindowName&gt;), all under this
-/// object (the UI root); runs OnUpdate of the shown windows and sends the back key to the top window.
+/// Opens, caches, orders and hides the windows (views Resources/UI/&lt;WindowName&gt;) under this object (the UI root);
+/// runs OnUpdate of the shown windows and sends the back key to the top window.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
-    /// <summary>Seconds (real time) of the open animation before OnShowWindowEnd.</summary>
-    public const float OpenAnimTime = 0.1f;
+	/// <summary>Transient toasts that take no input: the back key goes to the window below them.</summary>
+	private static readonly HashSet<string> BackKeyIgnored = new HashSet<string> { "SmallHintWindow", "ShowTitleWindow" };
 
-    /// <summary>Transient toasts that take no input: the back key goes to the window below them.</summary>
-    public static readonly HashSet<string> BackKeyIgnored = new HashSet<string> { "SmallHintWindow", "ShowTitleWindow" };
+	private static UIManager instance;
+	private readonly Dictionary<string, UIWindowBase> windowCache = new Dictionary<string, UIWindowBase>();
+	private readonly List<UIWindowBase> showList = new List<UIWindowBase>(); // bottom first
+	private readonly Dictionary<UIWindowBase, FrameworkRunner.Task> opening = new Dictionary<UIWindowBase, FrameworkRunner.Task>();
+	private int hiding;
 
-    private static UIManager instance;
-    private readonly Dictionary<string, UIWindowBase> windowCache = new Dictionary<string, UIWindowBase>();
-    /// <summary>Shown windows, bottom first.</summary>
-    private readonly List<UIWindowBase> showList = new List<UIWindowBase>();
-    private readonly Dictionary<UIWindowBase, FrameworkRunner.Task> opening = new Dictionary<UIWindowBase, FrameworkRunner.Task>();
-    private int hiding;
+	public static UIManager Instance
+	{
+		get
+		{
+			if (instance == null) instance = FindObjectOfType<UIManager>();
+			if (instance == null) instance = new GameObject("UIManager").AddComponent<UIManager>();
+			return instance;
+		}
+	}
 
-    public static UIManager Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<UIManager>();
-                if (instance == null)
-                    instance = new GameObject("UIManager").AddComponent<UIManager>();
-            }
-            return instance;
-        }
-    }
+	void Awake()
+	{
+		if (instance == null) instance = this;
+	}
 
-    void Awake()
-    {
-        if (instance == null) instance = this;
-    }
+	/// <summary>Shows the window on top, Initialize, the callback, then (newly shown) OnShowWindow and after 0.1 s OnShowWindowEnd.</summary>
+	public void OpenWindow<T>(CallBack<UIWindowBase> callBack = null) where T : UIWindowBase
+	{
+		UIWindowBase window = LoadWindow(typeof(T));
+		if (window == null) return;
+		bool wasShown = !window.isHide;
+		window.isHide = false;
+		window.gameObject.SetActive(true);
+		window.windowRoot.SetActive(true);
+		ShowInTop(window);
+		Safe(window.Initialize);
+		if (callBack != null) Safe(() => callBack(window));
+		if (wasShown || window.isHide) return;
+		Safe(window.CallShowWindow);
+		if (window.isHide) return;
+		opening[window] = FrameworkRunner.Add(0.1f, null, () =>
+		{
+			opening.Remove(window);
+			if (window != null && !window.isHide) window.CallShowWindowEnd();
+		}, window);
+	}
 
-    public void OpenWindow<T>(CallBack<UIWindowBase> callBack = null) where T : UIWindowBase
-    {
-        UIWindowBase window = LoadWindow(typeof(T));
-        if (window == null) return;
-        bool wasShown = !window.isHide;
-        window.isHide = false;
-        window.gameObject.SetActive(true);
-        window.windowRoot.SetActive(true);
-        ShowInTop(window);
-        Safe(window.Initialize);
-        if (callBack != null) Safe(() => callBack(window));
-        if (wasShown || window.isHide) return;
-        Safe(window.CallShowWindow);
-        if (window.isHide) return;
-        opening[window] = FrameworkRunner.Add(OpenAnimTime, null, () =>
-        {
-            opening.Remove(window);
-            if (window != null && !window.isHide) window.CallShowWindowEnd();
-        }, window, true);
-    }
+	public void HideWindow(string windowName, CallBack callBack = null, bool isPlayAnim = true)
+	{
+		windowCache.TryGetValue(windowName ?? string.Empty, out UIWindowBase window);
+		HideWindow(window, callBack, isPlayAnim);
+	}
 
-    public void HideWindow(string windowName, CallBack callBack = null, bool isPlayAnim = true)
-    {
-        UIWindowBase window;
-        windowCache.TryGetValue(windowName ?? string.Empty, out window);
-        HideWindow(window, callBack, isPlayAnim);
-    }
+	public void HideWindow(UIWindowBase window, CallBack callBack = null, bool isPlayAnim = true)
+	{
+		if (window != null && !window.isHide)
+		{
+			hiding++;
+			try
+			{
+				if (opening.TryGetValue(window, out FrameworkRunner.Task task)) task.Kill();
+				opening.Remove(window);
+				window.isHide = true;
+				showList.Remove(window);
+				Safe(window.CallHideWindow);
+				if (window.isHide) window.gameObject.SetActive(false);
+			}
+			finally { hiding--; }
+		}
+		callBack?.Invoke();
+	}
 
-    /// <summary>Hides the window (OnHideWindow, then inactive), then calls back; a window that is not shown is only called back.</summary>
-    public void HideWindow(UIWindowBase window, CallBack callBack = null, bool isPlayAnim = true)
-    {
-        if (window != null && !window.isHide)
-        {
-            hiding++;
-            try
-            {
-                StopOpening(window);
-                window.isHide = true;
-                showList.Remove(window);
-                Safe(window.CallHideWindow);
-                if (window.isHide) window.gameObject.SetActive(false);
-            }
-            finally { hiding--; }
-        }
-        if (callBack != null) callBack();
-    }
+	public void DestroyWindow(UIWindowBase window, CallBack callBack = null)
+	{
+		if (window != null)
+		{
+			if (!window.isHide) HideWindow(window);
+			string name = window.GetType().Name;
+			if (windowCache.TryGetValue(name, out UIWindowBase cached) && cached == window) windowCache.Remove(name);
+			Destroy(window.gameObject);
+		}
+		callBack?.Invoke();
+	}
 
-    public void DestroyWindow(UIWindowBase window, CallBack callBack = null)
-    {
-        if (window != null)
-        {
-            if (!window.isHide) HideWindow(window);
-            string name = window.GetType().Name;
-            UIWindowBase cached;
-            if (windowCache.TryGetValue(name, out cached) && cached == window) windowCache.Remove(name);
-            Destroy(window.gameObject);
-        }
-        if (callBack != null) callBack();
-    }
+	public void HideAllWindow(CallBack callBack = null)
+	{
+		for (int i = showList.Count - 1; i >= 0; i--)
+			if (i < showList.Count) HideWindow(showList[i]);
+		callBack?.Invoke();
+	}
 
-    public void HideAllWindow(CallBack callBack = null)
-    {
-        for (int i = showList.Count - 1; i >= 0; i--)
-            if (i < showList.Count) HideWindow(showList[i]);
-        if (callBack != null) callBack();
-    }
+	public T GetUIWindowInCache<T>() where T : UIWindowBase
+	{
+		windowCache.TryGetValue(typeof(T).Name, out UIWindowBase window);
+		return window != null ? window as T : null;
+	}
 
-    public T GetUIWindowInCache<T>() where T : UIWindowBase
-    {
-        UIWindowBase window;
-        if (windowCache.TryGetValue(typeof(T).Name, out window) && window != null)
-            return window as T;
-        return null;
-    }
+	/// <summary>Names of the shown windows, top first.</summary>
+	public string[] GetAllShowWindowInCache()
+	{
+		Prune();
+		string[] names = new string[showList.Count];
+		for (int i = 0; i < showList.Count; i++) names[i] = showList[showList.Count - 1 - i].GetType().Name;
+		return names;
+	}
 
-    /// <summary>Names of the shown windows, top first.</summary>
-    public string[] GetAllShowWindowInCache()
-    {
-        Prune();
-        string[] names = new string[showList.Count];
-        for (int i = 0; i < showList.Count; i++)
-            names[i] = showList[showList.Count - 1 - i].GetType().Name;
-        return names;
-    }
+	public bool IsHaveWindowChanging() => opening.Count > 0 || hiding > 0;
 
-    /// <summary>The top shown window, or null.</summary>
-    public UIWindowBase GetTopWindow()
-    {
-        Prune();
-        return showList.Count > 0 ? showList[showList.Count - 1] : null;
-    }
+	public void ShowInTop(UIWindowBase window)
+	{
+		if (window == null || window.isHide) return;
+		showList.Remove(window);
+		showList.Add(window);
+		window.transform.SetAsLastSibling();
+	}
 
-    /// <summary>True while a window plays its open animation or is being hidden.</summary>
-    public bool IsHaveWindowChanging()
-    {
-        return opening.Count > 0 || hiding > 0;
-    }
+	void Update()
+	{
+		Prune();
+		foreach (UIWindowBase window in showList.ToArray())
+			if (window != null && !window.isHide) Safe(window.CallUpdate);
+		if (!Input.GetKeyDown(KeyCode.Escape)) return;
+		UIWindowBase top = showList.FindLast(w => !BackKeyIgnored.Contains(w.GetType().Name));
+		if (top != null) Safe(top.Button_Exit);
+	}
 
-    public void ShowInTop(UIWindowBase window)
-    {
-        if (window == null || window.isHide) return;
-        showList.Remove(window);
-        showList.Add(window);
-        window.transform.SetAsLastSibling();
-    }
+	private UIWindowBase LoadWindow(Type type)
+	{
+		if (windowCache.TryGetValue(type.Name, out UIWindowBase window) && window != null) return window;
+		GameObject prefab = Resources.Load<GameObject>("UI/" + type.Name);
+		if (prefab == null)
+		{
+			Debug.LogError("UIManager: no view UI/" + type.Name);
+			return null;
+		}
+		GameObject go = Instantiate(prefab, transform);
+		go.name = type.Name;
+		window = (UIWindowBase)go.GetComponent(type);
+		if (window == null) window = (UIWindowBase)go.AddComponent(type);
+		window.isHide = true;
+		if (window.windowRoot == null) window.windowRoot = go;
+		windowCache[type.Name] = window;
+		return window;
+	}
 
-    void Update()
-    {
-        Prune();
-        foreach (UIWindowBase window in showList.ToArray())
-            if (window != null && !window.isHide) Safe(window.CallUpdate);
-        if (Input.GetKeyDown(KeyCode.Escape))
-        {
-            for (int i = showList.Count - 1; i >= 0; i--)
-            {
-                if (BackKeyIgnored.Contains(showList[i].GetType().Name)) continue;
-                Safe(showList[i].Button_Exit);
-                break;
-            }
-        }
-    }
+	private void Prune()
+	{
+		showList.RemoveAll(w => w == null);
+		foreach (UIWindowBase w in new List<UIWindowBase>(opening.Keys))
+			if (w == null) opening.Remove(w);
+	}
 
-    private UIWindowBase LoadWindow(Type type)
-    {
-        UIWindowBase window;
-        if (windowCache.TryGetValue(type.Name, out window) && window != null) return window;
-        GameObject prefab = Resources.Load<GameObject>("UI/" + type.Name);
-        if (prefab == null)
-        {
-            Debug.LogError("UIManager: no view UI/" + type.Name);
-            return null;
-        }
-        GameObject go = Instantiate(prefab, transform);
-        go.name = type.Name;
-        window = (UIWindowBase)go.GetComponent(type);
-        if (window == null) window = (UIWindowBase)go.AddComponent(type);
-        window.isHide = true;
-        if (window.windowRoot == null) window.windowRoot = go;
-        windowCache[type.Name] = window;
-        return window;
-    }
-
-    private void StopOpening(UIWindowBase window)
-    {
-        FrameworkRunner.Task task;
-        if (opening.TryGetValue(window, out task))
-        {
-            task.Kill();
-            opening.Remove(window);
-        }
-    }
-
-    private void Prune()
-    {
-        showList.RemoveAll(w => w == null);
-        foreach (UIWindowBase w in new List<UIWindowBase>(opening.Keys))
-            if (w == null) opening.Remove(w);
-    }
-
-    private static void Safe(Action action)
-    {
-        try { action(); }
-        catch (Exception e) { Debug.LogError(e.ToString()); }
-    }
+	private static void Safe(Action action)
+	{
+		try { action(); }
+		catch (Exception e) { Debug.LogError(e.ToString()); }
+	}
 }
