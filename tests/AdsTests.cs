@@ -9,26 +9,13 @@ public class AdsTests : GameTest
     const string Ad = "main_mfjls_";
     static AdManager Ads => AdManager.GetInstence();
 
-    public AdsTests()
-    {
-        // the ad configuration and the lucky wheel come from fixed addresses: through the stand-in CDN
-        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011");
-        Restart();
-    }
-
-    public override void Dispose()
-    {
-        Environment.SetEnvironmentVariable("HTTP_PROXY", null);
-        base.Dispose();
-    }
-
     /// <summary>Signs in (no daily sign-in window) and waits for the lobby and both CDN files.</summary>
     internal static void InLobby(string account)
     {
         Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", account);
         StubServer.EditAccount(account, a => a.signInDate = StubServer.Today);
         Assert.True(StepUntil(() => UserData.IsLoginSucess && Host.Execute("screen").Contains("  diamondText: 100")
-            && (Environment.GetEnvironmentVariable("HTTP_PROXY") == null || Ads.mes != null && Ads.mes_luck != null)), Host.Execute("screen"));
+            && Ads.mes != null && Ads.mes_luck != null), Host.Execute("screen"));
     }
 
     bool Shows(string text, double seconds = 10) => StepUntil(() => Screen().Contains(text), seconds);

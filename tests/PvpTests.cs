@@ -6,7 +6,6 @@ using static ReplayTests;
 public class PvpTests : GameTest
 {
     protected override bool UseServer => true;
-    static PvpTests() { Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011"); }
 
     PVPMatchWindow Win => UIManager.Instance.GetUIWindowInCache<PVPMatchWindow>();
     int Diamonds => StubServer.GetAccount("player1").DiamondNumber;

@@ -6,7 +6,6 @@ using Xunit;
 public class ReplayTests : GameTest
 {
     protected override bool UseServer => true;
-    static ReplayTests() { Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011"); }
 
     internal static void Shows(string w, double s = 10) => Until(() => Host.Execute("screen").StartsWith(w), s);
     internal static void Until(Func<bool> cond, double s = 10) => Assert.True(StepUntil(cond, s), Host.Execute("screen"));

@@ -6,7 +6,6 @@ public class RunTests : GameTest
 {
     protected override bool UseServer => true;
 
-    static RunTests() { Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011"); } // the ad config from the CDN
     static Player P => GameLogicManager.instance.player;
     static Monster M => GameLogicManager.instance.monster;
 

@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
         Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", null);
+        // the game's fixed download addresses (ad configuration, lucky wheel) go to the stand-in CDN
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:47011");
         if (UseServer) StubServer.Start();
         Restart();
     }
