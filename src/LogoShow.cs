@@ -1,10 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// The start (the first scene's behaviour): creates the scene's objects, checks the resources, connects the
-/// network and opens the lobby.
-/// </summary>
+/// <summary>The start (the first scene's behaviour): creates the scene's objects, connects, checks the resources, opens the lobby.</summary>
 public class LogoShow : MonoBehaviour
 {
     public static bool isChinaVersionAudit = false;
@@ -38,25 +35,17 @@ public class LogoShow : MonoBehaviour
 
     private IEnumerator StartGame()
     {
-        GameObject view = Resources.Load<GameObject>("UI/updateServiceUI");
-        GameObject go = view != null ? (GameObject)Instantiate(view) : new GameObject("updateServiceUI");
+        GameObject go = Instantiate(Resources.Load<GameObject>("UI/updateServiceUI"));
         updateServiceUI ui = go.GetComponent<updateServiceUI>();
-        if (ui == null) ui = go.AddComponent<updateServiceUI>();
         ui.showLoading();
         GALMETOR.NetworkManager.Instance.Connect();
-        yield return CheckResources(ui);
-        Destroy(go);
-        GameLogicManager.instance.UIWindowToInit();
-        ControlModelChooseWindow.CheckIsOpenControlModelChooseWindow();
-        LoginController.LobbyShown();
-    }
-
-    /// <summary>The resource version check against the CDN (ResourceCheck), shown on updateServiceUI.</summary>
-    private IEnumerator CheckResources(updateServiceUI ui)
-    {
         bool done = false;
         ResourceCheck.Run(ui, () => done = true);
         while (!done)
             yield return null;
+        Destroy(go);
+        GameLogicManager.instance.UIWindowToInit();
+        ControlModelChooseWindow.CheckIsOpenControlModelChooseWindow();
+        LoginController.LobbyShown();
     }
 }

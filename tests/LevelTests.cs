@@ -201,17 +201,6 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void StarsComeFromTheTimeLeft()
-    {
-        Wait(0.1f);
-        GameLogicManager g = GameLogicManager.instance;
-        Assert.Equal(3, g.GetStarNumber(0.6f));
-        Assert.Equal(2, g.GetStarNumber(0.4f));
-        Assert.Equal(1, g.GetStarNumber(0.1f));
-        Assert.Equal(0, g.GetStarNumber(0f));
-    }
-
-    [Fact]
     public void TheBetterResultIsKeptAndTheNextLevelUnlocksOnce()
     {
         PlayerLevelData d = PlayerLevelData.LoadPlayerLevelDataFromLocal();

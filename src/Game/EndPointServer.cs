@@ -12,7 +12,7 @@ public class EndPointServer : MonoBehaviour
     private void Update()
     {
         GameLogicManager glm = GameLogicManager.instance;
-        Player p = glm != null ? glm.player : null;
+        Player p = glm.player;
         if (p != null && glm.isStart && !glm.isFinishMission && !p.isDie && p.transform.position.x >= transform.position.x)
             glm.IntoEndPoint();
     }

@@ -12,7 +12,7 @@ public class GuideService
     public GameObject guide;
     private int step, run;
 
-    public static readonly string[] Steps = { "guideRope", "guideRelease", "guideEndPoint" };
+    static readonly string[] Steps = { "guideRope", "guideRelease", "guideEndPoint" };
 
     public static GuideService getInstance() { return instance ?? (instance = new GuideService()); }
 

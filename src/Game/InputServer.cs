@@ -21,7 +21,7 @@ public class InputServer : MonoBehaviour
     void Do(OperaType type)
     {
         GameLogicManager glm = GameLogicManager.instance;
-        if (glm == null || !glm.isStart || glm.currentGameModel == GameModel.playRecord_endless || glm.currentGameModel == GameModel.playRecord_mission)
+        if (!glm.isStart || glm.currentGameModel == GameModel.playRecord_endless || glm.currentGameModel == GameModel.playRecord_mission)
             return;
         Player p = glm.Player;
         if (p.isDie) return;

@@ -10,8 +10,6 @@ public class ItemCollector : MonoBehaviour
 
     private void Awake() { Instance = this; }
 
-    private void OnDestroy() { if (Instance == this) Instance = null; }
-
     public void Collect()
     {
         collected++;

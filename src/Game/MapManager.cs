@@ -1,24 +1,17 @@
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
 /// Builds the map the player swings through: the rope ceiling, the coins, diamonds and gem pieces, the end point.
-/// Map data, plain JSON under Resources/MapData (world units; the player stands at (600, 690), the ropes hook at "ceiling"):
-/// - endless.json: {"ceiling": 1000, "segmentLength": 3000, "segments": [{"coins": [[x, y], ...], "diamonds": [[x, y], ...]}, ...]}
-///   The endless map lays its segments end to end from x = 0, again and again; x inside a segment is relative to its start.
-/// - levels_&lt;LevelMapType&gt;.json (levels_TraditionalForest.json, levels_HallowmasType.json): an array, one object a level:
-///   {"mapID": 0, "levelTimeLimit": 60, "startPos": {"x": 600, "y": 690, "z": 0}, "endPos": {"x": 4000, "y": 700, "z": 0},
-///    "ceiling": 1000, "coins": [[x, y], ...], "diamonds": [[x, y], ...], "gems": [[x, y], ...]}
-///   mapID is 0-based; mapID, levelTimeLimit (seconds), startPos and endPos are LevelMapModelInfo's fields (LevelMapController
-///   reads them from the same file); ceiling, coins, diamonds and gems (the level's gem pieces) are MapManager's.
+/// Map data under Resources/MapData (world units): endless.json {"ceiling", "segmentLength", "segments": [{"coins": [[x, y]...],
+/// "diamonds": [...]}...]}, laid end to end from x = 0 again and again; levels_&lt;LevelMapType&gt;.json, one row a level with
+/// LevelMapModelInfo's fields (mapID, levelTimeLimit, startPos, endPos) and "ceiling", "coins", "diamonds", "gems".
 /// </summary>
 public class MapManager : MonoBehaviour
 {
     public class MapData
     {
         public int mapID;
-        public float levelTimeLimit = 60f;
         public Vector3 startPos = new Vector3(600, 690, 0);
         public Vector3 endPos;
         public float ceiling = 1000f;
@@ -31,52 +24,31 @@ public class MapManager : MonoBehaviour
 
     public const float pickRadius = 120f, magnetRadius = 400f;
     public static MapManager instance;
-    /// <summary>Height of the rope hooks of the current map.</summary>
-    public float ceiling = 1000f;
-    public bool isEndless = true;
     public MapData current;
     /// <summary>Items not placed yet (ahead, sorted by x) and placed ones.</summary>
     readonly List<GameObject> pending = new List<GameObject>();
-    public readonly List<GameObject> items = new List<GameObject>();
+    readonly List<GameObject> items = new List<GameObject>();
     int nextSegment;
-    float maxX, startX;
+    float maxX;
     int lastScore = -1;
     GameObject endPoint, collector;
 
     private void Awake() { instance = this; }
 
-    private void Start() { if (current == null) Init(); }
-
-    static MapData Load(string file)
-    {
-        TextAsset text = Resources.Load<TextAsset>("MapData/" + file);
-        return text == null ? null : JsonSerializer.Deserialize<MapData>(text.text, ConfigDataManager.JsonOptions);
-    }
-
-    /// <summary>The level row of a map type, or null.</summary>
-    public static MapData LoadLevel(LevelMapType type, int mapID)
-    {
-        TextAsset text = Resources.Load<TextAsset>("MapData/levels_" + type);
-        if (text == null) return null;
-        return JsonSerializer.Deserialize<List<MapData>>(text.text, ConfigDataManager.JsonOptions).Find(l => l.mapID == mapID);
-    }
+    private void Start() { Init(); }
 
     /// <summary>The endless map.</summary>
     public void Init()
     {
         Clear();
-        isEndless = true;
-        current = Load("endless") ?? new MapData();
-        ceiling = current.ceiling;
+        current = ConfigDataManager.Load<MapData>("MapData/endless");
     }
 
     /// <summary>A mission map of the chosen map type.</summary>
     public void Init(int mapID)
     {
         Clear();
-        isEndless = false;
-        current = LoadLevel(GameRuntimeData.levelMapType, mapID) ?? new MapData { mapID = mapID, endPos = new Vector3(4000, 690, 0) };
-        ceiling = current.ceiling;
+        current = ConfigDataManager.Load<List<MapData>>("MapData/levels_" + GameRuntimeData.levelMapType).Find(l => l.mapID == mapID);
         AddItems(current, 0);
         endPoint = new GameObject("EndPoint");
         endPoint.transform.SetParent(transform, false);
@@ -92,20 +64,18 @@ public class MapManager : MonoBehaviour
 
     public void gameStart()
     {
-        if (current == null) Init();
-        Player p = GameLogicManager.instance.player;
-        maxX = startX = p != null ? p.transform.position.x : 0;
+        maxX = GameLogicManager.instance.Player.transform.position.x;
         lastScore = -1;
     }
 
-    public Vector3 getMissionStartPos() { return current != null ? current.startPos : new Vector3(600, 690, 0); }
+    public Vector3 getMissionStartPos() { return current.startPos; }
 
     /// <summary>Puts a fallen player back at the map's rope height (mad run, revival).</summary>
     public void playerLuoShi()
     {
         Player p = GameLogicManager.instance.player;
-        float safeY = getMissionStartPos().y;
-        if (p != null && p.transform.position.y < safeY)
+        float safeY = current.startPos.y;
+        if (p.transform.position.y < safeY)
         {
             p.transform.position = new Vector3(p.transform.position.x, safeY, 0);
             p.rigidBody2D.velocity = Vector2.zero;
@@ -143,11 +113,11 @@ public class MapManager : MonoBehaviour
     private void Update()
     {
         GameLogicManager glm = GameLogicManager.instance;
-        Player p = glm != null ? glm.player : null;
-        if (p == null || !glm.isStart || current == null) return;
+        Player p = glm.player;
+        if (p == null || !glm.isStart) return;
         Vector3 pos = p.transform.position;
-        // lay the next endless segment once the placed ones end within the load distance
-        while (isEndless && current.segments.Count > 0 && nextSegment * current.segmentLength < pos.x + GameConfig.mapLoadDistance)
+        // lay the next endless segment (levels have none) once the placed ones end within the load distance
+        while (current.segments.Count > 0 && nextSegment * current.segmentLength < pos.x + GameConfig.mapLoadDistance)
         {
             AddItems(current.segments[nextSegment % current.segments.Count], nextSegment * current.segmentLength);
             nextSegment++;

@@ -14,21 +14,16 @@ public class Monster : MonoBehaviour
     public float machineSize = 150f;
     [HideInInspector]
     public MonsterState monsterCurrentState;
-    [System.NonSerialized]
-    public float stateTime;
-    [System.NonSerialized]
-    public bool isEndless = true;
+    float stateTime;
 
     public void Initialize()
     {
-        gameObject.name = "monster";
         changState(MonsterState.countDown);
     }
 
     /// <summary>Back behind the player with a new countdown; a mission run (false) has no monster.</summary>
     public void reset(bool isEndless = true)
     {
-        this.isEndless = isEndless;
         gameObject.SetActive(isEndless);
         Player p = GameLogicManager.instance.Player;
         transform.position = p.transform.position - new Vector3(GameConfig.MaxMonsterDistance + machineSize, 0, 0);
@@ -39,7 +34,7 @@ public class Monster : MonoBehaviour
     public bool isJudgeDie()
     {
         Player p = GameLogicManager.instance.player;
-        if (!isEndless || !gameObject.activeInHierarchy || p == null || p.isDie) return false;
+        if (!gameObject.activeInHierarchy || p.isDie) return false;
         if (monsterCurrentState == MonsterState.countDown || monsterCurrentState == MonsterState.ready) return false;
         return transform.position.x + machineSize >= p.transform.position.x && !p.m_propService.IsActive(PropType.Invincible);
     }
@@ -59,8 +54,7 @@ public class Monster : MonoBehaviour
     /// <summary>Puts the monster's front at least dis behind the player.</summary>
     void FallBack(float dis)
     {
-        Player p = GameLogicManager.instance != null ? GameLogicManager.instance.player : null;
-        if (p == null) return;
+        Player p = GameLogicManager.instance.Player;
         Vector3 pos = transform.position;
         pos.x = Mathf.Min(pos.x, p.transform.position.x - dis - machineSize);
         transform.position = pos;
@@ -69,8 +63,8 @@ public class Monster : MonoBehaviour
     private void Update()
     {
         GameLogicManager glm = GameLogicManager.instance;
-        Player p = glm != null ? glm.player : null;
-        if (p == null || !glm.isStart || !isEndless) return;
+        Player p = glm.player;
+        if (p == null || !glm.isStart) return;
         float dt = Time.deltaTime;
         Vector3 pos = transform.position;
         switch (monsterCurrentState)
@@ -95,7 +89,7 @@ public class Monster : MonoBehaviour
         pos.y = p.transform.position.y;
         transform.position = pos;
         TouchControllUIWindow win = UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>();
-        if (win != null && win.mapTips != null && win.mapTips.monstorDistance != null)
+        if (win != null)
             win.mapTips.monstorDistance.text = (int)((px - pos.x - machineSize) / 10) + "m";
     }
 }

@@ -10,17 +10,13 @@ using UnityEngine;
 /// level's top result), and downloads a player's replay and plays it: the same operations at the same times, the
 /// HUD's buttons hidden. Replay data: "characterID;time,operaType,speed x,y,z,pos x,y,z,angle x,y,z;..." (invariant).
 /// </summary>
-public class PlaybackController
+public class PlaybackController : Singleton<PlaybackController>
 {
-    private static PlaybackController instance;
-    public static PlaybackController Instance { get { return instance ?? (instance = new PlaybackController()); } }
-
     public void SaveAndSendData(GameModel gameModel)
     {
         PlayerbackService service = PlayerbackService.getInstance();
-        bool endless = gameModel != GameModel.missionModel;
-        int key = endless ? UserData.HighScore
-            : GameRuntimeData.levalResultData != null ? GameRuntimeData.levalResultData.levelID : GameRuntimeData.levelMapModelInfo.mapID;
+        bool endless = gameModel == GameModel.endlessModel;
+        int key = endless ? UserData.HighScore : GameRuntimeData.levelMapModelInfo.mapID;
         ReplayNet net = NetworkManager.Instance.GetMessageController<ReplayNet>();
         net.UploadReplay(endless ? "endless" : "level", key, Encode(service.characterID, service.records), (bool ok) =>
         {
@@ -37,7 +33,7 @@ public class PlaybackController
         }
         if (!GameLogicManager.NetWorkStateCheck(true))
             return;
-        bool endless = gameModel == GameModel.endlessModel || gameModel == GameModel.playRecord_endless;
+        bool endless = gameModel == GameModel.endlessModel;
         GlobalEvent.DispatchEvent(EventEnum.ShowLoadingDialog, "loadingRecord", false);
         GlobalEvent.DispatchEvent(EventEnum.downLoadProgress, 0f);
         ReplayNet net = NetworkManager.Instance.GetMessageController<ReplayNet>();
@@ -69,7 +65,7 @@ public class PlaybackController
         glm.GameStart();
         UIManager.Instance.HideAllWindow();
         UIManager.Instance.OpenWindow<TouchControllUIWindow>();
-        if (!endless && GameRuntimeData.levelMapModelInfo != null)
+        if (!endless)
             glm.StartLevelTimer();
     }
 

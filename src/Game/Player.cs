@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The rope-swinging player character. It moves only through its Rigidbody2D; a shot hooks the rope at the map's
-/// ceiling ahead (or behind) and the rope then holds it at its length each frame, keeping the tangential velocity.
+/// The rope-swinging player character: a shot hooks the rope at the map's ceiling ahead (or behind); each fixed step
+/// the rope holds it at its length, keeping the tangential velocity.
 /// </summary>
 public class Player : MonoBehaviour
 {
@@ -22,12 +22,10 @@ public class Player : MonoBehaviour
     public GameEnum.lineState lineState = GameEnum.lineState.none;
     [System.NonSerialized]
     public lineForceDir swingDir = lineForceDir.stop;
-    public string trailID = "00";
 
     private void Awake()
     {
         GlobalEvent.AddEvent(EventEnum.PlayerResurgence, OnResurgence);
-        if (rigidBody2D == null) rigidBody2D = GetComponent<Rigidbody2D>() ?? gameObject.AddComponent<Rigidbody2D>();
         Hold();
     }
 
@@ -62,7 +60,6 @@ public class Player : MonoBehaviour
     /// <summary>Back to the start state: hanging still, no rope, no props.</summary>
     void Hold()
     {
-
         isStartState = true;
         isDie = false;
         isRoped = false;
@@ -89,7 +86,7 @@ public class Player : MonoBehaviour
         if (!isDie) return;
         isDie = false;
         isStartState = false;
-        float safeY = MapManager.instance != null ? MapManager.instance.getMissionStartPos().y : 690f;
+        float safeY = MapManager.instance.getMissionStartPos().y;
         if (transform.position.y < safeY) transform.position = new Vector3(transform.position.x, safeY, 0);
         rigidBody2D.velocity = Vector2.zero;
         rigidBody2D.simulated = true;
@@ -106,7 +103,7 @@ public class Player : MonoBehaviour
         isStartState = false;
         rigidBody2D.simulated = true;
         Vector3 pos = transform.position;
-        float ceiling = MapManager.instance != null ? MapManager.instance.ceiling : 1000f;
+        float ceiling = MapManager.instance.current.ceiling;
         hookPoint = new Vector3(pos.x + dx, ceiling > pos.y + 100 ? ceiling : pos.y + 300, 0);
         ropeLength = Mathf.Clamp(Vector3.Distance(pos, hookPoint), minRope, maxRope);
         isRoped = true;
@@ -129,7 +126,7 @@ public class Player : MonoBehaviour
 
     private void Update()
     {
-        if (GameLogicManager.instance != null && GameLogicManager.instance.isStart)
+        if (GameLogicManager.instance.isStart)
             m_propService.Tick(Time.deltaTime);
     }
 
@@ -165,10 +162,9 @@ public class Player : MonoBehaviour
         rigidBody2D.velocity = v;
     }
 
-    /// <summary>Records the trail and swaps the "trail" child for that trail's effect.</summary>
+    /// <summary>Swaps the "trail" child for that trail's effect.</summary>
     public void ChangeTrail(string trailID)
     {
-        this.trailID = trailID;
         Transform old = transform.Find("trail");
         if (old != null) { old.name = "trail_old"; Destroy(old.gameObject); }
         GameObject trail = Instantiate(Resources.Load<GameObject>("Prefabs/Trail/trail_" + trailID));

@@ -31,7 +31,7 @@ public class PlayerbackService
 
     public void addOperationRecord(OperaType type)
     {
-        if (isRecording && GameLogicManager.instance != null)
+        if (isRecording)
             records.Add(GameLogicManager.instance.saveState(type));
     }
 

@@ -5,17 +5,12 @@ using cn.sharesdk.unity3d;
 /// Shares the game and a run's picture to a platform (ShareSDK). A share that succeeds dispatches ShareSuccess, on which
 /// GameLogicManager asks the server for the first share's diamonds; the result windows then hide their "+N".
 /// </summary>
-public class ShareSDKController
+public class ShareSDKController : Singleton<ShareSDKController>
 {
-    private static ShareSDKController instance;
-    public static ShareSDKController Instance { get { return instance ?? (instance = new ShareSDKController()); } }
-
-    /// <summary>Where the run's screenshot would be saved (a placeholder: no picture is written).</summary>
-    public static string ScreenshotPath { get { return System.IO.Path.Combine(Application.persistentDataPath, "share.png"); } }
-
+    /// <summary>Opens the share menu with the run's picture (its path only: no picture is written).</summary>
     public void ShareGame()
     {
-        UIManager.Instance.OpenWindow<ShareMenuWindow>((win) => { ((ShareMenuWindow)win).imagePath = ScreenshotPath; });
+        UIManager.Instance.OpenWindow<ShareMenuWindow>((win) => { ((ShareMenuWindow)win).imagePath = System.IO.Path.Combine(Application.persistentDataPath, "share.png"); });
     }
 
     public void TryShareMessage(string imagePath, string platform, GameModel gameModel)
@@ -36,10 +31,10 @@ public class ShareSDKController
             GlobalEvent.DispatchEvent(EventEnum.ShareSuccess);
             // GameLogicManager (first to hear ShareSuccess) marks the share done, so the windows' own checks come too late
             SettleAccountsWindow settle = UIManager.Instance.GetUIWindowInCache<SettleAccountsWindow>();
-            if (settle != null && settle.Text_share_Diamond != null)
+            if (settle != null)
                 settle.Text_share_Diamond.gameObject.SetActive(false);
             LevelPassWindow pass = UIManager.Instance.GetUIWindowInCache<LevelPassWindow>();
-            if (pass != null && pass.Text_share_Diamond != null)
+            if (pass != null)
                 pass.Text_share_Diamond.gameObject.SetActive(false);
             UIManager.Instance.HideWindow("ShareMenuWindow", null, false);
         });

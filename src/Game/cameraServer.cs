@@ -14,7 +14,7 @@ public class cameraServer : MonoBehaviour
     {
         instance = this;
         cam = GetComponent<Camera>();
-        if (cam != null) cam.orthographicSize = targetSize;
+        cam.orthographicSize = targetSize;
     }
 
     public static void InitCameraSkewing() { skewing = GameConfig.playerCameraSkewing; }
@@ -25,8 +25,8 @@ public class cameraServer : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (cam != null) cam.orthographicSize = Mathf.MoveTowards(cam.orthographicSize, targetSize, sizeSpeed * Time.unscaledDeltaTime);
-        Player p = GameLogicManager.instance != null ? GameLogicManager.instance.player : null;
+        cam.orthographicSize = Mathf.MoveTowards(cam.orthographicSize, targetSize, sizeSpeed * Time.unscaledDeltaTime);
+        Player p = GameLogicManager.instance.player;
         if (p != null) transform.position = p.transform.position + skewing + new Vector3(0, 0, -10);
     }
 }

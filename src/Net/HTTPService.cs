@@ -4,26 +4,11 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using UnityEngine;
 
-/// <summary>HTTP downloads (HttpClient; HTTP_PROXY, read when made, routes them); callbacks run on the main thread, failures are logged.</summary>
-public class HTTPService
+/// <summary>HTTP downloads (HttpClient, which honours HTTP_PROXY); callbacks run on the main thread, failures are logged.</summary>
+public class HTTPService : Singleton<HTTPService>
 {
-	private static HTTPService instance;
-	public static HTTPService Instance => instance ?? (instance = new HTTPService());
-
-	private readonly HttpClient client;
+	private readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 	private readonly Queue<Action> done = new Queue<Action>();
-
-	public HTTPService()
-	{
-		var handler = new HttpClientHandler();
-		string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
-		if (!string.IsNullOrEmpty(proxy))
-		{
-			handler.Proxy = new System.Net.WebProxy(proxy, true);
-			handler.UseProxy = true;
-		}
-		client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
-	}
 
 	/// <summary>The callback gets the file's text; not called when the download failed.</summary>
 	public void DownLoadFile_Rqueset(string url, CallBack<string> callBack)

@@ -9,7 +9,7 @@ public class LoginMessageNet : NetWorkSendReceiveBase
 
 	public void Login(string playerUid, CallBack<bool> callBack)
 	{
-		Send(1, Msg("UID", playerUid, "ID", playerUid), answer =>
+		Send(1, Msg("UID", playerUid), answer =>
 		{
 			if (Ok(answer)) ApplyPlayerInfo(answer);
 			callBack?.Invoke(Ok(answer));

@@ -52,14 +52,9 @@ public class NetWorkSendReceiveBase
 	protected static bool Ok(Dictionary<string, object> answer) => Int(answer, "Code") == 0;
 
 	public static int Int(Dictionary<string, object> d, string key)
-	{
-		object v = null;
-		if (d == null || !d.TryGetValue(key, out v) || v == null) return 0;
-		if (v is bool b) return b ? 1 : 0;
-		return double.TryParse(v.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double x) ? (int)x : 0;
-	}
+		=> double.TryParse(Str(d, key), NumberStyles.Float, CultureInfo.InvariantCulture, out double x) ? (int)x : 0;
 
 	public static string Str(Dictionary<string, object> d, string key) => d != null && d.TryGetValue(key, out object v) && v != null ? v.ToString() : string.Empty;
 
-	public static bool Bool(Dictionary<string, object> d, string key) => d != null && d.TryGetValue(key, out object v) && (v is bool b ? b : Int(d, key) != 0);
+	public static bool Bool(Dictionary<string, object> d, string key) => d != null && d.TryGetValue(key, out object v) && v is bool b && b;
 }

@@ -10,15 +10,12 @@ namespace GALMETOR
 {
 	/// <summary>TCP connection to the game server (a JSON object a line): a thread queues the answers, Pump hands them to the main
 	/// thread (GameLogicManager.receviceTheadEvent), each to the controller registered for its MC.</summary>
-	public class NetworkManager
+	public class NetworkManager : Singleton<NetworkManager>
 	{
-		private static NetworkManager instance;
-		public static NetworkManager Instance => instance ?? (instance = new NetworkManager());
-
 		public volatile NetworkState networkState = NetworkState.Connecting;
-		public string host = "127.0.0.1";
-		public int port = 47010;
-		public string cdnUrl = "http://127.0.0.1:47011";
+		public string cdnUrl;
+		private string host;
+		private int port;
 
 		private readonly Dictionary<Type, NetWorkSendReceiveBase> controllers = new Dictionary<Type, NetWorkSendReceiveBase>();
 		private readonly Dictionary<int, NetWorkSendReceiveBase> byCode = new Dictionary<int, NetWorkSendReceiveBase>();
@@ -29,11 +26,10 @@ namespace GALMETOR
 		/// <summary>Resources/Configs/protocolConfig.json (host, port, cdn); GAME_SERVER_PORT / GAME_CDN_PORT override the ports.</summary>
 		private void LoadConfig()
 		{
-			TextAsset text = Resources.Load<TextAsset>(Config.configsJsonFileResourcePath + "/" + Config.protocolConfigJsonFileName);
-			var conf = (text == null ? null : MiniJSON.Json.Deserialize(text.text) as Dictionary<string, object>) ?? new Dictionary<string, object>();
-			if (conf.ContainsKey("host")) host = conf["host"].ToString();
-			if (conf.ContainsKey("port")) port = Convert.ToInt32(conf["port"]);
-			if (conf.ContainsKey("cdn")) cdnUrl = conf["cdn"].ToString().TrimEnd('/');
+			var conf = MiniJSON.Json.Deserialize(Resources.Load<TextAsset>(Config.configsJsonFileResourcePath + "/" + Config.protocolConfigJsonFileName).text) as Dictionary<string, object>;
+			host = NetWorkSendReceiveBase.Str(conf, "host");
+			port = NetWorkSendReceiveBase.Int(conf, "port");
+			cdnUrl = NetWorkSendReceiveBase.Str(conf, "cdn").TrimEnd('/');
 			if (int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out int p)) port = p;
 			if (int.TryParse(Environment.GetEnvironmentVariable("GAME_CDN_PORT"), out p)) cdnUrl = "http://" + host + ":" + p;
 		}
@@ -43,11 +39,8 @@ namespace GALMETOR
 			Close();
 			LoadConfig();
 			NetworkPump.Ensure();
-			foreach (NetEvent e in new[] { NetEvent.ServerAnswer, NetEvent.ConnectionLost })
-			{
-				GlobalEvent.RemoveEvent(e, OnNetEvent);
-				GlobalEvent.AddEvent(e, OnNetEvent);
-			}
+			GlobalEvent.AddEvent(NetEvent.ServerAnswer, OnNetEvent);
+			GlobalEvent.AddEvent(NetEvent.ConnectionLost, OnNetEvent);
 			foreach (NetWorkSendReceiveBase c in controllers.Values) c.ClearPending();
 			networkState = NetworkState.Connecting;
 			try
@@ -104,14 +97,13 @@ namespace GALMETOR
 					if (incoming.Count == 0) return;
 					e = incoming.Dequeue();
 				}
-				if (GameLogicManager.instance != null) GameLogicManager.instance.receviceTheadEvent(e.Key, e.Value);
-				else OnNetEvent(e.Key == NetEvent.ConnectionLost ? null : e.Value);
+				GameLogicManager.instance.receviceTheadEvent(e.Key, e.Value);
 			}
 		}
 
 		private void OnNetEvent(params object[] args)
 		{
-			if (args == null || args.Length == 0 || args[0] == null)
+			if (args[0] == null)
 			{
 				if (client == null) return;
 				Debug.LogWarning("NetworkManager: connection lost");

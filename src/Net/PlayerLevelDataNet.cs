@@ -1,10 +1,8 @@
 /// <summary>Level records on the server: a level's top player (MC 11) and level unlocks for diamonds (MC 12).</summary>
 public class PlayerLevelDataNet : NetWorkSendReceiveBase
 {
-	public void GetPlayerLevelTopOwnerData(int levelID) => GetPlayerLevelTopOwnerData(levelID, null);
-
 	/// <summary>The callback gets the level's top player, null when nobody passed it yet.</summary>
-	public void GetPlayerLevelTopOwnerData(int levelID, CallBack<LevelHighScorePlayer> callBack)
+	public void GetPlayerLevelTopOwnerData(int levelID, CallBack<LevelHighScorePlayer> callBack = null)
 	{
 		Send(11, Msg("mapType", GameRuntimeData.levelMapType.ToString(), "levelID", levelID), answer => callBack?.Invoke(!Ok(answer) ? null : new LevelHighScorePlayer
 		{

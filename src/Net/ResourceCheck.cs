@@ -14,11 +14,7 @@ public static class ResourceCheck
 	public static void Run(updateServiceUI ui, CallBack done)
 	{
 		LoginController.StartOfGame();
-		if (ui != null)
-		{
-			ui.showLoading();
-			ui.ShowProgressStateText(UILangLocalManager.GetText("checkResourceVersion"));
-		}
+		ui.ShowProgressStateText(UILangLocalManager.GetText("checkResourceVersion"));
 		if (NetworkManager.Instance.networkState != NetworkState.AldearyConnected)
 		{
 			Debug.Log("ResourceCheck: offline, skipped");
@@ -58,11 +54,8 @@ public static class ResourceCheck
 
 	private static void Download(string cdn, string root, List<string> files, int index, updateServiceUI ui, CallBack done)
 	{
-		if (ui != null)
-		{
-			ui.updateProgressbar(index, files.Count == 0 ? 1 : files.Count);
-			ui.ShowProgressStateText(UILangLocalManager.GetText("downloadResource") + " " + index + "/" + files.Count);
-		}
+		ui.updateProgressbar(index, files.Count == 0 ? 1 : files.Count);
+		ui.ShowProgressStateText(UILangLocalManager.GetText("downloadResource") + " " + index + "/" + files.Count);
 		if (index >= files.Count)
 		{
 			done();
@@ -82,12 +75,9 @@ public static class ResourceCheck
 
 	private static void Finish(updateServiceUI ui, CallBack done)
 	{
-		if (ui != null)
-		{
-			ui.updateProgressbar(1, 1);
-			ui.ShowProgressStateText(UILangLocalManager.GetText("resourceReady"));
-		}
-		done?.Invoke();
+		ui.updateProgressbar(1, 1);
+		ui.ShowProgressStateText(UILangLocalManager.GetText("resourceReady"));
+		done();
 	}
 
 	private static string FileMd5(string path)

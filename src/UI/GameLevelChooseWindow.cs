@@ -8,8 +8,6 @@ using UnityEngine.UI;
 /// </summary>
 public class GameLevelChooseWindow : UIWindowBase
 {
-    public const string UnlockCostKey = "unlockLevelDiamond";
-
     public LevelTopShowItem pagePrefab;
     public Transform pageParent;
     public Text levelDifficult_Text;
@@ -24,7 +22,7 @@ public class GameLevelChooseWindow : UIWindowBase
     private readonly List<LevelShowItem> items = new List<LevelShowItem>();
     private LevelShowItem chosen;
 
-    private static LevelMapType MapType { get { return LevelMapType.TraditionalForest; } }
+    private const LevelMapType MapType = LevelMapType.TraditionalForest;
 
     public override void Initialize()
     {
@@ -103,8 +101,7 @@ public class GameLevelChooseWindow : UIWindowBase
 
     public static int UnlockCost()
     {
-        GameValueConfig c = GALMETOR.Utils.GetItemFromFieldValue(ConfigDataManager.GetConfig<GameValueConfig>(), "key", UnlockCostKey);
-        return c == null ? 30 : c.value;
+        return GALMETOR.Utils.GetItemFromFieldValue(ConfigDataManager.GetConfig<GameValueConfig>(), "key", "unlockLevelDiamond").value;
     }
 
     /// <summary>Offers the locked level for diamonds; the server takes them (GameLogicManager.UnlockLevelUseDiamond).</summary>
@@ -129,7 +126,6 @@ public class GameLevelChooseWindow : UIWindowBase
             GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "plaeaseConnectToServer");
             return;
         }
-        GameRuntimeData.levelMapType = MapType;
         GameLogicManager.instance.UnlockLevelUseDiamond(levelID, cost);
         UserData.playerLevelData.UnlockLevel(MapType, levelID);
         UserData.playerLevelData.SavePlayerLevelDataToLocal();
@@ -167,7 +163,6 @@ public class GameLevelChooseWindow : UIWindowBase
         {
             UIManager.Instance.HideWindow(this, () =>
             {
-                GameRuntimeData.levelMapType = MapType;
                 GameRuntimeData.levelMapModelInfo = LevelMapController.Instance.GetMapLevelData(MapType, id);
                 GameLogicManager.instance.currentGameModel = GameModel.missionModel;
                 GameLogicManager.instance.GameStart();

@@ -13,11 +13,9 @@ public class HallowmasLevelPassWindow : UIWindowBase
     public List<GameObject> starList = new List<GameObject>();
     public GameObject record_breaking;
 
-    private LevelData result;
-
     public override void Initialize()
     {
-        result = GameRuntimeData.levalResultData;
+        LevelData result = GameRuntimeData.levalResultData;
         PlayerLevelData data = UserData.playerLevelData;
         bool record = data.ReplacePlayerLevelData(LevelMapType.HallowmasType, result);
         LevelData next = data.UnlockNextLevelUseStarNumber(LevelMapType.HallowmasType);

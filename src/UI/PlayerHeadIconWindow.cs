@@ -16,7 +16,7 @@ public class PlayerHeadIconWindow : UIWindowBase
     public override void Initialize()
     {
         List<PlayerHeadIconConfig> icons = ConfigDataManager.GetConfig<PlayerHeadIconConfig>();
-        int use = PlayerPrefs.GetInt("HeadIconUse", icons.Count > 0 ? icons[0].id : -1);
+        int use = PlayerPrefs.GetInt("HeadIconUse", icons[0].id);
         for (int i = 0; i < icons.Count; i++)
         {
             PlayerHeadIconConfig conf = icons[i];

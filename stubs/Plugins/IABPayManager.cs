@@ -11,14 +11,8 @@ public static class IABPayManager
     /// <summary>Products the store described (none: the stand-in store gives no prices).</summary>
     public static Dictionary<string, GoodsInfo> goodInfoDic = new Dictionary<string, GoodsInfo>();
 
-    /// <summary>Asks the store for the product's localised price; the stand-in store has none, so the
-    /// callback is not called and the configured price stays.</summary>
-    public static void GetGoodsInfo(string goodsID, CallBack<string, string> callBack)
-    {
-        GoodsInfo info;
-        if (goodsID != null && goodInfoDic.TryGetValue(goodsID, out info) && callBack != null)
-            callBack(goodsID, info.price);
-    }
+    /// <summary>Asks the store for the product's localised price: the stand-in store has none, so the callback is not called.</summary>
+    public static void GetGoodsInfo(string goodsID, CallBack<string, string> callBack) { }
 
     public static void PayComplete(string goodsID, string receipt)
     {

@@ -25,11 +25,9 @@ public static class TalkingDataGA
 
 public class TDGAAccount
 {
-    public string accountId;
-
     public static TDGAAccount SetAccount(string accountId)
     {
         Debug.Log("TDGAAccount.SetAccount " + accountId);
-        return new TDGAAccount { accountId = accountId };
+        return new TDGAAccount();
     }
 }

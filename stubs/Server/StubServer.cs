@@ -38,6 +38,7 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
+/// <summary>The game server and the CDN: accounts kept in memory (and in a file when one is given), every answer computed from them.</summary>
 public static class StubServer
 {
 	/// <summary>One kept account.</summary>
@@ -59,7 +60,7 @@ public static class StubServer
 	{
 		["diamond_pack_1"] = 60, ["diamond_pack_2"] = 300, ["diamond_pack_3"] = 680, ["diamond_pack_4"] = 1280,
 	};
-	public static string CdnRoot;
+	static readonly string CdnRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "cdn"));
 	static readonly object gate = new();
 	static Dictionary<string, Account> accounts = new();
 	static TcpListener game, cdn;
@@ -80,7 +81,6 @@ public static class StubServer
 			accounts = dataFile != null && File.Exists(dataFile)
 				? JsonSerializer.Deserialize<Dictionary<string, Account>>(File.ReadAllText(dataFile), jsonOpt) ?? new() : new();
 		}
-		CdnRoot ??= FindCdn();
 		(game = new TcpListener(IPAddress.Loopback, port)).Start();
 		(cdn = new TcpListener(IPAddress.Loopback, httpPort)).Start();
 		Listen(game, ServeGame);
@@ -105,15 +105,6 @@ public static class StubServer
 	public static void EditAccount(string id, Action<Account> edit)
 	{
 		lock (gate) { edit(GetOrMake(id)); Save(); }
-	}
-
-	static string FindCdn()
-	{
-		var dir = AppContext.BaseDirectory;
-		if (Directory.Exists(Path.Combine(dir, "cdn"))) return Path.Combine(dir, "cdn");
-		for (var d = new DirectoryInfo(dir); d != null; d = d.Parent)
-			if (Directory.Exists(Path.Combine(d.FullName, "stubs/Server/cdn"))) return Path.Combine(d.FullName, "stubs/Server/cdn");
-		return Path.Combine(dir, "cdn");
 	}
 
 	/// <summary>Accepts connections on a background thread, serving each on its own.</summary>
@@ -158,7 +149,7 @@ public static class StubServer
 			Account a;
 			if (mc == 1)
 			{
-				string uid = Str(m, "UID") ?? Str(m, "ID");
+				string uid = Str(m, "UID");
 				if (string.IsNullOrEmpty(uid)) return Fail(r, 4);
 				a = GetOrMake(uid);
 			}
@@ -397,9 +388,8 @@ public static class StubServer
 		var parts = requestLine.Split(' ');
 		string target = parts.Length > 1 ? parts[1] : "/";
 		if (Uri.TryCreate(target, UriKind.Absolute, out var abs) && abs.Scheme.StartsWith("http")) target = abs.AbsolutePath;
-		string root = Path.GetFullPath(CdnRoot);
-		string file = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(target.Split('?')[0]).TrimStart('/')));
-		bool found = file.StartsWith(root) && File.Exists(file) && parts[0] is "GET" or "HEAD";
+		string file = Path.GetFullPath(Path.Combine(CdnRoot, Uri.UnescapeDataString(target.Split('?')[0]).TrimStart('/')));
+		bool found = file.StartsWith(CdnRoot) && File.Exists(file) && parts[0] is "GET" or "HEAD";
 		byte[] body = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes("not found");
 		stream.Write(Encoding.ASCII.GetBytes($"HTTP/1.1 {(found ? "200 OK" : "404 Not Found")}\r\nContent-Length: {body.Length}\r\n"
 			+ "Content-Type: application/octet-stream\r\nConnection: close\r\n\r\n"));

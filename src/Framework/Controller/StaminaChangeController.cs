@@ -15,8 +15,8 @@ public class StaminaChangeController : MonoSingleton<StaminaChangeController>
 	private double lastRecover;
 	private int lastShownSecond = -1;
 
-	public int MaxStamina => ConfigValue("maxStamina", 10);
-	public int RecoverSeconds => Mathf.Max(1, ConfigValue("staminaRecoverTime", 300));
+	public int MaxStamina => ConfigValue("maxStamina");
+	public int RecoverSeconds => ConfigValue("staminaRecoverTime");
 
 	/// <summary>Wall-clock seconds, advancing with the engine's real time.</summary>
 	private double Now => anchorUnix + (Time.realtimeSinceStartup - anchorRealtime);
@@ -80,5 +80,5 @@ public class StaminaChangeController : MonoSingleton<StaminaChangeController>
 		PlayerPrefs.SetString(RecoverTimeKey, time.ToString("R", CultureInfo.InvariantCulture));
 	}
 
-	private static int ConfigValue(string key, int fallback) => ConfigDataManager.GetConfig<GameValueConfig>().GetItemFromFieldValue("key", key)?.value ?? fallback;
+	private static int ConfigValue(string key) => ConfigDataManager.GetConfig<GameValueConfig>().GetItemFromFieldValue("key", key).value;
 }

@@ -16,20 +16,19 @@ public static class GlobalEvent
 	/// <summary>Adds a handler once per type; a once-handler is removed after its first call.</summary>
 	public static void AddEvent(Enum type, EventHandle handle, bool isUseOnce = false)
 	{
-		if (type == null || handle == null) return;
 		if (!events.TryGetValue(type, out List<Listener> list)) events[type] = list = new List<Listener>();
 		if (!list.Exists(l => l.handle == handle)) list.Add(new Listener { handle = handle, isUseOnce = isUseOnce });
 	}
 
 	public static void RemoveEvent(Enum type, EventHandle handle)
 	{
-		if (type != null && events.TryGetValue(type, out List<Listener> list)) list.RemoveAll(l => l.handle == handle);
+		if (events.TryGetValue(type, out List<Listener> list)) list.RemoveAll(l => l.handle == handle);
 	}
 
 	/// <summary>Calls the handlers on a copy of the list, so handlers may add or remove handlers.</summary>
 	public static void DispatchEvent(Enum type, params object[] args)
 	{
-		if (type == null || !events.TryGetValue(type, out List<Listener> list)) return;
+		if (!events.TryGetValue(type, out List<Listener> list)) return;
 		foreach (Listener l in list.ToArray())
 		{
 			if (!list.Contains(l)) continue;

@@ -34,7 +34,7 @@ public class PlayerLevelData
 		File.WriteAllText(FilePath, JsonSerializer.Serialize(saved, ConfigDataManager.JsonOptions));
 	}
 
-	public LevelData GetLevelDataFromLists(List<LevelData> levelDataList, int levelID) => levelDataList?.Find(l => l.levelID == levelID);
+	public LevelData GetLevelDataFromLists(List<LevelData> levelDataList, int levelID) => levelDataList.Find(l => l.levelID == levelID);
 
 	public LevelData GetUnlockTopLevelData(LevelMapType levelMapType) => Levels(levelMapType).FindLast(l => !l.isLock);
 
@@ -65,15 +65,15 @@ public class PlayerLevelData
 		return true;
 	}
 
-	/// <summary>Opens the first locked level after a passed one when the map holds GameValueConfig unlockLevelNeedStar (default 2)
-	/// stars per level before it (short of them it is bought with diamonds); null when none.</summary>
+	/// <summary>Opens the first locked level after a passed one when the map holds GameValueConfig unlockLevelNeedStar stars
+	/// per level before it (short of them it is bought with diamonds); null when none.</summary>
 	public LevelData UnlockNextLevelUseStarNumber(LevelMapType levelMapType)
 	{
 		List<LevelData> list = Levels(levelMapType);
-		GameValueConfig c = GALMETOR.Utils.GetItemFromFieldValue(ConfigDataManager.GetConfig<GameValueConfig>(), "key", "unlockLevelNeedStar");
+		int needStar = GALMETOR.Utils.GetItemFromFieldValue(ConfigDataManager.GetConfig<GameValueConfig>(), "key", "unlockLevelNeedStar").value;
 		for (int i = 1; i < list.Count; i++)
 		{
-			if (list[i].isLock && list[i - 1].isPass && GetPlayerHaveStarNumber(levelMapType) >= list[i].levelID * (c == null ? 2 : c.value))
+			if (list[i].isLock && list[i - 1].isPass && GetPlayerHaveStarNumber(levelMapType) >= list[i].levelID * needStar)
 			{
 				list[i].isLock = false;
 				return list[i];
@@ -91,7 +91,7 @@ public class PlayerLevelData
 	/// <summary>The map's records, completed up to LevelMapController's level count.</summary>
 	private List<LevelData> Levels(LevelMapType type)
 	{
-		if (!playerlevelMes.TryGetValue(type, out List<LevelData> list) || list == null)
+		if (!playerlevelMes.TryGetValue(type, out List<LevelData> list))
 			playerlevelMes[type] = list = new List<LevelData>();
 		for (int i = list.Count; i < LevelMapController.Instance.GetLevelCount(type); i++)
 			list.Add(new LevelData { levelID = i, isLock = i > 0 });

@@ -5,6 +5,6 @@ public class ResourcesManager : Singleton<ResourcesManager>
 {
 	public void LoadResourcesDataAsync(string path, CallBack<ResourceAssetData> callBack)
 	{
-		callBack?.Invoke(new ResourceAssetData { path = path, MemoryData = string.IsNullOrEmpty(path) ? null : Resources.Load<Texture2D>(path) });
+		callBack?.Invoke(new ResourceAssetData { MemoryData = string.IsNullOrEmpty(path) ? null : Resources.Load<Texture2D>(path) });
 	}
 }

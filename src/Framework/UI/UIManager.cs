@@ -6,31 +6,15 @@ using UnityEngine;
 /// Opens, caches, orders and hides the windows (views Resources/UI/&lt;WindowName&gt;) under this object (the UI root);
 /// runs OnUpdate of the shown windows and sends the back key to the top window.
 /// </summary>
-public class UIManager : MonoBehaviour
+public class UIManager : MonoSingleton<UIManager>
 {
 	/// <summary>Transient toasts that take no input: the back key goes to the window below them.</summary>
 	private static readonly HashSet<string> BackKeyIgnored = new HashSet<string> { "SmallHintWindow", "ShowTitleWindow" };
 
-	private static UIManager instance;
 	private readonly Dictionary<string, UIWindowBase> windowCache = new Dictionary<string, UIWindowBase>();
 	private readonly List<UIWindowBase> showList = new List<UIWindowBase>(); // bottom first
 	private readonly Dictionary<UIWindowBase, FrameworkRunner.Task> opening = new Dictionary<UIWindowBase, FrameworkRunner.Task>();
 	private int hiding;
-
-	public static UIManager Instance
-	{
-		get
-		{
-			if (instance == null) instance = FindObjectOfType<UIManager>();
-			if (instance == null) instance = new GameObject("UIManager").AddComponent<UIManager>();
-			return instance;
-		}
-	}
-
-	void Awake()
-	{
-		if (instance == null) instance = this;
-	}
 
 	/// <summary>Shows the window on top, Initialize, the callback, then (newly shown) OnShowWindow and after 0.1 s OnShowWindowEnd.</summary>
 	public void OpenWindow<T>(CallBack<UIWindowBase> callBack = null) where T : UIWindowBase

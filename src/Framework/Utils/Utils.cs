@@ -8,21 +8,15 @@ namespace GALMETOR
 	{
 		public static T GetItemFromFieldValue<T>(this List<T> list, string fieldName, string value)
 		{
-			if (list == null) return default(T);
-			FieldInfo field = typeof(T).GetField(fieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			PropertyInfo prop = field == null ? typeof(T).GetProperty(fieldName) : null;
-			return list.Find(item =>
-			{
-				object v = item == null ? null : field != null ? field.GetValue(item) : prop?.GetValue(item);
-				return v != null && v.ToString() == value;
-			});
+			FieldInfo field = typeof(T).GetField(fieldName);
+			return list.Find(item => field.GetValue(item)?.ToString() == value);
 		}
 
 		/// <summary>"00:00": seconds as mm:ss; the default "00:00:00": hundredths of a second as mm:ss:cc (level times).</summary>
 		public static string GetTimeFormat(int time, string format = "00:00:00")
 		{
 			if (time < 0) time = 0;
-			if (format != null && format.Split(':').Length == 2) return string.Format("{0:00}:{1:00}", time / 60, time % 60);
+			if (format.Split(':').Length == 2) return string.Format("{0:00}:{1:00}", time / 60, time % 60);
 			return string.Format("{0:00}:{1:00}:{2:00}", time / 6000, time / 100 % 60, time % 100);
 		}
 
