@@ -75,8 +75,10 @@ public class LevelTests : GameTest
         LevelChoice();
         Play(1);
         Wait(2);
+        Tap("TouchControllUIWindow.rightButtonEventDown"); Tap("TouchControllUIWindow.rightButtonEventUp"); // falling
         ReachEnd();
         Assert.True(StepUntil(() => Screen().Contains("button_NextLevel")), Screen());
+        Assert.False(GameLogicManager.instance.player.isDie); // the end point holds the player
         string screen = Screen();
         Assert.StartsWith("LevelPassWindow\n  startsUIList0: *\n  startsUIList1: *\n  startsUIList2: *\n", screen);
         Assert.Contains("record_breaking_Image_Anim: New record!", screen);

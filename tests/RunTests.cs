@@ -61,6 +61,7 @@ public class RunTests : GameTest
     {
         string hud = Run();
         Assert.StartsWith("TouchControllUIWindow\n", hud);
+        Assert.DoesNotContain("timeText", hud); // the level timer is hidden in endless
         Assert.True(P.isStartState);
         Assert.Equal(690f, P.transform.position.y);
         Swing(8);
@@ -140,6 +141,7 @@ public class RunTests : GameTest
         Assert.Contains("  coinNum: " + coins * 100 + "\n", result);
         Assert.Equal(score, UserData.HighScore);
         Assert.True(StepUntil(() => StubServer.GetAccount("player1").HighScore == score), "server best");
+        Assert.True(StepUntil(() => StubServer.GetAccount("player1").DiamondNumber == UserData.DiamondNumber), "server diamonds");
         Assert.True(StepUntil(() => Screen().Contains("  labelname: ")), Screen());
         int rows = Engine.SceneObjects.Count(g => g.activeInHierarchy && g.name == "item(Clone)");
         Assert.InRange(rows, 1, 3);

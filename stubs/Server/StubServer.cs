@@ -19,7 +19,7 @@
   11  LevelTopOwner     mapType, levelID                        levelID, id, nickName, headIcon, timeCost
   12  UnlockLevel       mapType, levelID, costDiamond           DiamondNumber
   13  LevelSettlement   mapType, levelID, useTime, getStarNum   awardDiamond (>0: took the top spot; pending)
-  14  EndlessSettlement score, distance, coin, diamond          HighScore, awardDiamond (>0: took the top spot)
+  14  EndlessSettlement score, distance, coin, diamond          HighScore, awardDiamond (>0: took the top spot); the diamonds credited
   15  GlobalRanking     -                                       list [{ID, nickName, headIcon, score, rank}]
   16  FriendRanking     -                                       list (every account the server knows)
   17  StartMatching     diamondNum, playerID                    opponentID, nickName, skinID, headIcon, score, stake
@@ -219,6 +219,7 @@ public static class StubServer
 			{
 				var before = TopOfEndless();
 				a.HighScore = Math.Max(a.HighScore, Int(m, "score"));
+				a.DiamondNumber += Math.Max(0, Int(m, "diamond")); // the run's diamonds, as the client credits them
 				int award = TopOfEndless() == a && before != a ? EndlessTopAward : 0;
 				a.pendingEndlessAward += award;
 				r["HighScore"] = a.HighScore; r["awardDiamond"] = award; break;

@@ -12,7 +12,9 @@ public class ColorAnimPlayObject : MonoBehaviour
 	public void Play(CallBack onComplete)
 	{
 		Graphic[] graphics = GetComponentsInChildren<Graphic>(true);
-		task = AnimPlayObjectController.Play(this, task, duration, t => AnimSystem.SetAlpha(graphics, Mathf.Lerp(fromAlpha, toAlpha, t)), onComplete);
+		task?.Kill();
+		// a UI fade: not one of the play-object tweens AnimPlayObjectController.KillAll stops at a run's start
+		task = FrameworkRunner.Add(duration, t => AnimSystem.SetAlpha(graphics, Mathf.Lerp(fromAlpha, toAlpha, t)), () => onComplete?.Invoke(), this);
 	}
 
 	public void Kill() => task?.Kill();
