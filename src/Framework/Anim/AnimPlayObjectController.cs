@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>Runs the tweens of the anim-play components (colour, move) and keeps them so a new game can kill them all.</summary>
+/// <summary>Runs the tweens of the move anim-play components and keeps them so a new game can kill them all (UI colour fades run on their own).</summary>
 public static class AnimPlayObjectController
 {
 	private static readonly List<FrameworkRunner.Task> running = new List<FrameworkRunner.Task>();
