@@ -375,6 +375,7 @@ public class DeathAndResurgenceWindow : UIWindowBase
             // Diamonds earned in an endless run are credited before restarting, and Exit does the
             // same.
             UserData.DiamondNumber += GameRuntimeData.GetDiamondNum;
+            GALMETOR.NetworkManager.Instance.GetMessageController<GameSettlementNet>().SendRunDiamondsToServer();
         }
         CameraFade.Instance.FadeInToOut(0.3f, 0.1f, 0.3f, () =>
         {

@@ -76,6 +76,9 @@ public class LevelTests : GameTest
         Play(1);
         Wait(2);
         Tap("TouchControllUIWindow.rightButtonEventDown"); Tap("TouchControllUIWindow.rightButtonEventUp"); // falling
+        GameLogicManager.instance.player.transform.position = new Vector3(1075, 640, 0); // through the first gem
+        Wait(0.1f);
+        Assert.Contains("GemstonePiece_Text: 1/3", Screen());
         ReachEnd();
         Assert.True(StepUntil(() => Screen().Contains("button_NextLevel")), Screen());
         Assert.False(GameLogicManager.instance.player.isDie); // the end point holds the player
@@ -93,6 +96,7 @@ public class LevelTests : GameTest
         Wait(1.5f);
         Assert.Equal(1, GameRuntimeData.levelMapModelInfo.mapID);
         Assert.Contains("content_Text: Level 2", Screen());
+        Assert.Contains("GemstonePiece_Text: 0/3", Screen());
     }
 
     [Fact]
@@ -169,9 +173,24 @@ public class LevelTests : GameTest
         Play(1);
         Assert.True(GuideService.isGuide);
         Assert.Contains("m_guidText: Tap and hold to shoot the rope", Screen());
-        ReachEnd();
+        // a fall in the guide: replay starts the guide again, exit goes back to the choice without its text
+        for (int i = 0; i < 2; i++)
+        {
+            Tap("TouchControllUIWindow.rightButtonEventDown"); Tap("TouchControllUIWindow.rightButtonEventUp");
+            Assert.True(StepUntil(() => Screen().StartsWith("DeathAndResurgenceWindow"), 20), Screen());
+            Assert.Equal("", Tap("DeathAndResurgenceWindow.Button_" + (i == 0 ? "replay" : "Exit")));
+            Wait(2);
+        }
+        Assert.StartsWith("GameLevelChooseWindow", Screen());
+        Assert.Equal("", UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>().m_guidText.text);
+        Play(1);
+        Assert.True(GuideService.isGuide);
+        Assert.Matches("timeText: 00:2[0-9]:", Screen()); // the guide's level timer
+        GameLogicManager.instance.player.transform.position = EndPointServer.instance.transform.position + Vector3.right * 5;
+        Wait(0.1f);
         Assert.Contains("m_guidText: Well done!", Screen());
-        Wait(3);
+        Tap("TouchControllUIWindow.rightButtonEventDown"); Tap("TouchControllUIWindow.rightButtonEventUp"); // after the end: nothing
+        Wait(5);
         Assert.StartsWith("GameLevelChooseWindow", Screen());
         Assert.False(GuideService.isGuide);
         Assert.Equal(1, PlayerPrefs.GetInt(GuideService.DoneKey));

@@ -36,8 +36,9 @@ public class ReplayTests : GameTest
         Wait(0.5f);
     }
 
-    /// <summary>An endless run with a few hooks, caught by the monster, ended on the result window; its score.</summary>
-    int EndlessRunToSettlement()
+    /// <summary>An endless run with a few hooks, caught by the monster, ended on the result window; its score.
+    /// With revive, a fall first and a diamond revive into the mad run.</summary>
+    int EndlessRunToSettlement(bool revive = false)
     {
         EndlessMenu();
         Tap("MainMenuWindow.Button_endlessGame");
@@ -47,7 +48,14 @@ public class ReplayTests : GameTest
             Wait(wait);
             Tap("TouchControllUIWindow.rightButtonEvent" + tap);
         }
-        Shows("DeathAndResurgenceWindow", 60);
+        if (revive)
+        {
+            Tap("TouchControllUIWindow.rightButtonEventUp"); // let go: a fall
+            Shows("DeathAndResurgenceWindow", 60);
+            Tap("DeathAndResurgenceWindow.Button_resurgence");
+            Shows("TouchControllUIWindow");
+        }
+        Shows("DeathAndResurgenceWindow", 90);
         Tap("DeathAndResurgenceWindow.Button_Exit");
         Shows("SettleAccountsWindow");
         Wait(1);
@@ -75,11 +83,12 @@ public class ReplayTests : GameTest
     [Fact]
     public void ANewEndlessBestIsUploadedAndItsReplayRepeatsTheInputsAtTheirTimes()
     {
-        int score = EndlessRunToSettlement();
+        int score = EndlessRunToSettlement(revive: true);
         Until(() => StubServer.GetAccount("player1").replays.ContainsKey("endless"));
         var uploaded = PlaybackController.Decode(StubServer.GetAccount("player1").replays["endless"], out _);
         Assert.Equal(3, uploaded.Count(r => r.operaType == OperaType.Shoot));
         Assert.Equal(OperaType.gameOver, uploaded.Last().operaType);
+        Assert.Single(uploaded, r => r.operaType == OperaType.resurgence);
         Until(() => Screen().Contains("labelname: Runner_player1"));
         Tap("RankingListItem#1.Button_playback"); // the only score, so the first row
         var glm = GameLogicManager.instance;

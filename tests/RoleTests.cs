@@ -131,6 +131,9 @@ public class RoleTests : GameTest
         PlayerPrefs.SetInt("ad_count", 2);
         Tap("TrailChangeItem#3.Button_Choose");
         Assert.Equal(2, PlayerPrefs.GetInt("useTrailID", 0));
+        Restart(); // the run's player wears the saved trail
+        Wait(1);
+        Assert.NotNull(GameLogicManager.instance.Player.transform.Find("trail"));
     }
 
     [Fact]

@@ -116,10 +116,17 @@ public class RunTests : GameTest
         Assert.False(P.isDie);
         Assert.True(P.transform.position.y > 600 && P.isRoped);
         Tap("TouchControllUIWindow.rightButtonEventUp");
+        P.transform.position = new Vector3(2700, 560, 0); // falling through the first segment's diamond
+        Wait(0.1f);
+        Assert.Equal(1, GameRuntimeData.GetDiamondNum);
         Assert.True(StepUntil(() => P.isDie, 20));
         Caught();
+        int diamonds = StubServer.GetAccount("player1").DiamondNumber;
         Assert.Equal("", Tap("DeathAndResurgenceWindow.Button_replay"));
         Assert.True(StepUntil(() => Screen().StartsWith("TouchControllUIWindow")), Screen());
+        // the restart credits the run's diamond on the server too, once
+        Assert.True(StepUntil(() => StubServer.GetAccount("player1").DiamondNumber == diamonds + 1), "server diamonds");
+        Assert.Equal(diamonds + 1, UserData.DiamondNumber);
         Wait(0.1f);
         Assert.True(P.isStartState && !P.isDie && GameLogicManager.instance.isStart);
         Assert.Equal(60, GameRuntimeData.HighScore); // the start, x 600

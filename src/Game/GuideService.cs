@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The guide of the first run of the first forest level: the HUD shows its steps (GuideTouchUICommand), no level
-/// timer runs, and the end point ends it (EndGuide): the guide is kept as done and the level choice comes back.
+/// The guide of the first run of the first forest level: the HUD shows its steps (GuideTouchUICommand) while the level
+/// timer runs, and the end point ends it (EndGuide): the guide is kept as done and the level choice comes back. Any way
+/// back to the menu ends the guide run and clears its text from the HUD.
 /// </summary>
 public class GuideService
 {
@@ -30,17 +31,19 @@ public class GuideService
         isGuide = JudgeIsStartGuide();
         if (!isGuide) return;
         guide = GameLogicManager.instance.Player.gameObject;
-        GameLogicManager.instance.StopLevelTime();
         UIManager.Instance.OpenWindow<TouchControllUIWindow>();
         step = 0;
-        GlobalEvent.AddEvent(EventEnum.backToMainMenu, args => isGuide = false, true);
+        GlobalEvent.AddEvent(EventEnum.backToMainMenu, args =>
+        {
+            isGuide = false;
+            UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>().ReceviceGuideCommand(string.Empty, 0, ButtonStatus.None, true);
+        }, true);
         ShowStep(++run);
     }
 
     private void ShowStep(int r)
     {
         if (!isGuide || r != run || step >= Steps.Length) return;
-        GameLogicManager.instance.StopLevelTime();
         GlobalEvent.DispatchEvent(EventEnum.GuideTouchUICommand, UILangLocalManager.GetText(Steps[step]), 0,
             (int)(step == 0 ? ButtonStatus.Flicker : ButtonStatus.None), true);
         step++;
@@ -56,7 +59,6 @@ public class GuideService
         GlobalEvent.DispatchEvent(EventEnum.GuideTouchUICommand, UILangLocalManager.GetText("guideEnd"), 0, (int)ButtonStatus.None, true);
         SetTimeout.add(2f, () => CameraFade.Instance.FadeInToOut(0.3f, 0.3f, 0.3f, () =>
         {
-            GlobalEvent.DispatchEvent(EventEnum.GuideTouchUICommand, string.Empty, 0, (int)ButtonStatus.None, true);
             UIManager.Instance.HideAllWindow();
             GameLogicManager.instance.GamePlay();
             GameLogicManager.instance.currentGameModel = GameModel.endlessModel;

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Turns the touch buttons of TouchControllUIWindow into the player's moves, and records each move for the replay.
-/// Only a live run takes input: replays feed the player from the recording (GameLogicManager.playerRecord).
+/// Only a live run takes input, until the mission is finished: replays feed the player from the recording
+/// (GameLogicManager.playerRecord).
 /// </summary>
 public class InputServer : MonoBehaviour
 {
@@ -21,7 +22,7 @@ public class InputServer : MonoBehaviour
     void Do(OperaType type)
     {
         GameLogicManager glm = GameLogicManager.instance;
-        if (!glm.isStart || glm.currentGameModel == GameModel.playRecord_endless || glm.currentGameModel == GameModel.playRecord_mission)
+        if (!glm.isStart || glm.isFinishMission || glm.currentGameModel == GameModel.playRecord_endless || glm.currentGameModel == GameModel.playRecord_mission)
             return;
         Player p = glm.Player;
         if (p.isDie) return;

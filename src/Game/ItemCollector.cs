@@ -10,6 +10,9 @@ public class ItemCollector : MonoBehaviour
 
     private void Awake() { Instance = this; }
 
+    /// <summary>A new map's count reaches the HUD even when the HUD opened before the map.</summary>
+    private void Start() { CheckAndSendNum(); }
+
     public void Collect()
     {
         collected++;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Creates and keeps the player objects of the skins (view Prefabs/Player/player_&lt;id&gt;, else the first skin's view)
-/// and the saved skin (PlayerPrefs "SavePlayerID", default the first skin).
+/// and the saved skin (PlayerPrefs "SavePlayerID", default the first skin); each wears the saved trail ("useTrailID").
 /// </summary>
 public static class MultiplayerObjectManager
 {
@@ -53,6 +53,7 @@ public static class MultiplayerObjectManager
         if (Resources.Load<TextAsset>(path) == null) path = ViewPath + FirstID();
         GameObject go = Object.Instantiate(Resources.Load<GameObject>(path));
         go.name = "player_" + playerID;
+        go.GetComponentInChildren<Player>().ChangeTrail(PlayerPrefs.GetInt("useTrailID", 0).ToString("00"));
         players[playerID] = go;
         return go;
     }

@@ -34,7 +34,6 @@ public class Player : MonoBehaviour
         GlobalEvent.RemoveEvent(EventEnum.PlayerResurgence, OnResurgence);
     }
 
-    void OnResurgence(params object[] args) { setResurgence(); }
 
     public void reset()
     {
@@ -80,8 +79,11 @@ public class Player : MonoBehaviour
         rigidBody2D.simulated = false;
     }
 
+    /// <summary>A replayed revive: the live revive's path (GameLogicManager.Resurgence, which sends PlayerResurgence).</summary>
+    public void setResurgence() { GameLogicManager.instance.Resurgence(); }
+
     /// <summary>Back to life where it died (at least at the map's start height), hanging on a rope just ahead.</summary>
-    public void setResurgence()
+    void OnResurgence(params object[] args)
     {
         if (!isDie) return;
         isDie = false;

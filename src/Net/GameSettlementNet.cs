@@ -12,4 +12,10 @@ public class GameSettlementNet : NetWorkSendReceiveBase
 			if (Int(answer, "awardDiamond") > 0) Debug.Log("GameSettlementNet: endless top spot, award " + Int(answer, "awardDiamond"));
 		});
 	}
+
+	/// <summary>Sends the diamonds of a run that a restart credits (MC 14 without a score).</summary>
+	public void SendRunDiamondsToServer()
+	{
+		Send(14, Msg("diamond", GameRuntimeData.GetDiamondNum), null);
+	}
 }

@@ -166,11 +166,9 @@ public class GameLevelChooseWindow : UIWindowBase
                 GameRuntimeData.levelMapModelInfo = LevelMapController.Instance.GetMapLevelData(MapType, id);
                 GameLogicManager.instance.currentGameModel = GameModel.missionModel;
                 GameLogicManager.instance.GameStart();
+                GameLogicManager.instance.StartLevelTimer();
                 if (!GuideService.isGuide)
-                {
                     UIManager.Instance.OpenWindow<TouchControllUIWindow>();
-                    GameLogicManager.instance.StartLevelTimer();
-                }
             });
         });
     }

@@ -20,6 +20,7 @@
   12  UnlockLevel       mapType, levelID, costDiamond           DiamondNumber
   13  LevelSettlement   mapType, levelID, useTime, getStarNum   awardDiamond (>0: took the top spot; pending)
   14  EndlessSettlement score, distance, coin, diamond          HighScore, awardDiamond (>0: took the top spot); the diamonds credited
+                        (a restart sends the diamond alone)
   15  GlobalRanking     -                                       list [{ID, nickName, headIcon, score, rank}]
   16  FriendRanking     -                                       list (every account the server knows)
   17  StartMatching     diamondNum, playerID                    opponentID, nickName, skinID, headIcon, score, stake
