@@ -450,7 +450,7 @@ public class DiamondStoreWindow : UIWindowBase
 			if (ad_cd_time > 0)
 			{
 				// A positive cooldown shows a formatted time. Zero or less shows the "free" text.
-				playAD_text.text = Utils.GetTimeFormat(ad_cd_time);
+				playAD_text.text = Utils.GetTimeFormat(ad_cd_time, "00:00");
 			}
 			else
 			{

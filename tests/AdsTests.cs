@@ -54,7 +54,9 @@ public class AdsTests : GameTest
         Assert.True(Shows("  content_Text: You got 5 diamonds"), Screen());
         Assert.True(StepUntil(() => Diamonds("ad2") == 105));
         Wait(1.1f);
-        Assert.Matches(new Regex("playAD_text: 00:(30|29)"), Screen());
+        string cooldown = tap.StartsWith("Main") ? UIManager.Instance.GetUIWindowInCache<MainMenuWindow>().playAD_text.text
+            : UIManager.Instance.GetUIWindowInCache<DiamondStoreWindow>().playAD_text.text;
+        Assert.Matches("^00:(30|29)$", cooldown); // the window's own label, as the lobby shows it
     }
 
     [Fact]

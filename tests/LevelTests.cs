@@ -90,6 +90,7 @@ public class LevelTests : GameTest
         Assert.False(UserData.playerLevelData.playerlevelMes[Forest][1].isLock);
         Assert.True(StepUntil(() => StubServer.GetAccount("player1").levels.ContainsKey("TraditionalForest:0")));
         Assert.True(StepUntil(() => GameRuntimeData.getTopAwardDiamond > 0)); // first pass of the level: the top spot
+        Assert.Equal(StubServer.StartDiamonds + StubServer.LevelTopAward, StubServer.GetAccount("player1").DiamondNumber); // credited
         Assert.Contains("\"getStarNum\":3", File.ReadAllText(PlayerLevelData.FilePath).Replace(" ", ""));
 
         Assert.Equal("", Tap("LevelPassWindow.Button_NextLevel"));
@@ -111,7 +112,7 @@ public class LevelTests : GameTest
         Assert.Equal("", Tap("LevelPassWindow.Button_exit"));
         Wait(3);
         // level 3 is the one before the endless unlock level: the lobby shows the endless unlock first
-        Assert.StartsWith("ShowPlayModelWindow", Screen());
+        Assert.True(Screen().StartsWith("ShowPlayModelWindow"), Screen());
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_levelGameModel"));
         Wait(2);
         Assert.Contains("  levelNum: 4\n  levelState_unlock: open\n", Screen());
@@ -120,15 +121,14 @@ public class LevelTests : GameTest
     [Fact]
     public void PassingTheLevelNamedByAPartShowsTheUnlockTip()
     {
-        Passed(Forest, 0, 1, 2, 3, 4, 5, 6, 7);
-        Passed(Forest, 8);
+        Passed(Forest, 0, 1, 2, 3);
         LevelChoice();
-        Play(10);
+        Play(5); // the Leaf trail's level
         ReachEnd();
         Assert.True(StepUntil(() => Screen().Contains("UnlockItemTipWindow")), Screen());
-        Assert.Contains("ShowExplain_Text: New skin unlocked!", Screen());
-        Assert.NotNull(GameRuntimeData.unlockItem);
-        Assert.True(PlayerPartUnlockDataController.Instance.IsUnlock(PlayerPartType.RoleSkin, GameRuntimeData.unlockItem.id));
+        Assert.Contains("ShowExplain_Text: New trail unlocked!", Screen());
+        Assert.Equal(3, GameRuntimeData.unlockItem.id);
+        Assert.True(PlayerPartUnlockDataController.Instance.IsUnlock(PlayerPartType.TrailEffect, 3));
     }
 
     [Fact]

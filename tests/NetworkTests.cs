@@ -37,7 +37,14 @@ public class NetworkTests : GameTest
     {
         SignedInToday("alice");
         StubServer.EditAccount("alice", a => a.DiamondNumber = 77);
-        SignedIn("alice");
+        Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", "alice");
+        var progress = new HashSet<string>(); // the resource check's texts
+        Assert.True(Until(() =>
+        {
+            foreach (var ui in Engine.SceneObjects.Select(g => g.GetComponent<updateServiceUI>()).Where(u => u != null)) progress.Add(ui.progressState_Text.text);
+            return UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow");
+        }), Screen());
+        Assert.Superset(new HashSet<string> { "Checking for new resources...", "Downloading resources 0/1" }, progress);
         Assert.True(Until(() => Screen().Contains("  diamondText: 77")), Screen());
         Assert.Equal("Runner_alice", UserData.nickName);
         Assert.Contains("  nameText: Runner_ali", Screen()); // the lobby cuts names to 10 characters
@@ -50,8 +57,7 @@ public class NetworkTests : GameTest
     {
         SignedIn("bob");
         Assert.True(Until(() => Screen().Contains("  T_diamondNum: " + StubServer.SignInDiamonds)), Screen());
-        Wait(1);
-        Assert.Contains("  diamondText: " + StubServer.StartDiamonds, Screen());
+        Assert.True(Until(() => Screen().Contains("  diamondText: " + StubServer.StartDiamonds)), Screen());
         Assert.Equal("", Tap("SignInWindow.Button_close"));
         int expected = StubServer.StartDiamonds + StubServer.SignInDiamonds;
         Assert.True(Until(() => !Screen().Contains("SignInWindow") && Screen().Contains("  diamondText: " + expected)), Screen());
@@ -65,22 +71,21 @@ public class NetworkTests : GameTest
     }
 
     [Fact]
-    public void TopSpotsGiveDiamondRewardsWindowWithBothAmounts()
+    public void AnEndlessTopSpotWaitsInDiamondRewardsWindowUntilItCloses()
     {
-        // carol takes level 1's top spot from dave, and the endless top spot
+        // carol takes level 1's top spot from dave (credited with the settlement), and the endless top spot (pending)
         foreach (var id in new[] { "dave", "carol" }) StubServer.Handle(new JsonObject { ["MC"] = 1, ["UID"] = id });
         StubServer.Handle(new JsonObject { ["MC"] = 13, ["ID"] = "dave", ["levelID"] = 1, ["useTime"] = 40, ["getStarNum"] = 2 });
-        var took = StubServer.Handle(new JsonObject { ["MC"] = 13, ["ID"] = "carol", ["levelID"] = 1, ["useTime"] = 30, ["getStarNum"] = 3 });
-        Assert.Equal(StubServer.LevelTopAward, (int)took["awardDiamond"]);
+        StubServer.Handle(new JsonObject { ["MC"] = 13, ["ID"] = "carol", ["levelID"] = 1, ["useTime"] = 30, ["getStarNum"] = 3 });
         StubServer.Handle(new JsonObject { ["MC"] = 14, ["ID"] = "carol", ["score"] = 900 });
         SignedInToday("carol");
         SignedIn("carol");
-        int sum = StubServer.LevelTopAward + StubServer.EndlessTopAward;
-        Assert.True(Until(() => Screen().Contains("  all_DiamondNumberText: X" + sum)), Screen());
+        int before = StubServer.StartDiamonds + StubServer.LevelTopAward;
+        Assert.True(Until(() => Screen().Contains("  all_DiamondNumberText: X" + StubServer.EndlessTopAward)), Screen());
         Wait(1);
-        Assert.Contains("  diamondText: " + StubServer.StartDiamonds, Screen());
+        Assert.Contains("  diamondText: " + before, Screen());
         Assert.Equal("", Tap("DiamondRewardsWindow.Button_close"));
-        Assert.True(Until(() => !Screen().Contains("DiamondRewardsWindow") && Screen().Contains("  diamondText: " + (StubServer.StartDiamonds + sum))), Screen());
+        Assert.True(Until(() => !Screen().Contains("DiamondRewardsWindow") && Screen().Contains("  diamondText: " + (before + StubServer.EndlessTopAward))), Screen());
     }
 
     [Fact]

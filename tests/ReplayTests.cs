@@ -25,7 +25,7 @@ public class ReplayTests : GameTest
         Engine.Run(1);
         Host.Execute("tap ControlModelChooseWindow.Button_NormalMode");
         UserData.playerLevelData.UnlockLevel(LevelMapType.TraditionalForest, 3);
-        GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerLevelData);
+        UserData.playerLevelData.SavePlayerLevelDataToLocal();
     }
 
     void EndlessMenu()
@@ -76,7 +76,7 @@ public class ReplayTests : GameTest
         Assert.All(rows, r => Assert.Equal(r.labelname.text == "Runner_player1", r.selfbg.gameObject.activeSelf));
         Tap("MainMenuWindow.OnToggleChange Toggle_friends");
         Until(() => Screen().Contains("labelname: Runner_carl"));
-        Tap("MainMenuWindow.Button_back");
+        Key("Escape"); // the back key closes the list
         Until(() => Screen().StartsWith("MainMenuWindow") && !Screen().Contains("RankingListWindow"));
     }
 

@@ -93,7 +93,7 @@ public class RoleTests : GameTest
         Assert.Contains("Locked", Hint("RoleChangeItem#2.Button_Choose"));
         Assert.Contains("No ad available now", Hint("RoleChangeItem#4.Button_Choose"));
         Assert.Contains("Collect the gem pieces of level 10 to unlock", Hint("RoleChangeItem#5.Button_Choose"));
-        Assert.Contains("Pass Hallowmas level 5 to unlock", Hint("RoleChangeItem#6.Button_Choose"));
+        Assert.Contains("Pass Hallowmas level 2 to unlock", Hint("RoleChangeItem#6.Button_Choose"));
         Assert.Contains("Like us on Facebook to unlock", Hint("RoleChangeItem#7.Button_Choose"));
         Assert.Equal(1, MultiplayerObjectManager.GetSavePlayerID());
 

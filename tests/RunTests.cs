@@ -21,7 +21,7 @@ public class RunTests : GameTest
         Wait(1);
         Assert.Contains("SmallHintWindow", Screen()); // locked: "pleasePassLevel"
         UserData.playerLevelData.UnlockLevel(LevelMapType.TraditionalForest, 3);
-        GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerLevelData);
+        UserData.playerLevelData.SavePlayerLevelDataToLocal();
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_endlessGameModel"));
         Wait(1);
         Assert.Contains("MainMenuWindow", Screen());

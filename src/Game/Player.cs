@@ -34,7 +34,6 @@ public class Player : MonoBehaviour
         GlobalEvent.RemoveEvent(EventEnum.PlayerResurgence, OnResurgence);
     }
 
-
     public void reset()
     {
         Unhang();

@@ -85,19 +85,19 @@ public static class LoginController
 			SignInWindow.isOpen = true;
 			UIManager.Instance.OpenWindow<SignInWindow>(win => ((SignInWindow)win).Initialize(signIn));
 		}
-		int levelAward = NetWorkSendReceiveBase.Int(info, "LevelTopAward");
+		// a level's top-spot award is credited with its settlement (LevelTopPlayerInfoShow shows it); the endless one waits
 		int endlessAward = NetWorkSendReceiveBase.Int(info, "EndlessTopAward");
-		if (levelAward + endlessAward > 0)
+		if (endlessAward > 0)
 		{
 			UIManager.Instance.OpenWindow<DiamondRewardsWindow>(win =>
 			{
-				((DiamondRewardsWindow)win).Initialize(levelAward, endlessAward);
+				((DiamondRewardsWindow)win).Initialize(0, endlessAward);
 				rewardsWindow = (DiamondRewardsWindow)win;
 			});
 		}
 	}
 
-	/// <summary>Every frame (NetworkPump): once DiamondRewardsWindow has closed, the server credits the awards.</summary>
+	/// <summary>Every frame (NetworkPump): once DiamondRewardsWindow has closed, the server credits the award.</summary>
 	public static void Tick()
 	{
 		if (rewardsWindow == null || !rewardsWindow.isHide) return;

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>Login (MC 1), the player's info (MC 2) and the claim of top-spot awards (MC 23).</summary>
+/// <summary>Login (MC 1), the player's info (MC 2) and the claim of the endless top-spot award (MC 23).</summary>
 public class LoginMessageNet : NetWorkSendReceiveBase
 {
-	/// <summary>The last player info of the server (SignInDiamond, LevelTopAward, EndlessTopAward...).</summary>
+	/// <summary>The last player info of the server (SignInDiamond, EndlessTopAward...).</summary>
 	public Dictionary<string, object> lastInfo;
 
 	public void Login(string playerUid, CallBack<bool> callBack)

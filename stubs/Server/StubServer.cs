@@ -3,8 +3,8 @@
  PROTOCOL. One JSON object a line with "MC" (message code); each answer carries the same MC and "Code": 0 ok, 1 unknown
  account (no login yet), 2 too few diamonds, 3 daily limit reached, 4 bad request, 5 nothing to do (already done, no record,
  no match). After login every message carries "ID" (the account id). Player info (PI): ID, nickName, headIcon,
- DiamondNumber, HighScore, IsShared, SignInDiamond (today's grant, 0 when signed today), LevelTopAward, EndlessTopAward
- (pending top-spot awards), parts ["RoleSkin:2", ...], levels [{mapType, levelID, useTime, getStarNum}], unlockedLevels ["TraditionalForest:3"].
+ DiamondNumber, HighScore, IsShared, SignInDiamond (today's grant, 0 when signed today), EndlessTopAward
+ (the pending endless top-spot award), parts ["RoleSkin:2", ...], levels [{mapType, levelID, useTime, getStarNum}], unlockedLevels ["TraditionalForest:3"].
   MC  name              request fields                          answer fields
    1  Login             UID                                     PI (the account is made on its first login)
    2  GetPlayerInfo     -                                       PI
@@ -18,8 +18,8 @@
   10  Resurgence        costDiamond                             DiamondNumber
   11  LevelTopOwner     mapType, levelID                        levelID, id, nickName, headIcon, timeCost
   12  UnlockLevel       mapType, levelID, costDiamond           DiamondNumber
-  13  LevelSettlement   mapType, levelID, useTime, getStarNum   awardDiamond (>0: took the top spot; pending)
-  14  EndlessSettlement score, distance, coin, diamond          HighScore, awardDiamond (>0: took the top spot); the diamonds credited
+  13  LevelSettlement   mapType, levelID, useTime, getStarNum   awardDiamond (>0: took the top spot; credited)
+  14  EndlessSettlement score, distance, coin, diamond          HighScore, awardDiamond (>0: took the top spot; pending); the diamonds credited
                         (a restart sends the diamond alone)
   15  GlobalRanking     -                                       list [{ID, nickName, headIcon, score, rank}]
   16  FriendRanking     -                                       list (every account the server knows)
@@ -29,7 +29,7 @@
   20  PVPSettlement     score                                   win, score, opponentScore, award, DiamondNumber
   21  UploadReplay      mode ("endless"|"level"), key, data      -
   22  DownloadReplay    playerID, mode, key                     data
-  23  ClaimTopAward     -                                       DiamondNum (pending awards credited)
+  23  ClaimTopAward     -                                       DiamondNum (the pending award credited)
   39  SignIn            -                                       DiamondNum (today's grant, recorded)
  CDN: HTTP GET of /path (or of an absolute URL, proxy form) serves cdn/path.
 */
@@ -46,7 +46,7 @@ public static class StubServer
 	public class Account
 	{
 		public string ID, nickName, headIcon = "0", signInDate = "", adDate = "", pvpOpponent;
-		public int DiamondNumber, HighScore, skinID = 1, adCount, pendingLevelAward, pendingEndlessAward;
+		public int DiamondNumber, HighScore, skinID = 1, adCount, pendingEndlessAward;
 		public bool IsShared, pvpDouble;
 		public Dictionary<string, int[]> levels = new();      // "mapType:levelID" -> [useTime, stars]
 		public List<string> unlockedLevels = new(), parts = new();
@@ -258,10 +258,10 @@ public static class StubServer
 				r["playerID"] = p.ID; r["mode"] = Str(m, "mode"); r["key"] = Int(m, "key"); r["data"] = replay; break;
 			case 23:
 			{
-				int sum = a.pendingLevelAward + a.pendingEndlessAward;
-				if (sum == 0) { Fail(r, 5); r["DiamondNum"] = 0; break; }
-				a.DiamondNumber += sum; a.pendingLevelAward = a.pendingEndlessAward = 0;
-				r["DiamondNum"] = sum; r["DiamondNumber"] = a.DiamondNumber; break;
+				int award = a.pendingEndlessAward;
+				if (award == 0) { Fail(r, 5); r["DiamondNum"] = 0; break; }
+				a.DiamondNumber += award; a.pendingEndlessAward = 0;
+				r["DiamondNum"] = award; r["DiamondNumber"] = a.DiamondNumber; break;
 			}
 			case 39:
 				if (a.signInDate == Today) { Fail(r, 5); r["DiamondNum"] = 0; break; }
@@ -284,7 +284,7 @@ public static class StubServer
 		r["ID"] = a.ID; r["nickName"] = a.nickName; r["headIcon"] = a.headIcon;
 		r["DiamondNumber"] = a.DiamondNumber; r["HighScore"] = a.HighScore; r["IsShared"] = a.IsShared;
 		r["SignInDiamond"] = a.signInDate == Today ? 0 : SignInDiamonds;
-		r["LevelTopAward"] = a.pendingLevelAward; r["EndlessTopAward"] = a.pendingEndlessAward;
+		r["EndlessTopAward"] = a.pendingEndlessAward;
 		r["parts"] = new JsonArray(a.parts.Select(p => (JsonNode)p).ToArray());
 		r["unlockedLevels"] = new JsonArray(a.unlockedLevels.Select(p => (JsonNode)p).ToArray());
 		r["levels"] = new JsonArray(a.levels.Select(kv => (JsonNode)new JsonObject
@@ -319,7 +319,7 @@ public static class StubServer
 		bool record = Better(rec, old);
 		if (record) a.levels[key] = rec;
 		int award = record && TopOfLevel(key) == a && before != a ? LevelTopAward : 0;
-		a.pendingLevelAward += award;
+		a.DiamondNumber += award;
 		r["record"] = record; r["awardDiamond"] = award;
 	}
 

@@ -63,7 +63,8 @@ public abstract class GameTest : IDisposable
     }
 }
 
-/// <summary>The static state of the game assembly: a snapshot taken once, restored before each test.</summary>
+/// <summary>The static state of the game assembly: a snapshot taken once, restored before each test (a readonly
+/// collection, such as GlobalEvent's handlers, refilled with its first content).</summary>
 public static class StaticState
 {
     static List<(FieldInfo field, object target, object value)> snapshot;
@@ -72,7 +73,15 @@ public static class StaticState
     {
         snapshot ??= Take();
         foreach (var (f, target, value) in snapshot)
-            f.SetValue(target, Copy(value));
+            if (f.IsStatic && f.IsInitOnly) Refill(f.GetValue(null), Copy(value));
+            else f.SetValue(target, Copy(value));
+    }
+
+    static void Refill(object collection, object items)
+    {
+        collection.GetType().GetMethod("Clear").Invoke(collection, null);
+        if (collection is IDictionary d) foreach (DictionaryEntry e in (IDictionary)items) d.Add(e.Key, e.Value);
+        else foreach (object item in (IEnumerable)items) collection.GetType().GetMethod("Add").Invoke(collection, new[] { item });
     }
 
     static List<(FieldInfo, object, object)> Take()
@@ -91,7 +100,7 @@ public static class StaticState
             {
                 if (f.IsLiteral) continue;
                 object v = f.GetValue(null);
-                if (!f.IsInitOnly) list.Add((f, null, Copy(v)));
+                if (!f.IsInitOnly || (v is ICollection && IsGenericCollection(v))) list.Add((f, null, Copy(v)));
                 else if (v != null && v.GetType().Assembly == t.Assembly && !(v is Delegate) && !v.GetType().IsValueType)
                     // a readonly singleton (e.g. AdManager's): restore its fields instead
                     for (Type vt = v.GetType(); vt != null && vt != typeof(object); vt = vt.BaseType)
@@ -101,10 +110,12 @@ public static class StaticState
         return list;
     }
 
+    static bool IsGenericCollection(object v) => v.GetType().IsGenericType && v.GetType().Namespace == "System.Collections.Generic";
+
     static object Copy(object v)
     {
         if (v is Array a) return a.Clone();
-        if (v is ICollection && v.GetType().IsGenericType && v.GetType().Namespace == "System.Collections.Generic")
+        if (v is ICollection && IsGenericCollection(v))
         {
             try { return Activator.CreateInstance(v.GetType(), v); } catch (Exception e) when (e is MissingMethodException || e is AmbiguousMatchException) { }
         }

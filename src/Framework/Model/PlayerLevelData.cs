@@ -26,12 +26,14 @@ public class PlayerLevelData
 		return data;
 	}
 
+	/// <summary>Keeps the changed records and tells their readers (UpdatePlayerLevelData).</summary>
 	public void SavePlayerLevelDataToLocal()
 	{
 		var saved = new Dictionary<string, List<LevelData>>();
 		foreach (var pair in playerlevelMes) saved[pair.Key.ToString()] = pair.Value;
 		Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
 		File.WriteAllText(FilePath, JsonSerializer.Serialize(saved, ConfigDataManager.JsonOptions));
+		GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerLevelData);
 	}
 
 	public LevelData GetLevelDataFromLists(List<LevelData> levelDataList, int levelID) => levelDataList.Find(l => l.levelID == levelID);

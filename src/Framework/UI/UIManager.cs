@@ -8,8 +8,9 @@ using UnityEngine;
 /// </summary>
 public class UIManager : MonoSingleton<UIManager>
 {
-	/// <summary>Transient toasts that take no input: the back key goes to the window below them.</summary>
-	private static readonly HashSet<string> BackKeyIgnored = new HashSet<string> { "SmallHintWindow", "ShowTitleWindow" };
+	/// <summary>Windows the back key passes to the window below: transient toasts that take no input, and the ranking
+	/// list, which MainMenuWindow's back closes.</summary>
+	private static readonly HashSet<string> BackKeyIgnored = new HashSet<string> { "SmallHintWindow", "ShowTitleWindow", "RankingListWindow" };
 
 	private readonly Dictionary<string, UIWindowBase> windowCache = new Dictionary<string, UIWindowBase>();
 	private readonly List<UIWindowBase> showList = new List<UIWindowBase>(); // bottom first
