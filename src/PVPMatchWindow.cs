@@ -102,7 +102,7 @@ public class PVPMatchWindow : UIWindowBase
 					PVPMatchNet messageController = NetworkManager.Instance.GetMessageController<PVPMatchNet>();
 					messageController.StartMatching(diamond_num, MultiplayerObjectManager.GetSavePlayerID(), delegate(System.Collections.Generic.Dictionary<string, object> mes)
 					{
-						if (mes["Code"].ToString() == "0" && Matching_obj.activeSelf)
+						if (mes["Code"].ToString() == "0")
 						{
 							PVPMatchNet matchNet = NetworkManager.Instance.GetMessageController<PVPMatchNet>();
 
@@ -194,7 +194,7 @@ public class PVPMatchWindow : UIWindowBase
 		PVPMatchNet messageController = NetworkManager.Instance.GetMessageController<PVPMatchNet>();
 		messageController.StartMatching(diamond_num, MultiplayerObjectManager.GetSavePlayerID(), delegate(System.Collections.Generic.Dictionary<string, object> mes)
 		{
-			if (mes["Code"].ToString() == "0" && Matching_obj.activeSelf)
+			if (mes["Code"].ToString() == "0")
 			{
 				PVPMatchNet matchNet = NetworkManager.Instance.GetMessageController<PVPMatchNet>();
 

@@ -16,8 +16,7 @@ public class PvpTests : GameTest
         Lobby();
         Until(() => AdManager.GetInstence().mes != null);
         Tap("ShowPlayModelWindow.Button_PVP");
-        Until(() => Screen().StartsWith("PVPMatchWindow\n"));
-        Assert.Contains("Diamond_text: " + UserData.DiamondNumber, Screen());
+        Until(() => Screen().StartsWith("PVPMatchWindow\n") && Screen().Contains("Diamond_text: " + Diamonds));
         return Diamonds;
     }
 
@@ -70,9 +69,8 @@ public class PvpTests : GameTest
         Tap("PVPMatchWindow.Button_Exit");
         Assert.StartsWith("PVPMatchWindow", Screen().Replace("SmallHintWindow\n  content_Text: Not enough diamonds\n", ""));
         Tap("PVPMatchWindow.Button_Matching_back");
-        Wait(4);
         Until(() => Diamonds == start && UserData.DiamondNumber == start);
-        Assert.False(Win.pk_ready.gameObject.activeSelf);
+        Assert.False(StepUntil(() => Win.pk_ready.gameObject.activeSelf, StubServer.MatchWaitMs / 1000.0 + 1)); // no match comes
         Assert.NotEqual(GameModel.PVPModel, GameLogicManager.instance.currentGameModel);
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Builds the map the player swings through: the rope ceiling, the coins, diamonds and gem pieces, the end point.
 /// Map data under Resources/MapData (world units): endless.json {"ceiling", "segmentLength", "segments": [{"coins": [[x, y]...],
 /// "diamonds": [...]}...]}, laid end to end from x = 0 again and again; levels_&lt;LevelMapType&gt;.json, one row a level with
-/// LevelMapModelInfo's fields (mapID, levelTimeLimit, startPos, endPos) and "ceiling", "coins", "diamonds", "gems".
+/// LevelMapModelInfo's fields (mapID, levelTimeLimit) and "startPos", "endPos", "ceiling", "coins", "diamonds", "gems".
 /// </summary>
 public class MapManager : MonoBehaviour
 {

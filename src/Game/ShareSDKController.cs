@@ -21,13 +21,8 @@ public class ShareSDKController : Singleton<ShareSDKController>
         string text = gameModel == GameModel.missionModel && GameRuntimeData.levelMapModelInfo != null
             ? "I passed level " + (GameRuntimeData.levelMapModelInfo.mapID + 1) + "!"
             : "I ran " + GameRuntimeData.HighScore + " points!";
-        ShareSDK.ShareContent(type, text, imagePath, (bool ok) =>
+        ShareSDK.ShareContent(type, text, imagePath, () =>
         {
-            if (!ok)
-            {
-                GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "shareFail");
-                return;
-            }
             GlobalEvent.DispatchEvent(EventEnum.ShareSuccess);
             // GameLogicManager (first to hear ShareSuccess) marks the share done, so the windows' own checks come too late
             SettleAccountsWindow settle = UIManager.Instance.GetUIWindowInCache<SettleAccountsWindow>();

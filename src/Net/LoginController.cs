@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class LoginController
 {
-	private static string lastUid;
 	private static bool lobbyReady, openingsDue;
 	private static DiamondRewardsWindow rewardsWindow;
 
@@ -15,7 +14,6 @@ public static class LoginController
 
 	public static void LinLogin(string playerUid)
 	{
-		lastUid = playerUid;
 		if (NetworkManager.Instance.networkState != NetworkState.AldearyConnected)
 		{
 			Debug.Log("LoginController: not connected, " + playerUid + " stays signed out");
@@ -37,22 +35,12 @@ public static class LoginController
 		});
 	}
 
-	/// <summary>Signs in again with the last account (reconnecting first when the connection is gone).</summary>
-	public static void Relogin()
-	{
-		if (string.IsNullOrEmpty(lastUid))
-		{
-			AdManager.GetInstence().DoLinLogin();
-			return;
-		}
-		if (NetworkManager.Instance.networkState != NetworkState.AldearyConnected) NetworkManager.Instance.Connect();
-		LinLogin(lastUid);
-	}
+	/// <summary>Signs in again through the device.</summary>
+	public static void Relogin() => AdManager.GetInstence().DoLinLogin();
 
 	public static void Logout()
 	{
 		UserData.IsLoginSucess = openingsDue = false;
-		lastUid = null;
 		AdManager.GetInstence().LinIslogin = false;
 		AdManager.GetInstence().LinLoginTime = -20;
 	}

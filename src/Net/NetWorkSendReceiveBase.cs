@@ -42,6 +42,9 @@ public class NetWorkSendReceiveBase
 
 	public void ClearPending() => pending.Clear();
 
+	/// <summary>Stops waiting for the answers of mc (requests the server will not answer).</summary>
+	protected void Forget(int mc) => pending.Remove(mc);
+
 	protected static Dictionary<string, object> Msg(params object[] keyValues)
 	{
 		var d = new Dictionary<string, object>();

@@ -14,7 +14,12 @@ public class PVPMatchNet : NetWorkSendReceiveBase
 	public void ConfirmMatching(bool playAD, CallBack<Dictionary<string, object>> callBack)
 		=> Send(18, Msg("playAD", playAD), answer => callBack?.Invoke(answer));
 
-	public void CancelMatching() => Send(19, Msg(), answer => SetDiamonds(answer, true, null));
+	/// <summary>The server does not answer a match that this cancel ends.</summary>
+	public void CancelMatching()
+	{
+		Forget(17);
+		Send(19, Msg(), answer => SetDiamonds(answer, true, null));
+	}
 
 	public void SendMatchResult(int score, CallBack<Dictionary<string, object>> callBack)
 		=> Send(20, Msg("score", score), answer => SetDiamonds(answer, Ok(answer), callBack));

@@ -1,4 +1,4 @@
-// Stand-in for ShareSDK (cn.sharesdk.unity3d): the platforms the game names and a share call that logs and reports success.
+// Stand-in for ShareSDK (cn.sharesdk.unity3d): the platforms the game names and a share call that logs and reports it done.
 using System;
 using UnityEngine;
 
@@ -13,11 +13,11 @@ namespace cn.sharesdk.unity3d
 
     public static class ShareSDK
     {
-        /// <summary>Shares text and an image on a platform; the stand-in logs it and answers success.</summary>
-        public static void ShareContent(PlatformType platform, string text, string imagePath, Action<bool> done)
+        /// <summary>Shares text and an image on a platform, then calls done; the stand-in logs it.</summary>
+        public static void ShareContent(PlatformType platform, string text, string imagePath, Action done)
         {
             Debug.Log("ShareSDK.ShareContent " + platform + " " + text + " " + imagePath);
-            done(true);
+            done();
         }
     }
 }

@@ -2,9 +2,8 @@
 /*
  PROTOCOL. One JSON object a line with "MC" (message code); each answer carries the same MC and "Code": 0 ok, 1 unknown
  account (no login yet), 2 too few diamonds, 3 daily limit reached, 4 bad request, 5 nothing to do (already done, no record,
- no match). After login every message carries "ID" (the account id). Player info (PI): ID, nickName, headIcon,
- DiamondNumber, HighScore, IsShared, SignInDiamond (today's grant, 0 when signed today), EndlessTopAward
- (the pending endless top-spot award), parts ["RoleSkin:2", ...], levels [{mapType, levelID, useTime, getStarNum}], unlockedLevels ["TraditionalForest:3"].
+ no match). After login every message carries "ID" (the account id). Player info (PI): ID, nickName, DiamondNumber,
+ HighScore, IsShared, SignInDiamond (today's grant, 0 when signed today), EndlessTopAward (the pending endless top-spot award).
   MC  name              request fields                          answer fields
    1  Login             UID                                     PI (the account is made on its first login)
    2  GetPlayerInfo     -                                       PI
@@ -23,7 +22,8 @@
                         (a restart sends the diamond alone)
   15  GlobalRanking     -                                       list [{ID, nickName, headIcon, score, rank}]
   16  FriendRanking     -                                       list (every account the server knows)
-  17  StartMatching     diamondNum, playerID                    opponentID, nickName, skinID, headIcon, score, stake
+  17  StartMatching     diamondNum, playerID                    opponentID, nickName, skinID, headIcon, score, stake (on a
+                        socket after MatchWaitMs, and not at all when CancelMatching or a new match ended it)
   18  ConfirmMatching   playAD                                  stake, playAD
   19  CancelMatching    -                                       DiamondNumber (stake returned)
   20  PVPSettlement     score                                   win, score, opponentScore, award, DiamondNumber
@@ -51,11 +51,11 @@ public static class StubServer
 		public Dictionary<string, int[]> levels = new();      // "mapType:levelID" -> [useTime, stars]
 		public List<string> unlockedLevels = new(), parts = new();
 		public Dictionary<string, string> replays = new();    // "endless" or "level:N" -> data
-		public int pvpStake, pvpState, pvpOpponentScore;       // pvpState 0 none, 1 matched, 2 confirmed
+		public int pvpStake, pvpState, pvpOpponentScore, pvpMatch; // pvpState 0 none, 1 matched, 2 confirmed; pvpMatch counts matches
 	}
 
 	public const int StartDiamonds = 100, SignInDiamonds = 10, AdDiamond = 5, AdLimit = 20, ShareDiamonds = 20;
-	public const int LevelTopAward = 10, EndlessTopAward = 20;
+	public const int LevelTopAward = 10, EndlessTopAward = 20, MatchWaitMs = 1000;
 	/// <summary>Diamond packs: same ids and amounts as Resources/Configs/DiamondStoreConfig.json.</summary>
 	public static readonly Dictionary<string, int> Packs = new()
 	{
@@ -133,11 +133,26 @@ public static class StubServer
 		while ((line = reader.ReadLine()) != null)
 		{
 			if (line.Trim().Length == 0) continue;
-			JsonObject answer;
-			try { answer = Handle(JsonNode.Parse(line).AsObject()); }
+			JsonObject m = null, answer;
+			try { answer = Handle(m = JsonNode.Parse(line).AsObject()); }
 			catch (Exception e) { answer = new JsonObject { ["MC"] = -1, ["Code"] = 4, ["error"] = e.Message }; }
-			writer.WriteLine(answer.ToJsonString());
+			if (Int(answer, "MC") == 17 && Int(answer, "Code") == 0) AnswerMatchLater(writer, Str(m, "ID"), answer);
+			else lock (writer) writer.WriteLine(answer.ToJsonString());
 		}
+	}
+
+	/// <summary>Sends a match after the matching wait, unless the account's match has ended (cancelled) or changed since.</summary>
+	static void AnswerMatchLater(StreamWriter writer, string id, JsonObject answer)
+	{
+		int match;
+		lock (gate) match = accounts[id].pvpMatch;
+		Task.Delay(MatchWaitMs).ContinueWith(_ =>
+		{
+			lock (gate)
+				if (accounts[id].pvpState != 1 || accounts[id].pvpMatch != match) return;
+			try { lock (writer) writer.WriteLine(answer.ToJsonString()); }
+			catch (Exception e) when (e is IOException || e is ObjectDisposedException) { } // the game has gone
+		});
 	}
 
 	/// <summary>Answers one message (thread-safe; also usable without a socket).</summary>
@@ -281,16 +296,10 @@ public static class StubServer
 
 	static void PlayerInfo(Account a, JsonObject r)
 	{
-		r["ID"] = a.ID; r["nickName"] = a.nickName; r["headIcon"] = a.headIcon;
+		r["ID"] = a.ID; r["nickName"] = a.nickName;
 		r["DiamondNumber"] = a.DiamondNumber; r["HighScore"] = a.HighScore; r["IsShared"] = a.IsShared;
 		r["SignInDiamond"] = a.signInDate == Today ? 0 : SignInDiamonds;
 		r["EndlessTopAward"] = a.pendingEndlessAward;
-		r["parts"] = new JsonArray(a.parts.Select(p => (JsonNode)p).ToArray());
-		r["unlockedLevels"] = new JsonArray(a.unlockedLevels.Select(p => (JsonNode)p).ToArray());
-		r["levels"] = new JsonArray(a.levels.Select(kv => (JsonNode)new JsonObject
-		{
-			["mapType"] = kv.Key.Split(':')[0], ["levelID"] = int.Parse(kv.Key.Split(':')[1]), ["useTime"] = kv.Value[0], ["getStarNum"] = kv.Value[1],
-		}).ToArray());
 	}
 
 	static string LevelKey(JsonObject m) => (Str(m, "mapType") ?? "TraditionalForest") + ":" + Int(m, "levelID");
@@ -352,7 +361,7 @@ public static class StubServer
 			a.pvpOpponentScore = Math.Max(300, a.HighScore) * (80 + rnd.Next(41)) / 100;
 			r["nickName"] = "Runner_bot" + n; r["skinID"] = a.skinID; r["headIcon"] = "0";
 		}
-		a.pvpStake = stake; a.pvpState = 1;
+		a.pvpStake = stake; a.pvpState = 1; a.pvpMatch++;
 		r["opponentID"] = a.pvpOpponent; r["score"] = a.pvpOpponentScore; r["stake"] = stake;
 		r["DiamondNumber"] = a.DiamondNumber;
 	}

@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameStep = 0.02f;
-        public static int FrameCount => Time.frameCount;
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();

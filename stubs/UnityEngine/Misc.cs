@@ -26,12 +26,9 @@ namespace UnityEngine
     {
         /// <summary>Stand-in: every trigger set, in order (ResetTrigger does not remove it from this record).</summary>
         public List<string> triggers = new List<string>();
-        readonly HashSet<string> setTriggers = new HashSet<string>();
 
-        /// <summary>Stand-in: the trigger is set and not reset since.</summary>
-        public bool IsTriggerSet(string name) => setTriggers.Contains(name);
-        public void SetTrigger(string name) { triggers.Add(name); setTriggers.Add(name); }
-        public void ResetTrigger(string name) => setTriggers.Remove(name);
+        public void SetTrigger(string name) => triggers.Add(name);
+        public void ResetTrigger(string name) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

@@ -7,6 +7,5 @@ namespace UnityEngine
 
         /// <summary>Max exclusive, like Unity; returns min when max &lt;= min.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
 }

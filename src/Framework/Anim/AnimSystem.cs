@@ -31,8 +31,7 @@ public static class AnimSystem
 		Play(animObject, time, t =>
 		{
 			float e = interp.Evaluate(t), u = 1f - e;
-			SetPosition(animObject, pathType == PathType.Line ? Vector3.Lerp(from, to, e)
-				: from * (u * u * u) + c1 * (3f * u * u * e) + c2 * (3f * u * e * e) + to * (e * e * e), isLocal);
+			SetPosition(animObject, from * (u * u * u) + c1 * (3f * u * u * e) + c2 * (3f * u * e * e) + to * (e * e * e), isLocal);
 		}, callBack, parameter);
 	}
 
@@ -43,7 +42,7 @@ public static class AnimSystem
 			Vector3 e = Vector3.Lerp(from, to, interp.Evaluate(t));
 			if (isLocal) animObject.transform.localEulerAngles = e;
 			else animObject.transform.eulerAngles = e;
-		}, callBack, null).repeat = repeatType != RepeatType.Once;
+		}, callBack, null);
 	}
 
 	public static void StopAnim(GameObject animObject) => FrameworkRunner.Kill(animObject);
@@ -60,9 +59,9 @@ public static class AnimSystem
 		else animObject.transform.position = p;
 	}
 
-	private static FrameworkRunner.Task Play(GameObject animObject, float time, System.Action<float> step, AnimCallBack callBack, object[] parameter)
+	private static void Play(GameObject animObject, float time, System.Action<float> step, AnimCallBack callBack, object[] parameter)
 	{
 		object[] args = parameter != null && parameter.Length > 0 ? parameter : new object[] { animObject };
-		return FrameworkRunner.Add(time, step, () => callBack?.Invoke(args), animObject);
+		FrameworkRunner.Add(time, step, () => callBack?.Invoke(args), animObject);
 	}
 }

@@ -15,8 +15,7 @@ public class CameraFade : MonoSingleton<CameraFade>
 		Fade(alpha, 1f, inTime, () =>
 		{
 			isFading = true;
-			try { onFadeIn?.Invoke(); }
-			catch (System.Exception e) { Debug.LogError(e.ToString()); }
+			onFadeIn?.Invoke();
 			FrameworkRunner.Add(waitTime, null, () => Fade(1f, 0f, outTime, onFadeOut), this);
 		});
 	}

@@ -1,2 +1,2 @@
 /// <summary>Easing curves of AnimSystem (InteTypeExtension.Evaluate).</summary>
-public enum InteType { Default, Linear, InBack, InQuad, OutQuad, InoutCubic }
+public enum InteType { Default, Linear, InBack, InQuad, InoutCubic }

@@ -1,2 +1,2 @@
-/// <summary>Path of AnimSystem.BezierMove: a straight line or a Bezier curve.</summary>
-public enum PathType { Line, Bezier2, Bezier3 }
+/// <summary>Path of AnimSystem.BezierMove: a cubic Bezier curve.</summary>
+public enum PathType { Bezier3 }

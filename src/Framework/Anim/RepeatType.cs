@@ -1,2 +1,2 @@
 /// <summary>How often an AnimSystem animation runs.</summary>
-public enum RepeatType { Once, Loop, PingPang }
+public enum RepeatType { Once }

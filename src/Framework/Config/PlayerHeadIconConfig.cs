@@ -2,6 +2,6 @@
 [System.Serializable]
 public class PlayerHeadIconConfig : ConfigDataBase
 {
-	public int id, unlockNumber;
-	public string iconPath, unlockCoinType;
+	public int id;
+	public string iconPath;
 }

@@ -3,5 +3,5 @@
 public class PlayerTrailInfoConfig : ConfigDataBase
 {
 	public int id, unlockNumber, unlockLevel;
-	public string name, iconPath, unlockCoinType, levelMapType;
+	public string iconPath, unlockCoinType, levelMapType;
 }

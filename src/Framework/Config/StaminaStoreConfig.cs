@@ -2,6 +2,6 @@
 [System.Serializable]
 public class StaminaStoreConfig : ConfigDataBase
 {
-	public int id, goodsNumber, costNum;
+	public int goodsNumber, costNum;
 	public string iconPath;
 }

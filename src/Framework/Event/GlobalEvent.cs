@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>Global event bus keyed by any enum value; handlers are matched by delegate equality.</summary>
 public static class GlobalEvent
@@ -33,8 +32,7 @@ public static class GlobalEvent
 		{
 			if (!list.Contains(l)) continue;
 			if (l.isUseOnce) list.Remove(l);
-			try { l.handle(args); }
-			catch (Exception e) { Debug.LogError("GlobalEvent " + type + ": " + e); }
+			l.handle(args);
 		}
 	}
 }

@@ -1,10 +1,7 @@
-using UnityEngine;
-
-/// <summary>One level of a map: id (0-based), time limit in seconds, start and end positions.</summary>
+/// <summary>One level of a map: id (0-based) and time limit in seconds.</summary>
 [System.Serializable]
 public class LevelMapModelInfo
 {
 	public int mapID;
 	public float levelTimeLimit = 60f;
-	public Vector3 startPos, endPos;
 }

@@ -10,7 +10,7 @@ public class FrameworkRunner : MonoBehaviour
 	{
 		public object key;
 		public float delay, duration, elapsed;
-		public bool ignoreTimeScale, repeat, killed;
+		public bool ignoreTimeScale, killed;
 		public Action<float> onStep;
 		public Action onDone;
 
@@ -50,7 +50,7 @@ public class FrameworkRunner : MonoBehaviour
 				t.onStep?.Invoke(t.duration <= 0f ? 1f : Mathf.Clamp(t.elapsed / t.duration, 0f, 1f));
 				if (t.elapsed >= t.duration - 1e-5f)
 				{
-					if (t.repeat) t.elapsed = 0f; else t.killed = true;
+					t.killed = true;
 					t.onDone?.Invoke();
 				}
 			}

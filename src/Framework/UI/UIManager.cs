@@ -27,10 +27,10 @@ public class UIManager : MonoSingleton<UIManager>
 		window.gameObject.SetActive(true);
 		window.windowRoot.SetActive(true);
 		ShowInTop(window);
-		Safe(window.Initialize);
-		if (callBack != null) Safe(() => callBack(window));
+		window.Initialize();
+		callBack?.Invoke(window);
 		if (wasShown || window.isHide) return;
-		Safe(window.CallShowWindow);
+		window.CallShowWindow();
 		if (window.isHide) return;
 		opening[window] = FrameworkRunner.Add(0.1f, null, () =>
 		{
@@ -41,7 +41,7 @@ public class UIManager : MonoSingleton<UIManager>
 
 	public void HideWindow(string windowName, CallBack callBack = null, bool isPlayAnim = true)
 	{
-		windowCache.TryGetValue(windowName ?? string.Empty, out UIWindowBase window);
+		windowCache.TryGetValue(windowName, out UIWindowBase window);
 		HideWindow(window, callBack, isPlayAnim);
 	}
 
@@ -56,7 +56,7 @@ public class UIManager : MonoSingleton<UIManager>
 				opening.Remove(window);
 				window.isHide = true;
 				showList.Remove(window);
-				Safe(window.CallHideWindow);
+				window.CallHideWindow();
 				if (window.isHide) window.gameObject.SetActive(false);
 			}
 			finally { hiding--; }
@@ -112,10 +112,10 @@ public class UIManager : MonoSingleton<UIManager>
 	{
 		Prune();
 		foreach (UIWindowBase window in showList.ToArray())
-			if (window != null && !window.isHide) Safe(window.CallUpdate);
+			if (window != null && !window.isHide) window.CallUpdate();
 		if (!Input.GetKeyDown(KeyCode.Escape)) return;
 		UIWindowBase top = showList.FindLast(w => !BackKeyIgnored.Contains(w.GetType().Name));
-		if (top != null) Safe(top.Button_Exit);
+		if (top != null) top.Button_Exit();
 	}
 
 	private UIWindowBase LoadWindow(Type type)
@@ -142,11 +142,5 @@ public class UIManager : MonoSingleton<UIManager>
 		showList.RemoveAll(w => w == null);
 		foreach (UIWindowBase w in new List<UIWindowBase>(opening.Keys))
 			if (w == null) opening.Remove(w);
-	}
-
-	private static void Safe(Action action)
-	{
-		try { action(); }
-		catch (Exception e) { Debug.LogError(e.ToString()); }
 	}
 }
