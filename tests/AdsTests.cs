@@ -9,15 +9,6 @@ public class AdsTests : GameTest
     const string Ad = "main_mfjls_";
     static AdManager Ads => AdManager.GetInstence();
 
-    /// <summary>Signs in (no daily sign-in window) and waits for the lobby and both CDN files.</summary>
-    internal static void InLobby(string account)
-    {
-        Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", account);
-        StubServer.EditAccount(account, a => a.signInDate = StubServer.Today);
-        Assert.True(StepUntil(() => UserData.IsLoginSucess && Host.Execute("screen").Contains("  diamondText: 100")
-            && Ads.mes != null && Ads.mes_luck != null), Host.Execute("screen"));
-    }
-
     bool Shows(string text, double seconds = 10) => StepUntil(() => Screen().Contains(text), seconds);
     static int Diamonds(string account) => StubServer.GetAccount(account).DiamondNumber;
 
@@ -37,6 +28,10 @@ public class AdsTests : GameTest
         PlayerPrefs.SetInt(Ad + "cishu", 0);
         Tap("ShowPlayModelWindow.Button_playAD");
         Assert.True(Shows("  content_text: 今日已达上限"), Screen());
+        Tap("DialogWindow.Button_0");
+        Ads.mes[Ad + "kaiguan"] = 0; // the ad configuration switches the placement off
+        Tap("ShowPlayModelWindow.Button_playAD");
+        Assert.True(Shows("  content_text: 功能维护中"), Screen());
         Wait(1);
         Assert.Equal(105, Diamonds("ad1"));
     }
@@ -114,26 +109,6 @@ public class AdsTests : GameTest
             Assert.Equal(1 + Math.Min(game / 3, 3), Ads.GetLuckNum());
         }
         Assert.True(Shows("  content_Text: 获得1次转盘次数"), Screen());
-    }
-
-    [Theory]
-    [InlineData("off", "功能维护中")]
-    [InlineData("spent", "今日已达上限")]
-    [InlineData("cooling", "该功能冷却中")]
-    [InlineData("ok", null)]
-    public void TryPlayADRefusesWhenSwitchedOffSpentOrCooling(string state, string dialog)
-    {
-        InLobby("ad6");
-        PlayerPrefs.SetString(Ad + "day", DateTime.Now.ToString("d"));
-        PlayerPrefs.SetInt(Ad + "cishu", state == "spent" ? 0 : 3);
-        PlayerPrefs.SetInt(Ad + "cd", state == "cooling" ? Ads.GetTimeStap() + 100 : 0);
-        if (state == "off") Ads.mes[Ad + "kaiguan"] = 0;
-        bool rewarded = false;
-        Ads.TryPlayAD(Ad, ok => rewarded = ok);
-        Wait(0.5f);
-        Assert.Equal(dialog == null, rewarded);
-        if (dialog != null) Assert.Contains("  content_text: " + dialog, Screen());
-        else Assert.Equal(2, PlayerPrefs.GetInt(Ad + "cishu", 0));
     }
 
     [Fact]

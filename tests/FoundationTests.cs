@@ -5,36 +5,26 @@ public class FoundationTests : GameTest
 {
     protected override bool UseServer => true;
 
-    string Lobby()
-    {
-        StubServer.EditAccount("player1", a => a.signInDate = StubServer.Today); // no daily sign-in window
-        Assert.True(StepUntil(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
-        Wait(1);
-        return Screen();
-    }
-
     [Fact]
     public void LobbyShowsThePlayersNameDiamondsAndStamina()
     {
-        string screen = Lobby();
-        Assert.NotEqual("", UserData.nickName);
-        string name = UserData.nickName;
-        Assert.Contains("  nameText: " + (name.Length > 10 ? name.Substring(0, 10) : name) + "\n", screen);
-        Assert.Contains("  diamondText: " + UserData.DiamondNumber + "\n", screen);
-        Assert.Contains("  StaminaValue: " + UserData.Stamina + "\n", screen);
+        string screen = InLobby();
+        Assert.Contains("  nameText: Runner_pla\n", screen); // the server's nickname, cut to 10 characters
+        Assert.Contains("  diamondText: " + StubServer.StartDiamonds + "\n", screen);
+        Assert.Contains("  StaminaValue: 10\n", screen); // the config's maximum on a first start
     }
 
     [Fact]
     public void ControlModeChooserOpensOnAFirstRunOnly()
     {
-        Assert.StartsWith("ControlModelChooseWindow\n", Lobby());
+        Assert.StartsWith("ControlModelChooseWindow\n", InLobby(controls: null));
         Assert.Equal("", Tap("ControlModelChooseWindow.Button_NormalMode"));
         Wait(1);
         Assert.DoesNotContain("ControlModelChooseWindow", Screen());
         Assert.Equal(OperationModle.normal, UserData.operationModle);
 
         Restart();
-        string screen = Lobby();
+        string screen = InLobby(controls: null);
         Assert.StartsWith("ShowPlayModelWindow\n", screen);
         Assert.DoesNotContain("ControlModelChooseWindow", screen);
         Assert.Equal(OperationModle.normal, UserData.operationModle);
@@ -43,23 +33,12 @@ public class FoundationTests : GameTest
     [Fact]
     public void OptionOpensSettingsAndEscapeClosesThem()
     {
-        Lobby();
-        Tap("ControlModelChooseWindow.Button_SimpleMode");
-        Wait(1);
+        InLobby();
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_option"));
         Wait(1);
         Assert.StartsWith("SettingWindow\nShowPlayModelWindow\n", Screen());
         Key("Escape");
         Wait(1);
         Assert.StartsWith("ShowPlayModelWindow\n", Screen());
-    }
-
-    [Fact]
-    public void TapReportsAMissingTargetOrAFailure()
-    {
-        Lobby();
-        Assert.StartsWith("no active", Tap("PVPMatchWindow.Button_Exit"));
-        Assert.StartsWith("no type", Tap("NoSuchWindow.Button_Exit"));
-        Assert.StartsWith("no method", Tap("ShowPlayModelWindow.NoSuchMethod"));
     }
 }

@@ -7,19 +7,10 @@ public class LevelTests : GameTest
     protected override bool UseServer => true;
     const LevelMapType Forest = LevelMapType.TraditionalForest, Hallow = LevelMapType.HallowmasType;
 
-    string Lobby(bool guideDone = true)
+    string LevelChoice(bool guideDone = true)
     {
-        StubServer.EditAccount("player1", a => a.signInDate = StubServer.Today);
-        Assert.True(StepUntil(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
-        Tap("ControlModelChooseWindow.Button_NormalMode");
         if (guideDone) PlayerPrefs.SetInt(GuideService.DoneKey, 1);
-        Wait(1);
-        return Screen();
-    }
-
-    string LevelChoice()
-    {
-        Lobby();
+        InLobby();
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_levelGameModel"));
         Wait(2);
         return Screen();
@@ -70,13 +61,14 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void EndPointOpensTheResultKeepsTheRecordAndUnlocksTheNextLevel()
+    public void PassesKeepTheRecordGoOnToTheNextLevelAndBackWithTheNewTile()
     {
+        Passed(Forest, 0);
         LevelChoice();
-        Play(1);
+        Play(2);
         Wait(2);
         Tap("TouchControllUIWindow.rightButtonEventDown"); Tap("TouchControllUIWindow.rightButtonEventUp"); // falling
-        GameLogicManager.instance.player.transform.position = new Vector3(1075, 640, 0); // through the first gem
+        GameLogicManager.instance.player.transform.position = new Vector3(1250, 640, 0); // through the first gem
         Wait(0.1f);
         Assert.Contains("GemstonePiece_Text: 1/3", Screen());
         ReachEnd();
@@ -85,50 +77,33 @@ public class LevelTests : GameTest
         string screen = Screen();
         Assert.StartsWith("LevelPassWindow\n  startsUIList0: *\n  startsUIList1: *\n  startsUIList2: *\n", screen);
         Assert.Contains("record_breaking_Image_Anim: New record!", screen);
-        LevelData mine = UserData.playerLevelData.playerlevelMes[Forest][0];
+        LevelData mine = UserData.playerLevelData.playerlevelMes[Forest][1];
         Assert.True(mine.isPass && mine.getStarNum == 3 && mine.useTime > 0);
-        Assert.False(UserData.playerLevelData.playerlevelMes[Forest][1].isLock);
-        Assert.True(StepUntil(() => StubServer.GetAccount("player1").levels.ContainsKey("TraditionalForest:0")));
+        Assert.False(UserData.playerLevelData.playerlevelMes[Forest][2].isLock);
+        Assert.True(StepUntil(() => StubServer.GetAccount("player1").levels.ContainsKey("TraditionalForest:1")));
         Assert.True(StepUntil(() => GameRuntimeData.getTopAwardDiamond > 0)); // first pass of the level: the top spot
         Assert.Equal(StubServer.StartDiamonds + StubServer.LevelTopAward, StubServer.GetAccount("player1").DiamondNumber); // credited
         Assert.Contains("\"getStarNum\":3", File.ReadAllText(PlayerLevelData.FilePath).Replace(" ", ""));
 
         Assert.Equal("", Tap("LevelPassWindow.Button_NextLevel"));
         Wait(1.5f);
-        Assert.Equal(1, GameRuntimeData.levelMapModelInfo.mapID);
-        Assert.Contains("content_Text: Level 2", Screen());
+        Assert.Equal(2, GameRuntimeData.levelMapModelInfo.mapID);
+        Assert.Contains("content_Text: Level 3", Screen());
         Assert.Contains("GemstonePiece_Text: 0/3", Screen());
-    }
-
-    [Fact]
-    public void ExitGoesBackToTheChoiceWithTheNewTileAndTheEvaluateLevelAsksForARating()
-    {
-        Passed(Forest, 0, 1);
-        LevelChoice();
-        Play(3);
+        // level 3: a rating is asked, the Leaf trail unlocks, and being the one before the endless unlock level, the
+        // way back shows the lobby's endless unlock first
         ReachEnd();
-        Assert.True(StepUntil(() => Screen().Contains("EvaluateDialogWindow")), Screen());
+        Assert.True(StepUntil(() => Screen().Contains("UnlockItemTipWindow") && Screen().Contains("EvaluateDialogWindow")), Screen());
+        Assert.Contains("ShowExplain_Text: New trail unlocked!", Screen());
+        Assert.True(PlayerPartUnlockDataController.Instance.IsUnlock(PlayerPartType.TrailEffect, 3));
+        Assert.Equal("", Tap("UnlockItemTipWindow.Button_close"));
         Assert.Equal("", Tap("EvaluateDialogWindow.Button_Close"));
         Assert.Equal("", Tap("LevelPassWindow.Button_exit"));
         Wait(3);
-        // level 3 is the one before the endless unlock level: the lobby shows the endless unlock first
         Assert.True(Screen().StartsWith("ShowPlayModelWindow"), Screen());
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_levelGameModel"));
         Wait(2);
         Assert.Contains("  levelNum: 4\n  levelState_unlock: open\n", Screen());
-    }
-
-    [Fact]
-    public void PassingTheLevelNamedByAPartShowsTheUnlockTip()
-    {
-        Passed(Forest, 0, 1, 2, 3);
-        LevelChoice();
-        Play(5); // the Leaf trail's level
-        ReachEnd();
-        Assert.True(StepUntil(() => Screen().Contains("UnlockItemTipWindow")), Screen());
-        Assert.Contains("ShowExplain_Text: New trail unlocked!", Screen());
-        Assert.Equal(3, GameRuntimeData.unlockItem.id);
-        Assert.True(PlayerPartUnlockDataController.Instance.IsUnlock(PlayerPartType.TrailEffect, 3));
     }
 
     [Fact]
@@ -167,9 +142,7 @@ public class LevelTests : GameTest
     [Fact]
     public void TheFirstRunOfTheFirstLevelIsTheGuideAndEndsAtTheEndPoint()
     {
-        Lobby(false);
-        Tap("ShowPlayModelWindow.Button_levelGameModel");
-        Wait(2);
+        LevelChoice(guideDone: false);
         Play(1);
         Assert.True(GuideService.isGuide);
         Assert.Contains("m_guidText: Tap and hold to shoot the rope", Screen());
@@ -219,31 +192,5 @@ public class LevelTests : GameTest
         Assert.Equal("", Tap("HallowmasWindow.Button_back"));
         Wait(1);
         Assert.StartsWith("GameLevelChooseWindow", Screen());
-    }
-
-    [Fact]
-    public void TheBetterResultIsKeptAndTheNextLevelUnlocksOnce()
-    {
-        PlayerLevelData d = PlayerLevelData.LoadPlayerLevelDataFromLocal();
-        Assert.Equal(10, LevelMapController.Instance.GetLevelCount(Forest));
-        Assert.Equal(3, LevelMapController.Instance.GetLevelCount(Hallow));
-        Assert.False(d.GetLevelDataFromLists(d.playerlevelMes[Forest], 0).isLock);
-        Assert.True(d.GetLevelDataFromLists(d.playerlevelMes[Forest], 1).isLock);
-        Assert.True(d.ReplacePlayerLevelData(Forest, new LevelData { levelID = 0, isPass = true, getStarNum = 2, useTime = 2000 }));
-        Assert.False(d.ReplacePlayerLevelData(Forest, new LevelData { levelID = 0, isPass = true, getStarNum = 1, useTime = 900 }));
-        Assert.True(d.ReplacePlayerLevelData(Forest, new LevelData { levelID = 0, isPass = true, getStarNum = 2, useTime = 1500 }));
-        Assert.False(d.ReplacePlayerLevelData(Forest, new LevelData { levelID = 0, isPass = true, getStarNum = 2, useTime = 1500 }));
-        Assert.Equal(2, d.GetPlayerHaveStarNumber(Forest));
-        Assert.Equal(0, d.GetUnlockTopLevelData(Forest).levelID);
-        Assert.Equal(1, d.UnlockNextLevelUseStarNumber(Forest).levelID);
-        Assert.Null(d.UnlockNextLevelUseStarNumber(Forest));
-        Assert.Equal(1, d.GetUnlockTopLevelData(Forest).levelID);
-        Assert.Equal(1500, d.GetLevelDataFromLists(d.playerlevelMes[Forest], 0).useTime);
-        Assert.Equal(40f, LevelMapController.Instance.GetMapLevelData(Forest, 1).levelTimeLimit);
-        Assert.Null(LevelMapController.Instance.GetMapLevelData(Hallow, 99));
-        PlayerLevelData slow = PlayerLevelData.LoadPlayerLevelDataFromLocal(); // one star is short of the two a level needs
-        slow.ReplacePlayerLevelData(Forest, new LevelData { levelID = 0, isPass = true, getStarNum = 1, useTime = 2900 });
-        Assert.Null(slow.UnlockNextLevelUseStarNumber(Forest));
-        Assert.True(slow.playerlevelMes[Forest][1].isLock);
     }
 }

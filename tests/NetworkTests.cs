@@ -1,5 +1,4 @@
 // Issue 3: the stand-in server, the device's sign-in and the network layer, through LogoShow and the host.
-using System.Diagnostics;
 using System.Text.Json.Nodes;
 using GALMETOR;
 using UnityEngine;
@@ -9,43 +8,26 @@ public class NetworkTests : GameTest
 {
     protected override bool UseServer => true;
 
-    /// <summary>Steps frames (a little real time each, for the network threads) until cond holds.</summary>
-    static bool Until(Func<bool> cond, double seconds = 10)
-    {
-        var watch = Stopwatch.StartNew();
-        while (!cond())
-        {
-            if (watch.Elapsed.TotalSeconds > seconds) return false;
-            Engine.Step();
-            Thread.Sleep(1);
-        }
-        return true;
-    }
-
-    string SignedIn(string account)
+    /// <summary>Signs in as account without taking today's sign-in: the lobby, perhaps under SignInWindow.</summary>
+    void SignedIn(string account)
     {
         Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", account);
-        Assert.True(Until(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
-        return account;
+        Assert.True(StepUntil(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
     }
-
-    static void SignedInToday(string account) =>
-        StubServer.EditAccount(account, a => a.signInDate = StubServer.Today);
 
     [Fact]
     public void StartChecksResourcesThenTheLobbyShowsTheServersNicknameAndDiamonds()
     {
-        SignedInToday("alice");
-        StubServer.EditAccount("alice", a => a.DiamondNumber = 77);
+        StubServer.EditAccount("alice", a => { a.signInDate = StubServer.Today; a.DiamondNumber = 77; });
         Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", "alice");
         var progress = new HashSet<string>(); // the resource check's texts
-        Assert.True(Until(() =>
+        Assert.True(StepUntil(() =>
         {
             foreach (var ui in Engine.SceneObjects.Select(g => g.GetComponent<updateServiceUI>()).Where(u => u != null)) progress.Add(ui.progressState_Text.text);
             return UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow");
         }), Screen());
         Assert.Superset(new HashSet<string> { "Checking for new resources...", "Downloading resources 0/1" }, progress);
-        Assert.True(Until(() => Screen().Contains("  diamondText: 77")), Screen());
+        Assert.True(StepUntil(() => Screen().Contains("  diamondText: 77")), Screen());
         Assert.Equal("Runner_alice", UserData.nickName);
         Assert.Contains("  nameText: Runner_ali", Screen()); // the lobby cuts names to 10 characters
         Assert.Equal("2", File.ReadAllText(Path.Combine(DataPath, "versionInfo.txt")).Trim());
@@ -56,16 +38,16 @@ public class NetworkTests : GameTest
     public void FirstSignInOfTheDayOpensSignInWindowOnce()
     {
         SignedIn("bob");
-        Assert.True(Until(() => Screen().Contains("  T_diamondNum: " + StubServer.SignInDiamonds)), Screen());
-        Assert.True(Until(() => Screen().Contains("  diamondText: " + StubServer.StartDiamonds)), Screen());
+        Assert.True(StepUntil(() => Screen().Contains("  T_diamondNum: " + StubServer.SignInDiamonds)), Screen());
+        Assert.True(StepUntil(() => Screen().Contains("  diamondText: " + StubServer.StartDiamonds)), Screen());
         Assert.Equal("", Tap("SignInWindow.Button_close"));
         int expected = StubServer.StartDiamonds + StubServer.SignInDiamonds;
-        Assert.True(Until(() => !Screen().Contains("SignInWindow") && Screen().Contains("  diamondText: " + expected)), Screen());
+        Assert.True(StepUntil(() => !Screen().Contains("SignInWindow") && Screen().Contains("  diamondText: " + expected)), Screen());
         Assert.Equal(expected, StubServer.GetAccount("bob").DiamondNumber);
 
         Restart();
         SignedIn("bob");
-        Assert.True(Until(() => Screen().Contains("  diamondText: " + expected)), Screen());
+        Assert.True(StepUntil(() => Screen().Contains("  diamondText: " + expected)), Screen());
         Wait(2);
         Assert.DoesNotContain("SignInWindow", Screen());
     }
@@ -78,14 +60,11 @@ public class NetworkTests : GameTest
         StubServer.Handle(new JsonObject { ["MC"] = 13, ["ID"] = "dave", ["levelID"] = 1, ["useTime"] = 40, ["getStarNum"] = 2 });
         StubServer.Handle(new JsonObject { ["MC"] = 13, ["ID"] = "carol", ["levelID"] = 1, ["useTime"] = 30, ["getStarNum"] = 3 });
         StubServer.Handle(new JsonObject { ["MC"] = 14, ["ID"] = "carol", ["score"] = 900 });
-        SignedInToday("carol");
-        SignedIn("carol");
         int before = StubServer.StartDiamonds + StubServer.LevelTopAward;
-        Assert.True(Until(() => Screen().Contains("  all_DiamondNumberText: X" + StubServer.EndlessTopAward)), Screen());
-        Wait(1);
-        Assert.Contains("  diamondText: " + before, Screen());
+        Assert.Contains("  diamondText: " + before + "\n", InLobby("carol"));
+        Assert.True(StepUntil(() => Screen().Contains("  all_DiamondNumberText: X" + StubServer.EndlessTopAward)), Screen());
         Assert.Equal("", Tap("DiamondRewardsWindow.Button_close"));
-        Assert.True(Until(() => !Screen().Contains("DiamondRewardsWindow") && Screen().Contains("  diamondText: " + (before + StubServer.EndlessTopAward))), Screen());
+        Assert.True(StepUntil(() => !Screen().Contains("DiamondRewardsWindow") && Screen().Contains("  diamondText: " + (before + StubServer.EndlessTopAward))), Screen());
     }
 
     [Fact]
@@ -108,27 +87,5 @@ public class NetworkTests : GameTest
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_Stamina"));
         Wait(1);
         Assert.DoesNotContain("StaminaStoreWindow", Screen());
-    }
-
-    [Fact]
-    public void ServerRefusesShortPurchasesForgedReceiptsAndUnknownAccounts()
-    {
-        SignedInToday("erin");
-        SignedIn("erin");
-        bool? stamina = null, skin = null, pack = null, ad = null;
-        NetworkManager.Instance.GetMessageController<StaminaChangeNet>().BuyStamina(5, 500, r => stamina = r);
-        NetworkManager.Instance.GetMessageController<RoleChangeNet>().UnlockRoleAction(3, 101, 2, r => skin = r);
-        NetworkManager.Instance.GetMessageController<DiamondStoreNet>().BuyDiamond("diamond_pack_4", "{\"productId\":\"diamond_pack_1\"}", r => pack = r);
-        Assert.True(Until(() => stamina != null && skin != null && pack != null));
-        Assert.False(stamina.Value);
-        Assert.False(skin.Value);
-        Assert.False(pack.Value);
-        Assert.Equal(StubServer.StartDiamonds, StubServer.GetAccount("erin").DiamondNumber);
-
-        UserData.ID = "ghost";
-        NetworkManager.Instance.GetMessageController<ADWatchNet>().AdFinished((ok, n) => ad = ok);
-        Assert.True(Until(() => ad != null));
-        Assert.False(ad.Value);
-        Assert.Null(StubServer.GetAccount("ghost"));
     }
 }

@@ -13,8 +13,7 @@ public class PvpTests : GameTest
     int OpenPvp()
     {
         Srv("bob", 1); Srv("bob", 14, ("score", 400));
-        Lobby();
-        Until(() => AdManager.GetInstence().mes != null);
+        InLobby();
         Tap("ShowPlayModelWindow.Button_PVP");
         Until(() => Screen().StartsWith("PVPMatchWindow\n") && Screen().Contains("Diamond_text: " + Diamonds));
         return Diamonds;

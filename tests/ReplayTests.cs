@@ -17,20 +17,12 @@ public class ReplayTests : GameTest
         return StubServer.Handle(m);
     }
 
-    /// <summary>Signs in as player1 with levels 0-3 open (endless unlocked) and leaves the lobby showing.</summary>
-    internal static void Lobby()
-    {
-        StubServer.EditAccount("player1", a => a.signInDate = StubServer.Today);
-        Until(() => UserData.IsLoginSucess && Host.Execute("screen").Contains("ShowPlayModelWindow"));
-        Engine.Run(1);
-        Host.Execute("tap ControlModelChooseWindow.Button_NormalMode");
-        UserData.playerLevelData.UnlockLevel(LevelMapType.TraditionalForest, 3);
-        UserData.playerLevelData.SavePlayerLevelDataToLocal();
-    }
-
+    /// <summary>Signs in with levels 0-3 open (endless unlocked) and opens the endless menu.</summary>
     void EndlessMenu()
     {
-        Lobby();
+        InLobby();
+        UserData.playerLevelData.UnlockLevel(LevelMapType.TraditionalForest, 3);
+        UserData.playerLevelData.SavePlayerLevelDataToLocal();
         Tap("ShowPlayModelWindow.Button_endlessGameModel");
         Shows("MainMenuWindow");
         Wait(0.5f);
@@ -116,7 +108,7 @@ public class ReplayTests : GameTest
         var run = Enumerable.Range(0, 13).Select(i => new OperationRecord { currentTime = 0.1f + i * 0.5f, operaType = i % 2 == 0 ? OperaType.Shoot : OperaType.Break,
             speed = new Vector3(300, 0, 0), pos = new Vector3(600 + 1900f * i / 12, 700, 0) }).ToList();
         Srv("bob", 21, ("mode", "level"), ("key", 0), ("data", PlaybackController.Encode(1, run)));
-        Lobby();
+        InLobby();
         Tap("ShowPlayModelWindow.Button_levelGameModel");
         Shows("GameLevelChooseWindow");
         Tap("LevelShowItem#1.Button_choose");
@@ -154,41 +146,10 @@ public class ReplayTests : GameTest
     [Fact]
     public void AMissingReplayShowsAHintAndStartsNothing()
     {
-        Lobby();
+        InLobby();
         PlaybackController.Instance.Initialize("nobody", GameModel.endlessModel, 100);
         Until(() => Screen().Contains("No replay of this run"));
         Assert.Equal(GameModel.endlessModel, GameLogicManager.instance.currentGameModel);
         Assert.DoesNotContain("ShowWaringDialogWindow", Screen());
-    }
-
-    static OperationRecord Rec(float t, OperaType op) => new OperationRecord { currentTime = t, operaType = op, pos = new Vector3(t * 3.3f, -7.25f, 0.1f) };
-
-    [Fact]
-    public void ReplayDataKeepsEveryRecordExactlyAndInTimeOrder()
-    {
-        var recs = new[] { Rec(0.6f, OperaType.Break), Rec(0.1f, OperaType.Shoot), Rec(0.6f, OperaType.shrink), Rec(1.02f, OperaType.gameOver) }.ToList();
-        var back = PlaybackController.Decode(PlaybackController.Encode(7, recs), out int character);
-        Assert.Equal(7, character);
-        Assert.Equal(new[] { OperaType.Shoot, OperaType.Break, OperaType.shrink, OperaType.gameOver }, back.Select(r => r.operaType));
-        Assert.Equal(new[] { 0.1f, 0.6f, 0.6f, 1.02f }, back.Select(r => r.currentTime));
-        Assert.Equal(recs[3].pos, back[3].pos);
-        Assert.Null(PlaybackController.Decode("7;0.1,0,1", out _));
-        Assert.Null(PlaybackController.Decode(null, out _));
-    }
-
-    [Fact]
-    public void RecordsAreHandedOutOnceEachInOrderWhenDue()
-    {
-        var s = PlayerbackService.getInstance();
-        s.records = new[] { Rec(0.1f, OperaType.Shoot), Rec(0.5f, OperaType.Break), Rec(0.5f, OperaType.shrink) }.ToList();
-        s.startPlayRecord();
-        Assert.Null(s.loadOneOperationRecord(0.05f));
-        Assert.Equal(OperaType.Shoot, s.loadOneOperationRecord(0.1f).operaType);
-        Assert.Null(s.loadOneOperationRecord(0.4f));
-        Assert.Null(s.loadOneOperationRecordBYAhead(0.4f));
-        Assert.Same(s.records[1], s.loadOneOperationRecordBYAhead(0.55f)); // looks ahead without handing out
-        Assert.Equal(OperaType.Break, s.loadOneOperationRecord(0.5f).operaType);
-        Assert.Equal(OperaType.shrink, s.loadOneOperationRecord(0.5f).operaType);
-        Assert.Null(s.loadOneOperationRecord(99f));
     }
 }

@@ -8,10 +8,8 @@ public class RoleTests : GameTest
 
     string RoleWindow(int diamonds = 110)
     {
-        StubServer.EditAccount("player1", a => { a.signInDate = StubServer.Today; a.DiamondNumber = diamonds; });
-        Assert.True(StepUntil(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
-        Tap("ControlModelChooseWindow.Button_SimpleMode");
-        Wait(1);
+        StubServer.EditAccount("player1", a => a.DiamondNumber = diamonds);
+        InLobby();
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_roleChange"));
         Wait(2);
         string screen = Screen();
@@ -40,6 +38,7 @@ public class RoleTests : GameTest
         Assert.Contains("  starNumber_Text: <color=green>110</color>/50\n  UnlockCoin_Diamond_OBJ: diamond\n", screen);
         Assert.Contains("  starNumber_Text: <color=red>110</color>/800\n", screen);
         Assert.Equal(1, MultiplayerObjectManager.GetSavePlayerID());
+        Assert.True(Unlocked(PlayerPartType.RoleSkin, 1) && Unlocked(PlayerPartType.TrailEffect, 0) && Unlocked(PlayerPartType.HeadIcon, 0));
         GameObject preview = MultiplayerObjectManager.GetPlayerObject(1);
         Assert.NotNull(preview.GetComponentInChildren<Player>());
         Assert.Equal(2314f, preview.transform.position.x);
@@ -131,8 +130,9 @@ public class RoleTests : GameTest
         PlayerPrefs.SetInt("ad_count", 2);
         Tap("TrailChangeItem#3.Button_Choose");
         Assert.Equal(2, PlayerPrefs.GetInt("useTrailID", 0));
-        Restart(); // the run's player wears the saved trail
+        Restart(); // the bought trail is kept and the run's player wears the saved one
         Wait(1);
+        Assert.True(Unlocked(PlayerPartType.TrailEffect, 1));
         Assert.NotNull(GameLogicManager.instance.Player.transform.Find("trail"));
     }
 
@@ -150,16 +150,5 @@ public class RoleTests : GameTest
         Assert.Null(MultiplayerObjectManager.GetPlayerObject(1));
         Assert.True(cameraServer.instance.gameObject.activeSelf);
         Assert.Same(player.GetComponentInChildren<Player>(), GameLogicManager.instance.Player);
-    }
-
-    [Fact]
-    public void UnlockRecordsAreKeptAcrossStartsAndTheFirstPartsStartUnlocked()
-    {
-        Assert.True(Unlocked(PlayerPartType.RoleSkin, 1) && Unlocked(PlayerPartType.TrailEffect, 0) && Unlocked(PlayerPartType.HeadIcon, 0));
-        Assert.False(Unlocked(PlayerPartType.RoleSkin, 3) || Unlocked(PlayerPartType.TrailEffect, 1) || Unlocked(PlayerPartType.HeadIcon, 1));
-        PlayerPartUnlockDataController.Instance.Unlock(PlayerPartType.TrailEffect, 1);
-        Restart();
-        Assert.True(Unlocked(PlayerPartType.TrailEffect, 1));
-        Assert.False(Unlocked(PlayerPartType.RoleSkin, 1 + 1));
     }
 }

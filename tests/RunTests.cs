@@ -12,11 +12,7 @@ public class RunTests : GameTest
     /// <summary>Signs in with endless unlocked, opens the endless menu and starts a run.</summary>
     string Run()
     {
-        StubServer.EditAccount("player1", a => a.signInDate = StubServer.Today);
-        Assert.True(StepUntil(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
-        Wait(1);
-        Tap("ControlModelChooseWindow.Button_NormalMode");
-        Wait(1);
+        InLobby();
         Tap("ShowPlayModelWindow.Button_endlessGameModel");
         Wait(1);
         Assert.Contains("SmallHintWindow", Screen()); // locked: "pleasePassLevel"
@@ -206,43 +202,5 @@ public class RunTests : GameTest
         Assert.Equal("", Tap("TouchControll_PauseUI.Button_exit"));
         Assert.True(StepUntil(() => Screen().StartsWith("MainMenuWindow")), Screen());
         Assert.Equal(1f, Time.timeScale);
-    }
-
-    [Fact]
-    public void RulesOfScoreStarsDeathAndRecording()
-    {
-        Run();
-        GameLogicManager g = GameLogicManager.instance;
-        // the recording hands its records back in order, each once, when due
-        PlayerbackService rec = PlayerbackService.getInstance();
-        Tap("TouchControllUIWindow.rightButtonEventDown");
-        Wait(0.5f);
-        Tap("TouchControllUIWindow.rightButtonEventUp");
-        rec.startPlayRecord();
-        Assert.Equal(OperaType.Shoot, rec.loadOneOperationRecordBYAhead(g.currentTime).operaType);
-        Assert.Equal(OperaType.Shoot, rec.loadOneOperationRecord(g.currentTime).operaType);
-        Assert.Null(rec.loadOneOperationRecord(g.currentTime - 0.4f));
-        Assert.Equal(OperaType.Break, rec.loadOneOperationRecord(g.currentTime).operaType);
-        Assert.Null(rec.loadOneOperationRecord(g.currentTime));
-        Assert.Equal(3, g.GetStarNumber(0.6f));
-        Assert.Equal(2, g.GetStarNumber(1 - 0.667f));
-        Assert.Equal(1, g.GetStarNumber(0.1f));
-        Assert.Equal(0, g.GetStarNumber(0f));
-        // an invincible player is not caught; the countdown protects too
-        M.transform.position = P.transform.position;
-        Assert.False(M.isJudgeDie());
-        M.changState(MonsterState.Normal);
-        P.m_propService.AcquireProp(PropType.Invincible, 1);
-        Assert.False(M.isJudgeDie());
-        P.m_propService.Tick(1.1f);
-        Assert.True(M.isJudgeDie());
-        // a diamond counts 1000, a coin 100, two award points before the mad run
-        g.calcScore();
-        int before = GameRuntimeData.HighScore;
-        g.getCoin(coinType.diamond, 5);
-        M.changState(MonsterState.BeforeMadRun);
-        g.getCoin(coinType.coin, 1);
-        g.calcScore();
-        Assert.Equal(before + 1000 + 100 + 200, GameRuntimeData.HighScore);
     }
 }

@@ -6,18 +6,8 @@ public class SettingsTests : GameTest
 {
     protected override bool UseServer => true;
 
-    string Lobby()
-    {
-        StubServer.EditAccount("player1", a => a.signInDate = StubServer.Today);
-        Assert.True(StepUntil(() => UserData.IsLoginSucess && Screen().Contains("ShowPlayModelWindow")), Screen());
-        Tap("ControlModelChooseWindow.Button_SimpleMode");
-        Wait(1);
-        return Screen();
-    }
-
     string Settings()
     {
-        Lobby();
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_option"));
         Wait(1);
         string screen = Screen();
@@ -28,6 +18,7 @@ public class SettingsTests : GameTest
     [Fact]
     public void MusicAndSoundSwitchOffAndOnAndTheChoiceSurvivesARestart()
     {
+        InLobby();
         Assert.DoesNotContain("closed", Settings());
         Tap("SettingWindow.Button_music");
         Tap("SettingWindow.Button_sfx");
@@ -35,6 +26,7 @@ public class SettingsTests : GameTest
         Assert.True(AudioManager.Instance.GetSwitchSound(SoundType.Music) && AudioManager.Instance.GetSwitchSound(SoundType.SFX));
 
         Restart();
+        InLobby();
         Assert.Contains("closedMusic: music closed", Settings());
         Tap("SettingWindow.Button_music");
         string screen = Screen();
@@ -46,6 +38,8 @@ public class SettingsTests : GameTest
     [Fact]
     public void ControlChoiceIsSavedAndTheHudLaysOutItsButtons()
     {
+        PlayerPrefs.SetInt(GuideService.DoneKey, 1);
+        InLobby(controls: "Button_SimpleMode");
         Settings();
         Tap("SettingWindow.Button_Control");
         Wait(1);
@@ -54,27 +48,41 @@ public class SettingsTests : GameTest
         Wait(1);
         Assert.Equal(1, PlayerPrefs.GetInt("OperationModle", -1));
         Assert.StartsWith("SettingWindow\n", Screen());
-        Assert.True(Hud().m_buttonAnims[0].gameObject.activeSelf);
+        TouchControllUIWindow hud = PlayALevel();
+        Assert.True(hud.m_buttonAnims[0].gameObject.activeSelf);
+        Assert.Equal(new Vector2(1, 0), hud.m_buttonAnims[2].GetComponent<RectTransform>().anchorMin);
 
+        Tap("TouchControllUIWindow.Button_pause false");
+        Tap("TouchControll_PauseUI.Button_exit");
+        Wait(2);
+        Key("Escape"); // the level choice back to the lobby
+        Wait(1);
+        Settings();
         Tap("SettingWindow.Button_Control");
         Tap("ControlModelChooseWindow.Button_SimpleMode");
         Assert.Equal(0, PlayerPrefs.GetInt("OperationModle", -1));
-        TouchControllUIWindow hud = Hud();
+        hud = PlayALevel();
         Assert.False(hud.m_buttonAnims[0].gameObject.activeSelf);
         Assert.Equal(Vector2.zero, hud.m_buttonAnims[2].GetComponent<RectTransform>().anchorMin);
     }
 
-    /// <summary>The run's HUD as it lays out its buttons for the saved mode.</summary>
-    static TouchControllUIWindow Hud()
+    /// <summary>From the settings over the lobby: the first level's run; its HUD.</summary>
+    TouchControllUIWindow PlayALevel()
     {
-        var hud = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/TouchControllUIWindow")).GetComponent<TouchControllUIWindow>();
-        typeof(TouchControllUIWindow).GetMethod("InitOperation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(hud, null);
-        return hud;
+        Key("Escape");
+        Tap("ShowPlayModelWindow.Button_levelGameModel");
+        Wait(2);
+        Tap("LevelShowItem#1.Button_choose");
+        Tap("GameLevelChooseWindow.Button_play");
+        Wait(1.5f);
+        Assert.Contains("TouchControllUIWindow\n", Screen());
+        return UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>();
     }
 
     [Fact]
     public void LogoutShowsLoginWindowAndSigningInBringsTheLobbyBack()
     {
+        InLobby();
         Settings();
         Tap("SettingWindow.Button_logout");
         Wait(1);
@@ -94,7 +102,7 @@ public class SettingsTests : GameTest
     [Fact]
     public void HeadIconWindowChoosesAnUnlockedIconForTheLobby()
     {
-        Lobby();
+        InLobby();
         PlayerPartUnlockDataController.Instance.Unlock(PlayerPartType.HeadIcon, 2);
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_headIcon"));
         Wait(1);

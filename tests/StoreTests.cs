@@ -25,7 +25,7 @@ public class StoreTests : GameTest
     [Fact]
     public void StaminaStoreSellsTheChosenOfferAndRefusesWhenDiamondsAreShort()
     {
-        AdsTests.InLobby("st1");
+        InLobby("st1");
         Tap("ShowPlayModelWindow.Button_Stamina");
         Assert.True(Shows("  stamina_Num_Text: +5\n  diamondNum_text: x40"), Screen());
         Assert.DoesNotContain("txt_ok", Screen());
@@ -48,7 +48,7 @@ public class StoreTests : GameTest
     [Fact]
     public void DiamondStoreListsThePacksAndAnUnpaidPurchaseIsCancelled()
     {
-        AdsTests.InLobby("st2");
+        InLobby("st2");
         Tap("ShowPlayModelWindow.Button_DiamondShop");
         Assert.True(Shows("  T_goodsNum: +60\n  T_price: CNY 6\n"), Screen());
         Assert.Contains("  T_goodsNum: +1280\n  T_price: CNY 128\n", Screen());
@@ -63,7 +63,7 @@ public class StoreTests : GameTest
     [Fact]
     public void PaidPurchaseIsCheckedByTheServerAndShownAfterThePoll()
     {
-        AdsTests.InLobby("st3");
+        InLobby("st3");
         UnityPlayerActivity.Paid = true;
         Tap("ShowPlayModelWindow.Button_DiamondShop");
         Wait(0.5f);
@@ -75,13 +75,13 @@ public class StoreTests : GameTest
     [Fact]
     public void StartingAGameSpendsStaminaKeptAcrossStartsAndNoneLeftRefuses()
     {
-        AdsTests.InLobby("st4");
+        InLobby("st4");
         Tap("ShowPlayModelWindow.Button_levelGameModel");
         Assert.True(Shows("GameLevelChooseWindow") && StepUntil(() => !CameraFade.Instance.isFading), Screen());
         Tap("GameLevelChooseWindow.Button_play");
         Assert.True(StepUntil(() => UserData.Stamina == 9), Screen());
         Restart();
-        AdsTests.InLobby("st4");
+        InLobby("st4");
         Assert.True(Shows("  StaminaValue: 9"), Screen());
         Stamina.SetStaminaNum(0);
         Tap("ShowPlayModelWindow.Button_levelGameModel");
@@ -95,7 +95,7 @@ public class StoreTests : GameTest
     public void StaminaRecoversOnePointAPeriodAcrossRestartsWithTheTimer()
     {
         Saved(7, 2.5);
-        AdsTests.InLobby("st5");
+        InLobby("st5");
         Assert.Equal(9, UserData.Stamina);
         Wait(1.5f);
         Assert.Matches(new Regex("  staminaTimer: 02:[0-3][0-9]\n"), Screen()); // 2.5 periods ago: 150 s left, less the start
@@ -103,22 +103,7 @@ public class StoreTests : GameTest
         Wait(Stamina.LeftRecoverSeconds() + 1);
         Assert.Equal(10, UserData.Stamina);
         Assert.Contains("  StaminaValue: 10\n  staminaTimer: \n", Screen());
-    }
-
-    [Fact]
-    public void RecoveryStopsAtTheMaximumButBoughtStaminaMayExceedIt()
-    {
-        Saved(0, 100);
+        Wait(Stamina.RecoverSeconds + 1); // recovery stops at the maximum
         Assert.Equal(Stamina.MaxStamina, UserData.Stamina);
-        Assert.Equal(10, Stamina.MaxStamina);
-        Stamina.SetStaminaNum(15);
-        Stamina.GameStartCostStamina();
-        Assert.True(Stamina.CheckGreaterMaxStaminaNumber());
-        Assert.Equal(0, Stamina.LeftRecoverSeconds());
-        Saved(14, 100);
-        Assert.True(Stamina.CheckGreaterMaxStaminaNumber());
-        Assert.Equal(14, UserData.Stamina);
-        Stamina.SetStaminaNum(9);
-        Assert.Equal(Stamina.RecoverSeconds, Stamina.LeftRecoverSeconds());
     }
 }

@@ -49,6 +49,20 @@ public abstract class GameTest : IDisposable
     protected string Key(string key) => Host.Execute("key " + key);
     protected void Wait(float seconds) => Engine.Run(seconds);
 
+    /// <summary>Signs in as account (today's sign-in taken: no sign-in window), waits for the lobby with the server's
+    /// diamonds and the CDN's ad files, picks the controls on the first run's chooser (null: leaves it open); the screen.</summary>
+    protected static string InLobby(string account = "player1", string controls = "Button_NormalMode")
+    {
+        Environment.SetEnvironmentVariable("GAME_ACCOUNT_ID", account);
+        StubServer.EditAccount(account, a => a.signInDate = StubServer.Today);
+        string diamonds = "  diamondText: " + StubServer.GetAccount(account).DiamondNumber + "\n";
+        Assert.True(StepUntil(() => UserData.IsLoginSucess && Host.Execute("screen").Contains(diamonds)
+            && AdManager.GetInstence().mes != null && AdManager.GetInstence().mes_luck != null), Host.Execute("screen"));
+        if (controls != null) Host.Execute("tap ControlModelChooseWindow." + controls);
+        Engine.Run(1);
+        return Host.Execute("screen");
+    }
+
     /// <summary>Steps frames, with a little real time each for the network threads, until cond holds.</summary>
     protected static bool StepUntil(Func<bool> cond, double seconds = 10)
     {
