@@ -97,7 +97,7 @@ public class LevelTopPlayerInfoShow : MonoBehaviour
             AnimSystem.Move(effect, effect.transform.position, ainPos.position, 0.4f, InteType.InBack, false, delegate(object[] objs)
              {
                  AudioManager.Instance.PlaySFX("getDiamond");
-                 diamondText.text = (i + UserData.DiamondNumber).ToString();
+                 diamondText.text = (i + UserData.DiamondNumber - awardDiamond).ToString();
                  GameObject effect2 = GetInstanceObject.GetInstance((GameObject)objs[0], "fx_sjs18");
                  effect2.transform.SetParent(null);
                  Destroy((GameObject)objs[0]);
@@ -144,7 +144,7 @@ public class LevelTopPlayerInfoShow : MonoBehaviour
         if (isAnimRunning)
         {
             isAnimRunning = false;
-            diamondText.text = (UserData.DiamondNumber + awardDiamond).ToString();
+            diamondText.text = UserData.DiamondNumber.ToString();
             LoginMessageNet net = NetworkManager.Instance.GetMessageController<LoginMessageNet>();
             net.GetPlayerInfo(null);
         }

@@ -104,6 +104,10 @@ public class LevelTests : GameTest
         Assert.Equal("", Tap("ShowPlayModelWindow.Button_levelGameModel"));
         Wait(2);
         Assert.Contains("  levelNum: 4\n  levelState_unlock: open\n", Screen());
+        Assert.Equal("", Tap("LevelShowItem#3.Button_choose")); // the last top spot's award flies into the diamonds
+        Wait(5);
+        Assert.Contains("awardDiamond_text: X" + StubServer.LevelTopAward, Screen());
+        Assert.Contains("  diamond_Text: " + StubServer.GetAccount("player1").DiamondNumber + "\n", Screen());
     }
 
     [Fact]

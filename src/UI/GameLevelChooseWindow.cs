@@ -80,6 +80,7 @@ public class GameLevelChooseWindow : UIWindowBase
             noTopPlayer.SetActive(false);
             levelTopPlayerInfoShow.gameObject.SetActive(true);
             bool newTop = top.id == UserData.ID && GameRuntimeData.getTopAwardDiamond > 0;
+            if (newTop) diamond_Text.text = (UserData.DiamondNumber - GameRuntimeData.getTopAwardDiamond).ToString(); // the award flies in
             levelTopPlayerInfoShow.Initialize(top, newTop, diamond_Text);
         });
     }

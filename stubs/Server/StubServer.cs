@@ -17,7 +17,7 @@
   10  Resurgence        costDiamond                             DiamondNumber
   11  LevelTopOwner     mapType, levelID                        levelID, id, nickName, headIcon, timeCost
   12  UnlockLevel       mapType, levelID, costDiamond           DiamondNumber
-  13  LevelSettlement   mapType, levelID, useTime, getStarNum   awardDiamond (>0: took the top spot; credited)
+  13  LevelSettlement   mapType, levelID, useTime, getStarNum   awardDiamond (>0: took the top spot; credited), DiamondNumber
   14  EndlessSettlement score, distance, coin, diamond          HighScore, awardDiamond (>0: took the top spot; pending); the diamonds credited
                         (a restart sends the diamond alone)
   15  GlobalRanking     -                                       list [{ID, nickName, headIcon, score, rank}]
@@ -329,7 +329,7 @@ public static class StubServer
 		if (record) a.levels[key] = rec;
 		int award = record && TopOfLevel(key) == a && before != a ? LevelTopAward : 0;
 		a.DiamondNumber += award;
-		r["record"] = record; r["awardDiamond"] = award;
+		r["record"] = record; r["awardDiamond"] = award; r["DiamondNumber"] = a.DiamondNumber;
 	}
 
 	static JsonArray Ranking(bool global)
