@@ -327,7 +327,8 @@ public class DeathAndResurgenceWindow : UIWindowBase
         GameLogicManager.instance.Resurgence();
         UIManager.Instance.HideAllWindow();
         UIManager.Instance.OpenWindow<TouchControllUIWindow>();
-        SDKManager.Instance.LogEvent("无尽模式钻石复活", string.Empty);
+        if (GameLogicManager.instance.currentGameModel == GameModel.endlessModel)
+            SDKManager.Instance.LogEvent("无尽模式钻石复活", string.Empty);
 
         SetTimeout.add(2.5f, () =>
         {

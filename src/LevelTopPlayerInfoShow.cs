@@ -92,12 +92,13 @@ public class LevelTopPlayerInfoShow : MonoBehaviour
 
         for (int i = 0; i < awardDiamond; i++)
         {
+            int count = i + 1;
             GameObject effect = GetInstanceObject.GetInstance(DiamonParent, "fx_diamond");
             effect.SetActive(true);
             AnimSystem.Move(effect, effect.transform.position, ainPos.position, 0.4f, InteType.InBack, false, delegate(object[] objs)
              {
                  AudioManager.Instance.PlaySFX("getDiamond");
-                 diamondText.text = (i + UserData.DiamondNumber - awardDiamond).ToString();
+                 diamondText.text = (count + UserData.DiamondNumber - awardDiamond).ToString();
                  GameObject effect2 = GetInstanceObject.GetInstance((GameObject)objs[0], "fx_sjs18");
                  effect2.transform.SetParent(null);
                  Destroy((GameObject)objs[0]);

@@ -98,7 +98,7 @@ public class LuckWindow : UIWindowBase
         min = list_item.Min(item => int.Parse(item["rate"].ToString()));
 
 
-        float r = UnityEngine.Random.Range(min, max);
+        float r = UnityEngine.Random.Range(0, max);
 
         int pos = 0;
 
@@ -138,7 +138,7 @@ public class LuckWindow : UIWindowBase
             }
 
             pos = 0;
-            r = UnityEngine.Random.Range(min, max);
+            r = UnityEngine.Random.Range(0, max);
         }
 
         ite = _item;

@@ -136,6 +136,7 @@ public class PVPMatchWindow : UIWindowBase
 				// Re-reads the stored value inside the callback, so each ad callback takes one off
 				// the count. The callback's bool is not checked.
 				PlayerPrefs.SetInt("pvpad1",PlayerPrefs.GetInt("pvpad1",AdManager.GetInstence().mes["main_jj1_gkgg"]) - 1);
+				FreshPVPAD();
 			});
 		}
 	}
@@ -148,6 +149,7 @@ public class PVPMatchWindow : UIWindowBase
 		}else {
 			AdManager.GetInstence().TryPlayAD("main_jj2_",delegate(bool  a){
 				PlayerPrefs.SetInt("pvpad2",PlayerPrefs.GetInt("pvpad2",AdManager.GetInstence().mes["main_jj2_gkgg"]) - 1);
+				FreshPVPAD();
 			});
 		}
 	}
@@ -159,6 +161,7 @@ public class PVPMatchWindow : UIWindowBase
 		}else {
 			AdManager.GetInstence().TryPlayAD("main_jj3_",delegate(bool  a){
 				PlayerPrefs.SetInt("pvpad3",PlayerPrefs.GetInt("pvpad3",AdManager.GetInstence().mes["main_jj3_gkgg"]) - 1);
+				FreshPVPAD();
 			});
 		}
 	}

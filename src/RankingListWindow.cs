@@ -67,7 +67,7 @@ public class RankingListWindow : UIWindowBase {
             _item.SetActive(true);
             RankingListItem rankingListItem = _item.GetComponent<RankingListItem>();
             rankingListItem.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon, rankList[i].ID);
-            _item.transform.SetParent(content);
+            _item.transform.SetParent(content, false);
             uiItem.Add(_item);
         }
     }
@@ -82,10 +82,8 @@ public class RankingListWindow : UIWindowBase {
             GameObject _item = Instantiate(item) as GameObject;
             _item.SetActive(true);
             RankingListItem rankingListItem = _item.GetComponent<RankingListItem>();
-            // Friend rows get no ID, so they are never highlighted and playback receives an empty
-            // id.
-            rankingListItem.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon);
-            _item.transform.SetParent(content);
+            rankingListItem.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon, rankList[i].ID);
+            _item.transform.SetParent(content, false);
             uiItem.Add(_item);
         }
     }

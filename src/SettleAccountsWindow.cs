@@ -180,7 +180,7 @@ public class SettleAccountsWindow : UIWindowBase
             go.SetActive(true);
             RankingListItem setting = go.GetComponent<RankingListItem>();
             setting.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon, rankList[i].ID);
-            go.transform.SetParent(content);
+            go.transform.SetParent(content, false);
             uiItem.Add(go);
         }
     }

@@ -93,6 +93,14 @@ public class AdsTests : GameTest
         Wait(6);
         Tap("LuckWindow.Btn_arrow_click");
         Assert.True(Shows("  content_Text: 抽奖次数已用完"), Screen());
+        for (int i = 1; i <= 6; i++) ((Dictionary<string, object>)Ads.mes_luck[i.ToString()])["rate"] = 1; // equal odds
+        Assert.True(Enumerable.Range(0, 60).Any(_ =>
+        {
+            Ads.AddLuckNum(1);
+            Tap("LuckWindow.Btn_arrow_click");
+            Wait(4.5f);
+            return Screen().Contains("  content_Text: 你获得了10 diamonds"); // the first prize comes up too
+        }), Screen());
         Tap("LuckWindow.Btn_Back");
         Wait(1.5f);
         Assert.DoesNotContain("txt_luck", Screen());

@@ -59,17 +59,25 @@ public class ReplayTests : GameTest
     {
         Srv("bob", 1); Srv("bob", 14, ("score", 700)); Srv("carl", 1); Srv("player1", 1); Srv("player1", 14, ("score", 500));
         EndlessMenu();
+        UIManager.Instance.transform.localScale = new Vector3(0.5f, 0.5f, 1); // the canvas scaled to the screen
         Assert.Equal("", Tap("MainMenuWindow.OnToggleChange Toggle_globalRanking"));
         Until(() => Screen().Contains("labelname: Runner_player1"));
         string s = Screen();
         Assert.True(s.IndexOf("Runner_bob") < s.IndexOf("Runner_player1"), s);
         Assert.DoesNotContain("Runner_carl", s); // no score yet
-        var rows = Engine.SceneObjects.Select(g => g.GetComponent<RankingListItem>()).Where(r => r != null && r.gameObject.activeInHierarchy).ToList();
-        Assert.All(rows, r => Assert.Equal(r.labelname.text == "Runner_player1", r.selfbg.gameObject.activeSelf));
+        OwnRowHighlightedAndRowsUnscaled();
         Tap("MainMenuWindow.OnToggleChange Toggle_friends");
         Until(() => Screen().Contains("labelname: Runner_carl"));
+        OwnRowHighlightedAndRowsUnscaled();
         Key("Escape"); // the back key closes the list
         Until(() => Screen().StartsWith("MainMenuWindow") && !Screen().Contains("RankingListWindow"));
+    }
+
+    static void OwnRowHighlightedAndRowsUnscaled()
+    {
+        var rows = Engine.SceneObjects.Select(g => g.GetComponent<RankingListItem>()).Where(r => r != null && r.gameObject.activeInHierarchy).ToList();
+        Assert.All(rows, r => Assert.Equal(r.labelname.text == "Runner_player1", r.selfbg.gameObject.activeSelf));
+        Assert.All(rows, r => Assert.Equal(1f, r.transform.localScale.x));
     }
 
     [Fact]
@@ -104,18 +112,20 @@ public class ReplayTests : GameTest
     [Fact]
     public void TheLevelTopPlayersReplayPlaysTheLevelToItsEnd()
     {
-        Srv("bob", 1); Srv("bob", 13, ("mapType", "TraditionalForest"), ("levelID", 0), ("useTime", 600), ("getStarNum", 3));
+        Srv("bob", 1); Srv("bob", 13, ("mapType", "TraditionalForest"), ("levelID", 1), ("useTime", 600), ("getStarNum", 3));
         var run = Enumerable.Range(0, 13).Select(i => new OperationRecord { currentTime = 0.1f + i * 0.5f, operaType = i % 2 == 0 ? OperaType.Shoot : OperaType.Break,
-            speed = new Vector3(300, 0, 0), pos = new Vector3(600 + 1900f * i / 12, 700, 0) }).ToList();
-        Srv("bob", 21, ("mode", "level"), ("key", 0), ("data", PlaybackController.Encode(1, run)));
+            speed = new Vector3(300, 0, 0), pos = new Vector3(600 + 2600f * i / 12, 700, 0) }).ToList();
+        Srv("bob", 21, ("mode", "level"), ("key", 1), ("data", PlaybackController.Encode(1, run)));
         InLobby();
+        UserData.playerLevelData.UnlockLevel(LevelMapType.TraditionalForest, 1);
         Tap("ShowPlayModelWindow.Button_levelGameModel");
         Shows("GameLevelChooseWindow");
-        Tap("LevelShowItem#1.Button_choose");
+        Tap("LevelShowItem#2.Button_choose"); // level 2, the record's level
         Until(() => Screen().Contains("nickName: Runner_bob"));
         Tap("LevelTopPlayerInfoShow.Button_playBack");
         var glm = GameLogicManager.instance;
         Until(() => glm.currentGameModel == GameModel.playRecord_mission && Screen().StartsWith("TouchControllUIWindow"));
+        Assert.Equal(1, MapManager.instance.current.mapID); // played on the recorded level's map
         var hud = UIManager.Instance.GetUIWindowInCache<TouchControllUIWindow>();
         Assert.False(hud.buttons.activeSelf);
         Until(() => hud.pause.end.activeInHierarchy, 30);
