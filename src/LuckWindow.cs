@@ -93,10 +93,6 @@ public class LuckWindow : UIWindowBase
 
         max = list_item.Sum(item => int.Parse(item["rate"].ToString()));
 
-        int min = 0;
-
-        min = list_item.Min(item => int.Parse(item["rate"].ToString()));
-
 
         float r = UnityEngine.Random.Range(0, max);
 
