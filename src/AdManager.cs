@@ -198,9 +198,9 @@ public class AdManager
             tem_mes = GALMETOR.MiniJSON.Json.Deserialize(data) as Dictionary<string, object>;
             mes = new Dictionary<string, int>();
             List<string> names = new List<string>(tem_mes.Keys);
-            foreach (string nn in names)
+            foreach (string key in names)
             {
-                mes.Add(nn.ToString(),int.Parse( tem_mes[nn].ToString()));
+                mes.Add(key,int.Parse( tem_mes[key].ToString()));
             }
         });
 

@@ -333,7 +333,7 @@ public class GameLogicManager : MonoBehaviour
 		}
 
         if(currentGameModel == GameModel.missionModel){
-            GlobalEvent.DispatchEvent(GoReplayKit.ReplayKitEvent.StopAndPlay,(object)GoReplayKit.ReplayKitEvent.StopAndPlay);
+            GlobalEvent.DispatchEvent(GoReplayKit.ReplayKitEvent.StopAndPlay,GoReplayKit.ReplayKitEvent.StopAndPlay);
             GameRuntimeData.isCheckHeightResult = true;
             // The level timer is paused, not stopped, so a revival can resume the remaining time.
             PauseLevelTimer(true);

@@ -143,9 +143,7 @@ public class LuckWindow : UIWindowBase
 
     void UpdateLuckNum()
     {
-        int num = AdManager.GetInstence().GetLuckNum();
-
-        txt_time.text = num.ToString();
+        txt_time.text = AdManager.GetInstence().GetLuckNum().ToString();
     }
 
     void InstItems()

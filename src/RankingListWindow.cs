@@ -63,7 +63,7 @@ public class RankingListWindow : UIWindowBase {
         for (int i = 0; i < rankList.Count; i++) {
             // The template item may be inactive in the scene, so each copy is activated
             // explicitly.
-            GameObject _item = Instantiate(item) as GameObject;
+            GameObject _item = Instantiate(item);
             _item.SetActive(true);
             RankingListItem rankingListItem = _item.GetComponent<RankingListItem>();
             rankingListItem.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon, rankList[i].ID);
@@ -79,7 +79,7 @@ public class RankingListWindow : UIWindowBase {
         ClearItems();
         loading.SetActive(false);
         for (int i = 0; i < rankList.Count; i++) {
-            GameObject _item = Instantiate(item) as GameObject;
+            GameObject _item = Instantiate(item);
             _item.SetActive(true);
             RankingListItem rankingListItem = _item.GetComponent<RankingListItem>();
             rankingListItem.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon, rankList[i].ID);

@@ -62,7 +62,7 @@ public class RoleChangeScrollViewControl : MonoBehaviour {
             // items are re-initialized in place, and surplus items are never removed.
             if (i > skinItemLists.Count - 1)
             {
-                GameObject obj = Instantiate(skinItemPrefab) as GameObject;
+                GameObject obj = Instantiate(skinItemPrefab);
                 obj.transform.SetParent(skinItemParent.transform);
                 obj.SetActive(true);
                 item = obj.transform.GetComponent<RoleChangeItem>();
@@ -89,7 +89,7 @@ public class RoleChangeScrollViewControl : MonoBehaviour {
             TrailChangeItem item = null;
             if (i > trailItemLists.Count - 1)
             {
-                GameObject obj = Instantiate(trailItemPrefab) as GameObject;
+                GameObject obj = Instantiate(trailItemPrefab);
                 obj.transform.SetParent(trailItemParent.transform);
                 obj.SetActive(true);
                 item = obj.transform.GetComponent<TrailChangeItem>();

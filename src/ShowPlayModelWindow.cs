@@ -456,7 +456,7 @@ public class ShowPlayModelWindow : UIWindowBase
 			{
 				UserData.DiamondNumber += AdManager.GetInstence().mes["main_mfjls_jlsjl"];
 				GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo);
-				GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "awardDiamond", (int)AdManager.GetInstence().mes["main_mfjls_jlsjl"]);
+				GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog, "awardDiamond", AdManager.GetInstence().mes["main_mfjls_jlsjl"]);
 			}
 			//服务器发送广告视频播完领取钻石请求
 			ADWatchNet adwatchMessageController = NetworkManager.Instance.GetMessageController<ADWatchNet>();

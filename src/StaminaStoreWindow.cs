@@ -59,7 +59,7 @@ public class StaminaStoreWindow : UIWindowBase
 			// the extra ones. Views beyond confList.Count are left as they were.
 			if(i > itemList.Count - 1)
 			{
-				GameObject go = Instantiate(itemPrefab) as GameObject;
+				GameObject go = Instantiate(itemPrefab);
 				go.SetActive(true);
 				go.transform.SetParent(parent_OBJ.transform);
 				item = go.GetComponent<StaminaStoreItem>();

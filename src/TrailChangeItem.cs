@@ -53,7 +53,7 @@ public class TrailChangeItem : MonoBehaviour
 			if (data.MemoryData != null)
 			{
 				Texture2D texture2D = (Texture2D)data.MemoryData;
-				this.headSprite.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0.5f, 0.5f));
+				this.headSprite.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
 			}
 		});
 		this.ShowLockOrUnlockState(infoConfig);

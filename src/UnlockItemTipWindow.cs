@@ -75,7 +75,7 @@ public class UnlockItemTipWindow : UIWindowBase
 			if (data.MemoryData != null)
 			{
 				Texture2D texture2D = (Texture2D)data.MemoryData;
-				this.icon_Image.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0.5f, 0.5f));
+				this.icon_Image.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
 			}
 		});
 		this.fx.SetActive(true);

@@ -17,8 +17,7 @@ public class updateServiceUI : MonoBehaviour
 	{
 		this.loading.SetActive(false);
 		this.progressBar.gameObject.SetActive(true);
-		float value = (float)currentStep / (float)sumStep;
-		this.progressBar.value = value;
+		this.progressBar.value = (float)currentStep / sumStep;
 	}
 
 	public void showLoading()
