@@ -95,7 +95,7 @@ public class DiamondStoreWindow : UIWindowBase
 		IABPayManager.cancelPayCallBack_Delegate = UserCancelledBuy;
 		// Scrolling is enabled only when there are more than four packs; four or fewer fit without
 		// scrolling.
-		if (confList.Count > 4) {
+		if (confList.Count > n_itemNum) {
 			ScrollView.enabled = true;
 		} else {
 			ScrollView.enabled = false;

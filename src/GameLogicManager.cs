@@ -863,7 +863,7 @@ public class GameLogicManager : MonoBehaviour
             GameRuntimeData.MadRunEnergy += energy;
             // Energy must exceed 8000, not just reach it. Any overflow above 8000 is discarded
             // when it resets to 0.
-            if (GameRuntimeData.MadRunEnergy > 8000f)
+            if (GameRuntimeData.MadRunEnergy > GameConfig.MadRunEnergyMax)
             {
                 GameRuntimeData.MadRunEnergy = 0f;
                 SetMadRun();
@@ -881,13 +881,13 @@ public class GameLogicManager : MonoBehaviour
         GameRuntimeData.IsMadRun = true;
         // Mad run lasts 20 s. The props below are granted for the same 20 s, so they end together
         // with it.
-        GameRuntimeData.MadRunLastTime = 20f;
+        GameRuntimeData.MadRunLastTime = GameConfig.madRunMaxTime;
         GlobalEvent.DispatchEvent(EventEnum.ShowMonstorTips, true);
         monster.changState(MonsterState.MadRun);
-        player.m_propService.AcquireProp(PropType.Invincible, 20f);
-        player.m_propService.AcquireProp(PropType.Magnet, 20f);
-        player.m_propService.AcquireProp(PropType.MoreCoin, 20f);
-        player.m_propService.AcquireProp(PropType.Quickness, 20f);
+        player.m_propService.AcquireProp(PropType.Invincible, GameConfig.madRunMaxTime);
+        player.m_propService.AcquireProp(PropType.Magnet, GameConfig.madRunMaxTime);
+        player.m_propService.AcquireProp(PropType.MoreCoin, GameConfig.madRunMaxTime);
+        player.m_propService.AcquireProp(PropType.Quickness, GameConfig.madRunMaxTime);
 
         cameraServer.instance.ToHighGameCameraSize();
     }

@@ -356,11 +356,11 @@ public class TouchControllUIWindow : UIWindowBase
 			{
 				// The meter fills toward 8000 energy while charging, e.g. 4000 gives 0.5. During
 				// rage it shows the remaining time out of 20.
-				MadRunTips.value = GameRuntimeData.MadRunEnergy / 8000.0f;
+				MadRunTips.value = GameRuntimeData.MadRunEnergy / GameConfig.MadRunEnergyMax;
 			}
 			else
 			{
-				MadRunTips.value = GameRuntimeData.MadRunLastTime / 20f;
+				MadRunTips.value = GameRuntimeData.MadRunLastTime / GameConfig.madRunMaxTime;
 			}
 
 			for(int i = 0; i < normalSlider.Count; i++)
