@@ -36,10 +36,10 @@ public class LoginWindow : UIWindowBase
 
     protected override void OnShowWindow()
     {
-        GlobalEvent.AddEvent(EventEnum.LoginSucess, new EventHandle(this.LoginSucess), false);
+        GlobalEvent.AddEvent(EventEnum.LoginSucess, this.LoginSucess, false);
         if (UserData.IsLoginSucess)
         {
-            this.LoginSucess(new object[0]);
+            this.LoginSucess();
         }
         else if (isAutoLogin) Button_Login();
     }
@@ -54,12 +54,12 @@ public class LoginWindow : UIWindowBase
     private void OffLineLogin()
     {
         LoginController.SetOffLineState();
-        this.LoginSucess(new object[0]);
+        this.LoginSucess();
     }
 
     protected override void OnHideWindow()
     {
-        GlobalEvent.RemoveEvent(EventEnum.LoginSucess, new EventHandle(this.LoginSucess));
+        GlobalEvent.RemoveEvent(EventEnum.LoginSucess, this.LoginSucess);
     }
 
     private void LoginSucess(params object[] pars)

@@ -34,19 +34,19 @@ public class TouchControll_PauseUI : MonoBehaviour
 	{
 		// Refresh once on enable, because diamond changes made while this panel was hidden raise
 		// no event it would hear.
-		this.UpdatePlayerInfo(new object[0]);
-		GlobalEvent.AddEvent(EventEnum.UpdatePlayerInfo, new EventHandle(this.UpdatePlayerInfo), false);
-		GlobalEvent.AddEvent(EventEnum.UpdatePlayerStamina, new EventHandle(this.UpdatePlayerStamina), false);
-		GlobalEvent.AddEvent(EventEnum.UpdatePlayerStaminaRecoverTimer, new EventHandle(this.UpdatePlayerStaminaRecoverTimer), false);
+		this.UpdatePlayerInfo();
+		GlobalEvent.AddEvent(EventEnum.UpdatePlayerInfo, this.UpdatePlayerInfo, false);
+		GlobalEvent.AddEvent(EventEnum.UpdatePlayerStamina, this.UpdatePlayerStamina, false);
+		GlobalEvent.AddEvent(EventEnum.UpdatePlayerStaminaRecoverTimer, this.UpdatePlayerStaminaRecoverTimer, false);
 	}
 
 	private void OnDisable()
 	{
 		// Each removal builds a new delegate over the same method and target; removal only works
 		// if GlobalEvent matches handlers by delegate equality.
-		GlobalEvent.RemoveEvent(EventEnum.UpdatePlayerInfo, new EventHandle(this.UpdatePlayerInfo));
-		GlobalEvent.RemoveEvent(EventEnum.UpdatePlayerStamina, new EventHandle(this.UpdatePlayerStamina));
-		GlobalEvent.RemoveEvent(EventEnum.UpdatePlayerStaminaRecoverTimer, new EventHandle(this.UpdatePlayerStaminaRecoverTimer));
+		GlobalEvent.RemoveEvent(EventEnum.UpdatePlayerInfo, this.UpdatePlayerInfo);
+		GlobalEvent.RemoveEvent(EventEnum.UpdatePlayerStamina, this.UpdatePlayerStamina);
+		GlobalEvent.RemoveEvent(EventEnum.UpdatePlayerStaminaRecoverTimer, this.UpdatePlayerStaminaRecoverTimer);
 	}
 
 	private void UpdatePlayerInfo(params object[] objs)

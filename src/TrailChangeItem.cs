@@ -252,7 +252,7 @@ public class TrailChangeItem : MonoBehaviour
 					uIWindowInCache.roleChangeScrollViewControl.CreateRoleChangeItems();
 					this.Initialize(this.win, this.infoConfig);
 					uIWindowInCache.roleChangeScrollViewControl.ChooseItem(this);
-					GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo, new object[0]);
+					GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo);
 					uIWindowInCache.CloseBuyButton();
 				}
 			}

@@ -45,14 +45,14 @@ public class UnlockItemTipWindow : UIWindowBase
 			// config will throw.
 			PlayerHeadIconConfig fieldValueAsItem = GALMETOR.Utils.GetItemFromFieldValue<PlayerHeadIconConfig>(config, "id", unlockCondition.id.ToString());
 			text = fieldValueAsItem.iconPath;
-			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewHeadIcon", new object[0]);
+			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewHeadIcon");
 		}
 		else if (unlockCondition.playerPartType == PlayerPartType.TrailEffect)
 		{
 			List<PlayerTrailInfoConfig> config2 = ConfigDataManager.GetConfig<PlayerTrailInfoConfig>();
 			PlayerTrailInfoConfig fieldValueAsItem2 = GALMETOR.Utils.GetItemFromFieldValue<PlayerTrailInfoConfig>(config2, "id", unlockCondition.id.ToString());
 			text = fieldValueAsItem2.iconPath;
-			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewTrailIcon", new object[0]);
+			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewTrailIcon");
 			this.head_obj.SetActive(false);
 			this.trail_obj.SetActive(true);
 			// Ids are padded to two digits, e.g. id 7 gives "fxtuowei07_advance" and id 12 gives
@@ -68,7 +68,7 @@ public class UnlockItemTipWindow : UIWindowBase
 			List<PlayerSkinInfoConfig> config3 = ConfigDataManager.GetConfig<PlayerSkinInfoConfig>();
 			PlayerSkinInfoConfig fieldValueAsItem3 = GALMETOR.Utils.GetItemFromFieldValue<PlayerSkinInfoConfig>(config3, "id", unlockCondition.id.ToString());
 			text = fieldValueAsItem3.iconPath;
-			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewSkinIcon", new object[0]);
+			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewSkinIcon");
 		}
 		ResourcesManager.Instance.LoadResourcesDataAsync(text, delegate(ResourceAssetData data)
 		{
