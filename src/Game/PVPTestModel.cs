@@ -37,10 +37,10 @@ public static class PVPTestModel
         }
         if (!UserData.TestModel)
             return;
-        Dictionary<string, object> a = Answer();
+        Dictionary<string, object> answer = Answer();
         if (diamondNum < 0 || diamondNum > UserData.DiamondNumber)
         {
-            a["Code"] = 2;
+            answer["Code"] = 2;
         }
         else
         {
@@ -50,66 +50,66 @@ public static class PVPTestModel
             matched = true;
             doubled = false;
             UserData.DiamondNumber -= stake;
-            int n = UnityEngine.Random.Range(1000, 10000);
+            int botNumber = UnityEngine.Random.Range(1000, 10000);
             opponentScore = System.Math.Max(300, UserData.HighScore) * UnityEngine.Random.Range(80, 121) / 100;
-            a["opponentID"] = "bot" + n;
-            a["nickName"] = "Runner_bot" + n;
-            a["skinID"] = MultiplayerObjectManager.GetSavePlayerID();
-            a["headIcon"] = "0";
-            a["score"] = opponentScore;
-            a["stake"] = stake;
+            answer["opponentID"] = "bot" + botNumber;
+            answer["nickName"] = "Runner_bot" + botNumber;
+            answer["skinID"] = MultiplayerObjectManager.GetSavePlayerID();
+            answer["headIcon"] = "0";
+            answer["score"] = opponentScore;
+            answer["stake"] = stake;
         }
-        a["DiamondNumber"] = UserData.DiamondNumber;
-        Net.ReceiveMessage(17, a);
+        answer["DiamondNumber"] = UserData.DiamondNumber;
+        Net.ReceiveMessage(17, answer);
     }
 
     public static void ConfirmMatch()
     {
-        Dictionary<string, object> a = Answer();
+        Dictionary<string, object> answer = Answer();
         if (!matched)
-            a["Code"] = 5;
+            answer["Code"] = 5;
         doubled = GameRuntimeData.PlayADInPVP;
-        a["stake"] = stake;
-        a["playAD"] = doubled;
-        Net.ReceiveMessage(18, a);
+        answer["stake"] = stake;
+        answer["playAD"] = doubled;
+        Net.ReceiveMessage(18, answer);
     }
 
     public static void CanelMatch()
     {
-        Dictionary<string, object> a = Answer();
+        Dictionary<string, object> answer = Answer();
         if (matched)
             UserData.DiamondNumber += stake;
         else
-            a["Code"] = 5;
+            answer["Code"] = 5;
         matched = false;
         stake = 0;
-        a["DiamondNumber"] = UserData.DiamondNumber;
-        Net.ReceiveMessage(19, a);
+        answer["DiamondNumber"] = UserData.DiamondNumber;
+        Net.ReceiveMessage(19, answer);
     }
 
     /// <summary>Settles the match as the server does: a higher score wins both stakes, doubled after the ad.</summary>
     public static void SettleMatch(int score)
     {
-        Dictionary<string, object> a = Answer();
+        Dictionary<string, object> answer = Answer();
         if (!matched)
         {
-            a["Code"] = 5;
+            answer["Code"] = 5;
         }
         else
         {
             bool win = score > opponentScore;
             int award = win ? stake * 2 * (doubled ? 2 : 1) : 0;
             UserData.DiamondNumber += award;
-            a["win"] = win;
-            a["score"] = score;
-            a["opponentScore"] = opponentScore;
-            a["award"] = award;
-            a["stake"] = stake;
-            a["DiamondNumber"] = UserData.DiamondNumber;
+            answer["win"] = win;
+            answer["score"] = score;
+            answer["opponentScore"] = opponentScore;
+            answer["award"] = award;
+            answer["stake"] = stake;
+            answer["DiamondNumber"] = UserData.DiamondNumber;
             matched = false;
             stake = 0;
         }
-        Net.ReceiveMessage(20, a);
+        Net.ReceiveMessage(20, answer);
     }
 
     private static Dictionary<string, object> Answer()

@@ -93,19 +93,19 @@ public class PlaybackController : Singleton<PlaybackController>
         List<OperationRecord> records = new List<OperationRecord>();
         for (int i = 1; i < parts.Length; i++)
         {
-            string[] f = parts[i].Split(',');
-            float[] n = new float[f.Length];
-            if (f.Length != 11)
+            string[] fields = parts[i].Split(',');
+            float[] values = new float[fields.Length];
+            if (fields.Length != 11)
                 return null;
-            for (int j = 0; j < f.Length; j++)
-                if (!float.TryParse(f[j], NumberStyles.Float, CultureInfo.InvariantCulture, out n[j]))
+            for (int j = 0; j < fields.Length; j++)
+                if (!float.TryParse(fields[j], NumberStyles.Float, CultureInfo.InvariantCulture, out values[j]))
                     return null;
             OperationRecord r = new OperationRecord();
-            r.currentTime = n[0];
-            r.operaType = (OperaType)(int)n[1];
-            r.speed = new Vector3(n[2], n[3], n[4]);
-            r.pos = new Vector3(n[5], n[6], n[7]);
-            r.angle = new Vector3(n[8], n[9], n[10]);
+            r.currentTime = values[0];
+            r.operaType = (OperaType)(int)values[1];
+            r.speed = new Vector3(values[2], values[3], values[4]);
+            r.pos = new Vector3(values[5], values[6], values[7]);
+            r.angle = new Vector3(values[8], values[9], values[10]);
             records.Add(r);
         }
         // in time order; records of the same time keep their order (a stable sort)

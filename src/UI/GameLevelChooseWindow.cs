@@ -144,8 +144,8 @@ public class GameLevelChooseWindow : UIWindowBase
     /// <summary>The play button shows only for an open level.</summary>
     public void ShowPlayButton(int levelID)
     {
-        LevelData l = UserData.playerLevelData.GetLevelDataFromLists(UserData.playerLevelData.playerlevelMes[MapType], levelID);
-        button_play.SetActive(l != null && !l.isLock && chosen != null && chosen.levelData.levelID == levelID);
+        LevelData level = UserData.playerLevelData.GetLevelDataFromLists(UserData.playerLevelData.playerlevelMes[MapType], levelID);
+        button_play.SetActive(level != null && !level.isLock && chosen != null && chosen.levelData.levelID == levelID);
     }
 
     /// <summary>Starts the chosen level as LevelPassWindow.Button_NextLevel does (the map first: the HUD looks for the player).</summary>
