@@ -169,8 +169,8 @@ public class DeathAndResurgenceWindow : UIWindowBase
                 Debug.Log("中插");
                 UIManager.Instance.OpenWindow<DialogWindow>((win) =>
                 {
-                    DialogWindow Win = (DialogWindow)win;
-                    Win.Initialize(UILangLocalManager.GetText("warning"),
+                    DialogWindow dialog = (DialogWindow)win;
+                    dialog.Initialize(UILangLocalManager.GetText("warning"),
                         "点击广告，免费领取奖励哦",
                         new string[] { "确认" },
                          new CallBack[]
@@ -257,8 +257,8 @@ public class DeathAndResurgenceWindow : UIWindowBase
         {
             UIManager.Instance.OpenWindow<DialogWindow>((win) =>
             {
-                DialogWindow Win = (DialogWindow)win;
-                Win.Initialize(UILangLocalManager.GetText("warning"),
+                DialogWindow dialog = (DialogWindow)win;
+                dialog.Initialize(UILangLocalManager.GetText("warning"),
                    "单场复活已上限",
                     new string[] { UILangLocalManager.GetText("close") },
                     new CallBack[0]

@@ -35,9 +35,9 @@ public class DiamondRewardsWindow : UIWindowBase
         B_close.enabled = false;
         AniDiamondMove.Initialize(this, awardDiamond, Vector3.zero, 0.5f, DiamonParent, true);
         // A new AniDiamondMove component is added on every close.
-        var c =base.gameObject.AddComponent<AniDiamondMove>();
+        var aniDiamond =base.gameObject.AddComponent<AniDiamondMove>();
       
-        c.BeginDiamonAni();
+        aniDiamond.BeginDiamonAni();
      
     }
 }

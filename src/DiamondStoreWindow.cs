@@ -282,8 +282,8 @@ public class DiamondStoreWindow : UIWindowBase
 			Debug.Log ("v 1");
 			UIManager.Instance.OpenWindow<DialogWindow>((UIWindowBase win) =>
 			{
-				DialogWindow win2 = (DialogWindow)win;
-				win2.Initialize(UILangLocalManager.GetText("warning"), "点击广告，免费领取奖励哦", new string[] { "确认" }, new CallBack[] {delegate {
+				DialogWindow dialog = (DialogWindow)win;
+				dialog.Initialize(UILangLocalManager.GetText("warning"), "点击广告，免费领取奖励哦", new string[] { "确认" }, new CallBack[] {delegate {
 					AdManager.GetInstence().TryPlayAD("main_mfjls_",(bool a) => {
 						Debug.Log("播放视频回调 获取精灵石");
 						if (UserData.TestModel)

@@ -465,15 +465,15 @@ public class GameLogicManager : MonoBehaviour
     /// <param name="value">Value the rate of time remaining.</param>
     public int GetStarNumber(float value)
     {
-        // temp is the fraction of the limit already used. Up to 0.5 used gives 3 stars, up to 0.7
+        // usedFraction is the fraction of the limit already used. Up to 0.5 used gives 3 stars, up to 0.7
         // gives 2, anything under 1 gives 1, and using the whole limit gives 0. Example: 20 s left
-        // of 60 means temp ≈ 0.667, so 2 stars.
-        float temp = 1 - value;
-        if (temp <= 0.5f)
+        // of 60 means usedFraction ≈ 0.667, so 2 stars.
+        float usedFraction = 1 - value;
+        if (usedFraction <= 0.5f)
             return 3;
-        else if (temp > 0.5f && temp <= 0.7f)
+        else if (usedFraction > 0.5f && usedFraction <= 0.7f)
             return 2;
-        else if (temp < 1f)
+        else if (usedFraction < 1f)
             return 1;
         else
             return 0;
@@ -744,11 +744,11 @@ public class GameLogicManager : MonoBehaviour
     {
         UIManager.Instance.OpenWindow<ShowWaringDialogWindow>((win) =>
         {
-            ShowWaringDialogWindow DataWindow = (ShowWaringDialogWindow)win;
+            ShowWaringDialogWindow dialog = (ShowWaringDialogWindow)win;
 
-            DataWindow.ShowInTop();
+            dialog.ShowInTop();
             // The optional second argument is parsed as a bool and defaults to true.
-            DataWindow.Initialize(UILangLocalManager.GetText(pars[0].ToString()), pars.Length > 1 ? bool.Parse(pars[1].ToString()) : true);
+            dialog.Initialize(UILangLocalManager.GetText(pars[0].ToString()), pars.Length > 1 ? bool.Parse(pars[1].ToString()) : true);
         });
     }
 
@@ -773,10 +773,10 @@ public class GameLogicManager : MonoBehaviour
         }
         UIManager.Instance.OpenWindow<SmallHintWindow>((win) =>
         {
-            SmallHintWindow DataWindow = (SmallHintWindow)win;
+            SmallHintWindow hint = (SmallHintWindow)win;
 
-            DataWindow.ShowInTop();
-            DataWindow.Initialize(3, UILangLocalManager.GetText(pars[0].ToString(), objs));
+            hint.ShowInTop();
+            hint.Initialize(3, UILangLocalManager.GetText(pars[0].ToString(), objs));
         });
 
     }

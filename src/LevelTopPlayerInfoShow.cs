@@ -99,10 +99,10 @@ public class LevelTopPlayerInfoShow : MonoBehaviour
              {
                  AudioManager.Instance.PlaySFX("getDiamond");
                  diamondText.text = (count + UserData.DiamondNumber - awardDiamond).ToString();
-                 GameObject effect2 = GetInstanceObject.GetInstance((GameObject)objs[0], "fx_sjs18");
-                 effect2.transform.SetParent(null);
+                 GameObject arrivalEffect = GetInstanceObject.GetInstance((GameObject)objs[0], "fx_sjs18");
+                 arrivalEffect.transform.SetParent(null);
                  Destroy((GameObject)objs[0]);
-                 Destroy(effect2, 0.5f);
+                 Destroy(arrivalEffect, 0.5f);
              }, effect);
 
             yield return new WaitForSeconds(waitTime);

@@ -33,7 +33,7 @@ public class LuckWindow : UIWindowBase
     public Text staminaTimer;
 
     private bool run;
-    Vector3 ord = Vector3.zero;
+    Vector3 startAngle = Vector3.zero;
     protected override void OnHideWindow()
     {
         base.OnHideWindow();
@@ -60,7 +60,7 @@ public class LuckWindow : UIWindowBase
 
         base.OnShowWindow();
 
-        ord = Vector3.zero;
+        startAngle = Vector3.zero;
 
         GlobalEvent.AddEvent(EventEnum.UpdatePlayerInfo, UpdatePlayerInfo);
         GlobalEvent.AddEvent(EventEnum.UpdatePlayerStaminaRecoverTimer, UpdatePlayerStaminaRecoverTimer);
@@ -104,7 +104,7 @@ public class LuckWindow : UIWindowBase
 
         Dictionary<string, object> _item = null;
 
-        bool _tf = false;
+        bool canGet = false;
 
         while (true)
         {
@@ -119,7 +119,7 @@ public class LuckWindow : UIWindowBase
                     UnityEngine.Debug.Log(pos + "=OK=>" + r + "  " + n);
                     if (AdManager.GetInstence().CheckLuckCanGet(_item["item"].ToString()))
                     {
-                        _tf = true;
+                        canGet = true;
                     }
 
                     break;
@@ -128,7 +128,7 @@ public class LuckWindow : UIWindowBase
                 pos += int.Parse(_item["rate"].ToString());
             }
 
-            if (_tf)
+            if (canGet)
             {
                 break;
             }
@@ -248,19 +248,19 @@ public class LuckWindow : UIWindowBase
             GetRate(out item, out index);
 
 
-            int rc = UnityEngine.Random.Range(5, 7);
+            int turns = UnityEngine.Random.Range(5, 7);
 
-            Vector3 ver = Vector3.back * 360 * rc;
+            Vector3 fullTurns = Vector3.back * 360 * turns;
 
 
-            Vector3 erd = Vector3.forward * index * 60 + Vector3.back * UnityEngine.Random.Range(-20, 20);
+            Vector3 endAngle = Vector3.forward * index * 60 + Vector3.back * UnityEngine.Random.Range(-20, 20);
 
-            Vector3 ve = ver + erd;
+            Vector3 targetAngle = fullTurns + endAngle;
 
             AnimSystem.StopAnim(this.rot_bg.gameObject);
-            AnimSystem.Rotate(this.rot_bg.gameObject, ord, ve, 0.7f * rc, InteType.InoutCubic, RepeatType.Once, true, (objs) =>
+            AnimSystem.Rotate(this.rot_bg.gameObject, startAngle, targetAngle, 0.7f * turns, InteType.InoutCubic, RepeatType.Once, true, (objs) =>
             {
-                ord = erd;
+                startAngle = endAngle;
                 run = false;
 
                 AdManager.GetInstence().SendLuckReward(item);

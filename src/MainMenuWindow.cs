@@ -218,8 +218,8 @@ public class MainMenuWindow : UIWindowBase
 				GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo);
 				GlobalEvent.DispatchEvent(EventEnum.ShowSmallHintDialog,"awardDiamond",AdManager.GetInstence().mes["main_mfjls_jlsjl"]);
 			}
-			ADWatchNet a1 = NetworkManager.Instance.GetMessageController<ADWatchNet>();
-			a1.AdFinished(delegate(bool result,int DiamondNum) {
+			ADWatchNet adWatchNet = NetworkManager.Instance.GetMessageController<ADWatchNet>();
+			adWatchNet.AdFinished(delegate(bool result,int DiamondNum) {
 				if(result) {
 					Debug.Log("服务器回调 获取精灵石 " + DiamondNum);
 					UserData.DiamondNumber += DiamondNum;

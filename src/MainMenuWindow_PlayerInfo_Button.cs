@@ -63,17 +63,17 @@ public class MainMenuWindow_PlayerInfo_Button : MonoBehaviour
 				mainWin.SetLogoAndInfosIsActive(true);
 		}
 		UIManager.Instance.HideWindow("RankingListWindow");
-		isActiveObj(true, hindeInPress);
-		isActiveObj(false, showInPress);
+		SetObjsActive(true, hindeInPress);
+		SetObjsActive(false, showInPress);
 	}
 
 	public void PressState()
 	{
-		isActiveObj(false, hindeInPress);
-		isActiveObj(true, showInPress);
+		SetObjsActive(false, hindeInPress);
+		SetObjsActive(true, showInPress);
 	}
 
-	private void isActiveObj(bool active, List<GameObject> objlists)
+	private void SetObjsActive(bool active, List<GameObject> objlists)
 	{
 		for (int i = 0; i < objlists.Count; i++)
 		{

@@ -87,8 +87,8 @@ public class PVPMatchWindow : UIWindowBase
 		if(PlayerPrefs.GetInt("pvpad1",AdManager.GetInstence().mes["main_jj1_gkgg"]) == 0) {
 			PlayerPrefs.SetInt("pvpad1",AdManager.GetInstence().mes["main_jj1_gkgg"]);
 			FreshPVPAD();
-			ADWatchNet a1 = NetworkManager.Instance.GetMessageController<ADWatchNet>();
-			a1.AdFinished(delegate(bool  result,int DiamondNum) {
+			ADWatchNet adWatchNet = NetworkManager.Instance.GetMessageController<ADWatchNet>();
+			adWatchNet.AdFinished(delegate(bool  result,int DiamondNum) {
 				if(result)
 				{
 					Debug.Log("服务器回调 获取精灵石 " + DiamondNum);

@@ -142,8 +142,8 @@ public class RoleChangeItem : MonoBehaviour {
                 UnlockCoin_piece_OBJ.SetActive(true);
                 UnlockCoin_Award_OBJ.SetActive(false);
                 // Gem-piece progress always shows 0 collected against unlockNumber.
-                int starCount = 0;
-                starNumber_Text.text = "<color=red>" + starCount + "</color>/" + infoConfig.unlockNumber;
+                int pieceCount = 0;
+                starNumber_Text.text = "<color=red>" + pieceCount + "</color>/" + infoConfig.unlockNumber;
             }
             else if (infoConfig.unlockCoinType == "diamond")
             {
@@ -266,17 +266,17 @@ public class RoleChangeItem : MonoBehaviour {
                 }
                 else
                 {
-                    RoleChangeWindow win1 = UIManager.Instance.GetUIWindowInCache<RoleChangeWindow>();
+                    RoleChangeWindow rolewin = UIManager.Instance.GetUIWindowInCache<RoleChangeWindow>();
                     PlayerPartUnlockDataController.Instance.Unlock(PlayerPartType.RoleSkin, infoConfig.id);
 
 
                     // Items are rebuilt so every cost display reflects the new unlock.
-                    win1.roleChangeScrollViewControl.CreateRoleChangeItems();
+                    rolewin.roleChangeScrollViewControl.CreateRoleChangeItems();
                     // Re-initializing refreshes isLock to false before this item is chosen.
                     this.Initialize(win, infoConfig);
-                    win1.roleChangeScrollViewControl.ChooseItem(this);
+                    rolewin.roleChangeScrollViewControl.ChooseItem(this);
                     GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo);
-                    win1.CloseBuyButton();
+                    rolewin.CloseBuyButton();
                 }
             }
         }

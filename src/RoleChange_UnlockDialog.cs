@@ -87,8 +87,8 @@ public class RoleChange_UnlockDialog : MonoBehaviour {
 					UIManager.Instance.HideWindow("ShowWaringDialogWindow");
 				});
 			}else if(partType == PlayerPartType.TrailEffect){
-				var roleChangeNet = NetworkManager.Instance.GetMessageController<TrailChangeNet>();
-				roleChangeNet.UnlockTrailAction(trailConfig.id, trailConfig.unlockNumber, 2, delegate(bool result) {
+				var trailChangeNet = NetworkManager.Instance.GetMessageController<TrailChangeNet>();
+				trailChangeNet.UnlockTrailAction(trailConfig.id, trailConfig.unlockNumber, 2, delegate(bool result) {
 					if(result){
 						Singleton<PlayerPartUnlockDataController>.Instance.Unlock(PlayerPartType.TrailEffect, trailConfig.id);
 						UserData.DiamondNumber -= trailConfig.unlockNumber;

@@ -178,8 +178,8 @@ public class SettleAccountsWindow : UIWindowBase
         {
             GameObject go = GameObject.Instantiate(item);
             go.SetActive(true);
-            RankingListItem setting = go.GetComponent<RankingListItem>();
-            setting.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon, rankList[i].ID);
+            RankingListItem rankingListItem = go.GetComponent<RankingListItem>();
+            rankingListItem.Initialize(rankList[i].nickName, rankList[i].score.ToString(), rankList[i].rank.ToString(), rankList[i].headIcon, rankList[i].ID);
             go.transform.SetParent(content, false);
             uiItem.Add(go);
         }

@@ -29,7 +29,7 @@ public class ShowPlayModelWindow : UIWindowBase
 	public Text diamond_chest_info;//界面提示文字
 	public Text diamond_chest_double;//奖励翻倍
 	public GameObject diamond_chest_pan;//界面内容
-	private bool CanGetDiamondChest;//是否可以领取翻倍
+	private bool isDiamondChestDoubled;//是否已翻倍
 	private int CanGetDiamondper = 1;//可以领取多少份奖励
 
 	//--免费领取精灵
@@ -320,7 +320,7 @@ public class ShowPlayModelWindow : UIWindowBase
 								{
 									diamond_chest_pan.SetActive(true);
 									diamond_chest_double.text = "奖励翻倍";
-									CanGetDiamondChest = false;
+									isDiamondChestDoubled = false;
 									// The base reward multiplier comes from ad config; the shown
 									// amount is 5 per share, e.g. a multiplier of 2 shows 10.
 									CanGetDiamondper = AdManager.GetInstence().mes["chest_diamond_rewardX"];
@@ -337,7 +337,7 @@ public class ShowPlayModelWindow : UIWindowBase
 				{
 					diamond_chest_pan.SetActive(true);
 					diamond_chest_double.text = "奖励翻倍";
-					CanGetDiamondChest = false;
+					isDiamondChestDoubled = false;
 					CanGetDiamondper = AdManager.GetInstence().mes["chest_diamond_rewardX"];
 					diamond_chest_info.text = "恭喜你获得精灵石*" + (CanGetDiamondper * 5);
 				}
@@ -354,8 +354,8 @@ public class ShowPlayModelWindow : UIWindowBase
 		//服务器发送广告视频播完领取钻石请求
 		for (int i = 0; i< CanGetDiamondper; i++)
 			{
-				ADWatchNet adwatchMessageController2 = NetworkManager.Instance.GetMessageController<ADWatchNet>();
-				adwatchMessageController2.AdFinished(delegate (bool result, int DiamondNum)
+				ADWatchNet adwatchMessageController = NetworkManager.Instance.GetMessageController<ADWatchNet>();
+				adwatchMessageController.AdFinished(delegate (bool result, int DiamondNum)
 				{
 					if (result)
 					{
@@ -370,8 +370,8 @@ public class ShowPlayModelWindow : UIWindowBase
 	public void Click_diamond_chest_double()
 	{
         DataLogManager.GetInstence().Event("宝箱翻倍");
-        // Doubling is allowed once; CanGetDiamondChest turns true after it.
-        if (CanGetDiamondChest == false)
+        // Doubling is allowed once; isDiamondChestDoubled turns true after it.
+        if (isDiamondChestDoubled == false)
         {
             if (AdManager.GetInstence().mes["chest_diamond_inside_gglx"] == 4 || (!AdManager.GetInstence().can_play_video && AdManager.GetInstence().mes["chest_diamond_inside_gglx"] == 1))
             {
@@ -385,7 +385,7 @@ public class ShowPlayModelWindow : UIWindowBase
 									{
 										diamond_chest_pan.SetActive(true);
 										diamond_chest_double.text = "已翻倍";
-										CanGetDiamondChest = true;
+										isDiamondChestDoubled = true;
 										// Doubling the share count doubles the server requests
 										// sent on exit, e.g. 2 shares become 4, shown as 20.
 										CanGetDiamondper = CanGetDiamondper * 2;
@@ -402,7 +402,7 @@ public class ShowPlayModelWindow : UIWindowBase
 					{
 						diamond_chest_pan.SetActive(true);
 						diamond_chest_double.text = "已翻倍";
-						CanGetDiamondChest = true;
+						isDiamondChestDoubled = true;
 						CanGetDiamondper = CanGetDiamondper * 2;
 						diamond_chest_info.text = "恭喜你获得精灵石*" + (CanGetDiamondper * 5);
 					}
@@ -429,12 +429,12 @@ public class ShowPlayModelWindow : UIWindowBase
 	public override void Button_Exit()
 	{
 		string[] showWindow = UIManager.Instance.GetAllShowWindowInCache();
-		string awd = string.Empty;
+		string windowNames = string.Empty;
 		foreach(string key in showWindow)
 		{
-			awd += key;
+			windowNames += key;
 		}
-		Debug.Log ("Button_Exit:UIManager.Instance.GetAllShowWindowInCache: "+awd);
+		Debug.Log ("Button_Exit:UIManager.Instance.GetAllShowWindowInCache: "+windowNames);
 		// Quit applies only when the lobby is the one window left open; here that case is only
 		// logged.
 		if (UIManager.Instance.GetAllShowWindowInCache ().Length == 1) 

@@ -126,18 +126,18 @@ public class TrailChangeItem : MonoBehaviour
 			else if (infoConfig.unlockCoinType == "ad")
 			{
 				// Ad progress comes from the stored "ad_count" value, not from the server.
-				int @int = PlayerPrefs.GetInt("ad_count", 0);
+				int adCount = PlayerPrefs.GetInt("ad_count", 0);
 				this.UnlockCoin_OBJ.SetActive(true);
 				this.UnlockCoin_Star_OBJ.SetActive(false);
 				this.UnlockCoin_Diamond_OBJ.SetActive(false);
 				this.UnlockCoin_Award_OBJ.SetActive(false);
 				this.UnlockCoin_AD_OBJ.SetActive(true);
-				if (@int < infoConfig.unlockNumber)
+				if (adCount < infoConfig.unlockNumber)
 				{
 					this.starNumber_Text.text = string.Concat(new object[]
 					{
 						"<color=red>",
-						@int,
+						adCount,
 						"</color>/",
 						infoConfig.unlockNumber
 					});
@@ -147,7 +147,7 @@ public class TrailChangeItem : MonoBehaviour
 					this.starNumber_Text.text = string.Concat(new object[]
 					{
 						"<color=green>",
-						@int,
+						adCount,
 						"</color>/",
 						infoConfig.unlockNumber
 					});
@@ -245,15 +245,15 @@ public class TrailChangeItem : MonoBehaviour
 				}
 				else
 				{
-					RoleChangeWindow uIWindowInCache = UIManager.Instance.GetUIWindowInCache<RoleChangeWindow>();
+					RoleChangeWindow rolewin = UIManager.Instance.GetUIWindowInCache<RoleChangeWindow>();
 					// Ad unlocks complete locally right away. The list is rebuilt first, then this
 					// item re-reads its lock state before it is selected.
 					Singleton<PlayerPartUnlockDataController>.Instance.Unlock(PlayerPartType.TrailEffect, this.infoConfig.id);
-					uIWindowInCache.roleChangeScrollViewControl.CreateRoleChangeItems();
+					rolewin.roleChangeScrollViewControl.CreateRoleChangeItems();
 					this.Initialize(this.win, this.infoConfig);
-					uIWindowInCache.roleChangeScrollViewControl.ChooseItem(this);
+					rolewin.roleChangeScrollViewControl.ChooseItem(this);
 					GlobalEvent.DispatchEvent(EventEnum.UpdatePlayerInfo);
-					uIWindowInCache.CloseBuyButton();
+					rolewin.CloseBuyButton();
 				}
 			}
 		}

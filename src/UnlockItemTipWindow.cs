@@ -37,27 +37,27 @@ public class UnlockItemTipWindow : UIWindowBase
 		// The head image is the default layout; only trails swap to the trail layout.
 		this.head_obj.SetActive(true);
 		this.trail_obj.SetActive(false);
-		string text = string.Empty;
+		string iconPath = string.Empty;
 		if (unlockCondition.playerPartType == PlayerPartType.HeadIcon)
 		{
-			List<PlayerHeadIconConfig> config = ConfigDataManager.GetConfig<PlayerHeadIconConfig>();
+			List<PlayerHeadIconConfig> headIconConfigs = ConfigDataManager.GetConfig<PlayerHeadIconConfig>();
 			// GetItemFromFieldValue results are used without a null check, so an id missing from
 			// config will throw.
-			PlayerHeadIconConfig fieldValueAsItem = GALMETOR.Utils.GetItemFromFieldValue<PlayerHeadIconConfig>(config, "id", unlockCondition.id.ToString());
-			text = fieldValueAsItem.iconPath;
+			PlayerHeadIconConfig headIconConfig = GALMETOR.Utils.GetItemFromFieldValue<PlayerHeadIconConfig>(headIconConfigs, "id", unlockCondition.id.ToString());
+			iconPath = headIconConfig.iconPath;
 			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewHeadIcon");
 		}
 		else if (unlockCondition.playerPartType == PlayerPartType.TrailEffect)
 		{
-			List<PlayerTrailInfoConfig> config2 = ConfigDataManager.GetConfig<PlayerTrailInfoConfig>();
-			PlayerTrailInfoConfig fieldValueAsItem2 = GALMETOR.Utils.GetItemFromFieldValue<PlayerTrailInfoConfig>(config2, "id", unlockCondition.id.ToString());
-			text = fieldValueAsItem2.iconPath;
+			List<PlayerTrailInfoConfig> trailConfigs = ConfigDataManager.GetConfig<PlayerTrailInfoConfig>();
+			PlayerTrailInfoConfig trailConfig = GALMETOR.Utils.GetItemFromFieldValue<PlayerTrailInfoConfig>(trailConfigs, "id", unlockCondition.id.ToString());
+			iconPath = trailConfig.iconPath;
 			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewTrailIcon");
 			this.head_obj.SetActive(false);
 			this.trail_obj.SetActive(true);
 			// Ids are padded to two digits, e.g. id 7 gives "fxtuowei07_advance" and id 12 gives
 			// "fxtuowei12_advance".
-			string path = "fxtuowei" + ((fieldValueAsItem2.id <= 9) ? ("0" + fieldValueAsItem2.id) : (fieldValueAsItem2.id + string.Empty)) + "_advance";
+			string path = "fxtuowei" + ((trailConfig.id <= 9) ? ("0" + trailConfig.id) : (trailConfig.id + string.Empty)) + "_advance";
 			this.trailEffect_obj = GetInstanceObject.GetInstance(path);
 			this.trailEffect_obj.transform.SetParent(this.effect_obj.transform);
 			this.trailEffect_obj.SetActive(true);
@@ -65,12 +65,12 @@ public class UnlockItemTipWindow : UIWindowBase
 		}
 		else if (unlockCondition.playerPartType == PlayerPartType.RoleSkin)
 		{
-			List<PlayerSkinInfoConfig> config3 = ConfigDataManager.GetConfig<PlayerSkinInfoConfig>();
-			PlayerSkinInfoConfig fieldValueAsItem3 = GALMETOR.Utils.GetItemFromFieldValue<PlayerSkinInfoConfig>(config3, "id", unlockCondition.id.ToString());
-			text = fieldValueAsItem3.iconPath;
+			List<PlayerSkinInfoConfig> skinConfigs = ConfigDataManager.GetConfig<PlayerSkinInfoConfig>();
+			PlayerSkinInfoConfig skinConfig = GALMETOR.Utils.GetItemFromFieldValue<PlayerSkinInfoConfig>(skinConfigs, "id", unlockCondition.id.ToString());
+			iconPath = skinConfig.iconPath;
 			this.ShowExplain_Text.text = UILangLocalManager.GetText("unlockNewSkinIcon");
 		}
-		ResourcesManager.Instance.LoadResourcesDataAsync(text, delegate(ResourceAssetData data)
+		ResourcesManager.Instance.LoadResourcesDataAsync(iconPath, delegate(ResourceAssetData data)
 		{
 			if (data.MemoryData != null)
 			{
