@@ -1,4 +1,4 @@
-// The host's commands (DESIGN.md 6), shared by the console program and the tests.
+// The host's commands, shared by the console program and the tests.
 using System.Reflection;
 using System.Text;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 4: ads, free diamonds, the daily chest and the lucky wheel, from the start through the host.
+// Ads, free diamonds, the daily chest and the lucky wheel, from the start through the host.
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;

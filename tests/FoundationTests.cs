@@ -1,4 +1,4 @@
-// Issue 2: the start opens the lobby, the control-mode chooser on a first run, the settings and the back key.
+// The start opens the lobby, the control-mode chooser on a first run, the settings and the back key.
 using Xunit;
 
 public class FoundationTests : GameTest

@@ -1,4 +1,4 @@
-// Issue 8: mission levels, the level choice, level results, the guide and the Hallowmas map.
+// Mission levels, the level choice, level results, the guide and the Hallowmas map.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Issue 3: the stand-in server, the device's sign-in and the network layer, through LogoShow and the host.
+// The stand-in server, the device's sign-in and the network layer, through LogoShow and the host.
 using System.Text.Json.Nodes;
 using GALMETOR;
 using UnityEngine;

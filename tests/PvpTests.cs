@@ -1,4 +1,4 @@
-// Issue 10: PVP matches through the host: stake, match, PK panel, PVP run, settlement, cancel, ad entries, test mode.
+// PVP matches through the host: stake, match, PK panel, PVP run, settlement, cancel, ad entries, test mode.
 using UnityEngine;
 using Xunit;
 using static ReplayTests;

@@ -1,4 +1,4 @@
-// Issue 9: rankings, replays and sharing through the host, and the record rules the replay rests on.
+// Rankings, replays and sharing through the host, and the record rules the replay rests on.
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 6: skins and trails in the role change window, their unlock kinds and the saved choices.
+// Skins and trails in the role change window, their unlock kinds and the saved choices.
 using UnityEngine;
 using Xunit;
 

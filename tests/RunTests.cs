@@ -1,4 +1,4 @@
-// Issue 7: the run (player, monster, map, HUD, death, revival, result, mad run, pause) through the host.
+// The run (player, monster, map, HUD, death, revival, result, mad run, pause) through the host.
 using UnityEngine;
 using Xunit;
 

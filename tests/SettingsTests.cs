@@ -1,4 +1,4 @@
-// Issue 11: settings (sound switches, controls), logout and sign-in again, and the head icon.
+// Settings (sound switches, controls), logout and sign-in again, and the head icon.
 using UnityEngine;
 using Xunit;
 

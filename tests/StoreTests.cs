@@ -1,4 +1,4 @@
-// Issue 5: stamina, the stamina store and the diamond store, from the start through the host.
+// Stamina, the stamina store and the diamond store, from the start through the host.
 using System.Globalization;
 using System.Text.RegularExpressions;
 using com.unity3d.player;
