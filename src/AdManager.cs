@@ -281,7 +281,6 @@ public class AdManager
         }
         the_callBack = callBack;
         
-		bool cancallBack = false;
 		if (mes[ad_name + "kaiguan"]==0)
         {
             if (show_tips && mes[ad_name + "whts"] == 1)
@@ -340,7 +339,6 @@ public class AdManager
 				AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 				AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 				jo.Call ("showVideo", ad_name);
-				cancallBack = true;
 			}
 		}
         else if (mes[ad_name + "gglx"] == 2)
@@ -348,9 +346,6 @@ public class AdManager
             BannerIsOpen = true;
 			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-			int kuandu = mes[ad_name + "kuangdu"];
-			int x = 0;
-            if (mes[ad_name + "kuangdu"]!=-1) x = (Screen.width - mes[ad_name + "kuangdu"])/2;
 			jo.Call("showBanner", ad_name, mes[ad_name + "ggzs"], mes[ad_name + "kuangdu"], mes[ad_name + "gaodu"], 30);
 			PlayerPrefs.SetInt (ad_name + "cishu", PlayerPrefs.GetInt(ad_name + "cishu",0)-1);
 			PlayerPrefs.SetInt (ad_name + "cd", GetTimeStap() +mes[ad_name + "cd"]);
@@ -362,7 +357,6 @@ public class AdManager
 				AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 				AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 				jo.Call ("showVideo", ad_name);
-				cancallBack = true;
 			}
 		}
         else if (mes[ad_name + "gglx"] == 4)
